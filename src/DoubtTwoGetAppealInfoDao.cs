@@ -1,0 +1,73 @@
+using System;
+using System.ComponentModel;
+using UVF.System.Web;
+using LANNEZO.Core;
+
+/// <summary>
+/// 疑惑Ⅱ「ここが見せどころ」パート
+/// 「良かったところ」或いは「おかしいところ」を問う選択肢群を表示する
+/// </summary>
+public class DoubtTwoGetAppealInfoDao : AbstractVFHttpConnectDicDao<DoubtTwoGetAppealInfoDto>
+{
+    public DoubtTwoGetAppealInfoDao(Action<DoubtTwoGetAppealInfoDto> callback)
+        : base(callback)
+    {
+    }
+
+	/// <summary>
+	/// This request neither shows nor hides the loading indicator. Whatever indicator state exists
+	/// around it is left as it is.
+	/// </summary>
+	protected override bool IsShowIndicator
+	{
+    	get
+		{
+			return false; 
+		}
+	}
+    
+    protected override bool IsHideIndicator
+	{
+    	get
+		{
+			return false; 
+		}
+	}
+    
+	protected override IVFCgi Cgi
+	{
+		get {
+			return WebCgi.DoubtTwoAppealStart; 
+		}
+	}
+
+    protected override DoubtTwoGetAppealInfoDto GetResult (LANNEZO.Core.VFJsonDictionary result)
+    {
+        // Values are copied as received. The choices stay as the raw JSON array.
+        return new DoubtTwoGetAppealInfoDto ()
+        {
+        	MissionFlagFromWeb = result.GetBool (JsonKey.mission_flag),
+            MotedoHurdleFromWeb = result.GetInt (JsonKey.motedo_hurdle),
+            QuestionTypeFromWeb = result.GetInt (JsonKey.question_type),
+            SwfFileNameFromWeb = result.GetString (JsonKey.swf_file_name),
+            BodyFromWeb = result.GetString (JsonKey.body),
+            ChoicesInfoFromWeb = result.GetJsonArray (JsonKey.choice)
+        };
+    }
+
+	private enum JsonKey
+    {
+		[Description ("お疲れ様ミッションフラグ")]
+		mission_flag,
+        [Description ("今回のモテ度ハードル")]
+        motedo_hurdle,
+        [Description ("質問タイプ")]
+        question_type,
+        [Description ("表示するSWFファイル名")]
+        swf_file_name,
+        [Description ("本文")]
+        body,
+        [Description ("選択肢群")]
+        choice,
+    }
+}

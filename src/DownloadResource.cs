@@ -1,0 +1,22 @@
+using LANNEZO.Core;
+using UVF.Dao;
+using UVF.Download;
+using VF.Session;
+
+/// <summary>
+/// Version is fixed at construction and compared with the version stored in DownloadPrefs to decide
+/// whether to download again.
+/// </summary>
+public class DownloadResource : VFResource
+{
+	public DownloadResource(string name, IVFLocalDirectory localDir, IVFServerDirectory serverDir, int version) : base(name, localDir, serverDir)
+	{
+		Version = version;
+	}
+
+	public int Version
+	{
+		private set;
+		get;
+	}
+}

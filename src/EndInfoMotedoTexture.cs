@@ -1,0 +1,6 @@
+using LANNEZO.Core;
+
+public class EndInfoMotedoTexture
+{
+    public static readonly IVFTexture StartButton = new VFTexture("button_endinfo_start_story", ResourceDirectory.EndInfoMotedoTexture);
+}

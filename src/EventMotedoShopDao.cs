@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using LANNEZO.Core;
+using UVF.Unity.Const;
+using System;
+
+/// <summary>
+/// 探菌イベントのモテ男ショップＡＰＩ。
+/// </summary>
+public class EventMotedoShopDao : AbstractVFHttpConnectDicDao<IList<MotedoShopDto>>
+{
+    /// <summary>
+    /// Constructor。
+    /// </summary>
+    /// <param name="callback">コールバック</param>
+    public EventMotedoShopDao(Action<IList<MotedoShopDto>> callback)
+        : base(callback)
+    { }
+
+    /// <summary>
+    /// URIスキーマ。
+    /// </summary>
+    protected override IVFCgi Cgi
+    {
+        get { return WebCgi.EventMotedoShopList; }
+    }
+
+    /// <summary>
+    /// 結果を処理する。
+    /// </summary>
+    /// <param name="result">結果</param>
+    /// <returns>処理結果</returns>
+    protected override IList<MotedoShopDto> GetResult(VFJsonDictionary result)
+    {
+        List<MotedoShopDto> ret = new List<MotedoShopDto>();
+
+        // モテ男ショップ情報
+        VFJsonDictionary shop = result.GetJsonDic(JsonKey.event_motedo_item_list);
+        // Items are listed in Keys order, not SortedKeys, so display order is whatever the
+        // dictionary yields. Non-object entries are dropped.
+        foreach (String key in shop.Keys)
+        {
+            // 場所情報
+            VFJsonDictionary dic = shop.GetJsonDic(key);
+            if (dic == null)
+            {
+                continue;
+            }
+            ret.Add(this.CreateEventMotedoList(dic));
+        }
+
+        // セッション更新
+        SessionManager.Shop.EventMotedoLimit = result.GetInt(JsonKey.event_motedo_limit, 0);
+        return ret;
+    }
+
+    /// <summary>
+    /// 探菌イベントのモテ男ショップ情報作成。
+    /// </summary>
+    /// <param name="json">Json辞書</param>
+    /// <returns>ダウンロード情報</returns>
+    private MotedoShopDto CreateEventMotedoList(VFJsonDictionary json)
+    {
+        // Missing fields fall back to 0, empty strings or false, so an item with no data still
+        // appears in the list.
+        var dto = new MotedoShopDto
+        {
+            MotedoRateId = json.GetInt(JsonKey.m_event_motedo_rate_id, 0),                   // モテ男コインID
+            CoinNumber = json.GetInt(JsonKey.coin_number, 0),                     // コイン枚数
+            MotedoNumber = json.GetInt(JsonKey.motedo_number,0),                   // モテ男枚数
+            Name = json.GetString(JsonKey.name, String.Empty),                  // 名前
+            Caption = json.GetString(JsonKey.caption, String.Empty),                  // 説明文
+            Icon = new DlTexture(json.GetString(JsonKey.icon_image_file_name, String.Empty)),           // アイコン画像ファイル
+            IsPurchase = json.GetBool(JsonKey.purchase_flag, false)                // 購入済みフラグ
+        };
+        return dto;
+    }
+
+    /// <summary>
+    /// Json解析キー。
+    /// </summary>
+    enum JsonKey
+    {
+        event_motedo_limit = 0,          // モテ男購入可能イベント上限
+        event_motedo_item_list,          // モテ男アイテム一覧
+        m_event_motedo_rate_id,          // コインID
+        coin_number,                     // コイン数
+        motedo_number,                   // モテ男コイン数
+        name,                            // モテ男コイン名
+        caption,                         // 説明文
+        icon_image_file_name,            // アイコン画像
+        purchase_flag,                   // 購入済みフラグ
+    }
+}

@@ -1,0 +1,19 @@
+using LANNEZO.Core;
+
+public class JudgeResultTitlePrefab : AbstractVFResource
+{
+    /// <summary>
+    /// The asset name ends in "Effect", which the class name lacks.
+    /// </summary>
+    private const string PrefabName = "JudgeResultTitleEffect.prefab";
+
+    protected override string Name
+    {
+        get { return PrefabName; }
+    }
+
+    protected override IVFLocalDirectory LocalDir
+    {
+        get { return VFResourceDirectory.Prefab; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace LANNEZO.Core
+{
+    public interface IVFResourceAtlas : IVFResource
+    {
+        UIAtlas GetUIAtlas();
+        /// <summary>
+        /// Looks up one sprite in this atlas by name.
+        /// </summary>
+        IVFSprite GetSprite(string spriteName);
+    }
+}

@@ -1,0 +1,11 @@
+namespace ScriptEngine
+{
+    /// <summary>
+    /// BACK is 0, so an unset value reads as BACK, not FRONT.
+    /// </summary>
+    public enum TinyFarType
+    {
+        BACK = 0,
+        FRONT = 1
+    }
+}

@@ -1,0 +1,48 @@
+/// <summary>
+/// Draw depth for shop widgets, Mask 0 lowest; the confirm, attention and complete panels sit above
+/// the shop body, and MaskBargainComplete 40 on top.
+/// </summary>
+public enum ShopDepth
+{
+    Mask = 0,
+    MaskStoryBottom = 1,
+    Background = 2,
+    TabBack = 3,
+    TabTicket = 4,
+    TabShop = 5,
+    TabMotedo = 6,
+    TabStory = 7,
+    TabBargain = 8,
+    ShopBackGround = 9,
+    Doubtyna = 10,
+    ShopHeader = 11,
+    ShopFooter = 12,
+    Dummy = 13,
+    Frame = 14,
+    Icon = 15,
+    CoinNumber = 16,
+    Subject = 17,
+    Text = 18,
+    Detail = 19,
+    ActionButton = 20,
+    PriceTag = 21,
+    PriceLabel = 22,
+    Buy = 23,
+    TicketExchange = 24,
+    ShopMask = 25,
+    ConfirmPanel = 26,
+    ConfirmTop = 27,
+    ConfirmCenter = 28,
+    ConfirmBottom = 29,
+    AttentionPanel = 30,
+    AttentionYes = 31,
+    AttentionNo = 32,
+    CompletePanel = 33,
+    CompleteBack = 34,
+    CompleteLabel = 35,
+    CompleteClose = 36,
+    ScrollbarPrefab = 37,
+    OKButton = 38,
+    MaskStoryComplete = 39,
+    MaskBargainComplete = 40
+}

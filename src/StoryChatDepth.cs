@@ -1,0 +1,36 @@
+/// <summary>
+/// Values 0 to 29 run without gaps, so an insertion means renumbering every later member by hand.
+/// </summary>
+public enum StoryChatDepth
+{
+	Background = 0,
+	FriendBack = 1,
+	FriendIcon = 2,
+	UnreadMark = 3,
+	FriendNameLabel = 4,
+	UnreadLabel = 5,
+	Post = 6,
+	Balloon = 7,
+	Content = 8,
+	Name = 9,
+	Icon = 10,
+	ReadMark = 11,
+	DateBack = 12,
+	DateLabel = 13,
+	HeaderBar = 14,
+	BackButton = 15,
+	HeaderLabel = 16,
+	FooterBar = 17,
+	TextArea = 18,
+	InputText = 19,
+	ScrollbarPrefab = 20,
+	SubmitButton = 21,
+	CloseFooterBackground = 22,
+	CloseButton = 23,
+	Splash = 24,
+	Image = 25,
+	FeelingButton = 26,
+	GrayLayer = 27,
+	FeelingLabel = 28,
+	Complete = 29,
+}

@@ -1,0 +1,13 @@
+using LANNEZO.Core;
+using UVF.Model;
+using UVF.Util;
+using LANNEZO.DebugWindow;
+using UnityEngine;
+
+/// <summary>
+/// Carries the talk chosen for the detail screen; nothing else is stored here.
+/// </summary>
+public class StoryChatTalkDetailSession
+{
+    public StoryChatTalkDto Talk { get; set; }
+}

@@ -1,0 +1,16 @@
+public class TicketExchangeDto
+{
+    /// <summary>
+    /// Values do not follow declaration order: COIN_SHORTAGE is 0 and SUCCEED is 1.
+    /// </summary>
+    public enum StatusCode
+    {
+        SUCCEED = 1,
+        COIN_SHORTAGE = 0,
+        EXCEED_LIMIT = 2,
+        FAILED = 99
+    }
+
+    public StatusCode Status;
+    public int Result { get; set; }
+}
