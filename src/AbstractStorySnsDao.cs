@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.Sqlite;
 

@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using UVF.Model;
 
 public class AchievementDetailAtlas
 {

@@ -1,4 +1,3 @@
-using UVF.Model;
 
 /// <summary>
 /// One downloadable texture per rank, from S to C, each created once from its file name.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Album still entry. File names stay plain strings here, unlike the DlTexture fields of the story

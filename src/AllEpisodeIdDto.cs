@@ -1,4 +1,3 @@
-using ApServer;
 using System.Collections.Generic;
 using LANNEZO.Core;
 

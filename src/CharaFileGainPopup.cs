@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using OtokoNovelUnityStarter.UVF;
 using UnityEngine;
 using LANNEZO.Core;
 

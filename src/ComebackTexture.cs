@@ -1,4 +1,3 @@
-using NetworkDefine;
 using LANNEZO.Core;
 
 public static class ComebackTexture

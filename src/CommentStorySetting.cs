@@ -1,4 +1,3 @@
-using ADV;
 using ScriptEngine;
 
 public class CommentStorySetting

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using LANNEZO.Core;
-using UVF.Download;
 
 using System;
 using System.Collections.Generic;

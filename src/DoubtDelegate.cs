@@ -5,9 +5,6 @@ using System.IO;
 using System.Security.Cryptography;
 
 using LANNEZO.Core;
-using UVF.Gui;
-using UVF.Resource;
-using UVF.Savedata;
 using LANNEZO.Sqlite;
 
 public class DoubtDelegate : AbstractVFSiteDelegate {

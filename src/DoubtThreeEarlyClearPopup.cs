@@ -1,5 +1,5 @@
 using System;
-using U = UVF;
+using U = LANNEZO;
 
 public class DoubtThreeEarlyClearPopup : IMyPagePopup
 {

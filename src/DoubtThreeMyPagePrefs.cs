@@ -1,4 +1,4 @@
-using U = UVF;
+using U = LANNEZO;
 
 public class DoubtThreeMyPagePrefs : U.Core.AbstractVFPrefs
 {

@@ -1,4 +1,4 @@
-using U = UVF;
+using U = LANNEZO;
 using System;
 using UnityEngine;
 

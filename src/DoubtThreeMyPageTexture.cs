@@ -1,4 +1,4 @@
-using U = UVF;
+using U = LANNEZO;
 
 /// <summary>
 /// MenuBase uses the same bundled transparent texture as the placeholder for a missing character

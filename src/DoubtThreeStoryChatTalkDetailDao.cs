@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.Sqlite;
 

@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.DebugWindow;
-using UVF.Resource.Font;
-using UVF.StoryChat;
 
 /// <summary>
 /// 「謎解きストーリー」トーク内容画面クラス

@@ -1,7 +1,5 @@
-using Common;
 using System;
 using UnityEngine;
-using UVF;
 
 /// <summary>
 /// Builds the endings popup for one doubt entry: a header, an optional discounted-set offer, one

@@ -1,4 +1,3 @@
-using Common;
 using System;
 using UnityEngine;
 using LANNEZO.Core;

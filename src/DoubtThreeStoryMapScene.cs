@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UVF;
 using LANNEZO.Core;
  
 /// <summary>

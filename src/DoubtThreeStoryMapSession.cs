@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UVF;
  
 /// <summary>
 /// Session state of this screen.

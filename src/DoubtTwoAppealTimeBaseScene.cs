@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using XMLCollection;
 
 
 /// <summary>

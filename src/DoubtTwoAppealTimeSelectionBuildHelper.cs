@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using LANNEZO.Core;
 using LANNEZO.Lwf;
-using UVF.Nicokara;
 
 /// <summary>
 /// Builds one round's question panel with its three answer buttons, plus the looping character

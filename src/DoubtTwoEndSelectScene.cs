@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
 using UnityEngine;
-using VFDao.Text;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using UVF.System.Web;
 using LANNEZO.Core;
 
 /// <summary>

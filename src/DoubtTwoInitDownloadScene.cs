@@ -1,20 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Dao;
-using UVF.Dao.Delete;
-using UVF.Dao.Download.Remote;
-using UVF.Resource;
-using UVF.Scene;
-using UVF.Util;
-using VF.Behaviour;
-using VF.Font;
-using VF.Scene.Common;
 using VF.Session;
-using VF.Session.Response.Dto;
-using VF.Texture;
 using UnityEngine;
-using UVF.Resource;
 
 /// <summary>
 /// Chapter-2 download screen. DaoList fetches the file list, Init starts DownloadHelper, and the

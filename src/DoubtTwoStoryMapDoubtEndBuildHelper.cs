@@ -1,5 +1,4 @@
 using System;
-using Doubt;
 using UnityEngine;
 using LANNEZO.Core;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Doubt;
 using LANNEZO.Core;
 
 /// <summary>

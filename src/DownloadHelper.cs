@@ -1,12 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Dao.Delete;
-using UVF.Download;
 using UnityEngine;
-using UVF.Resource;
-using UVF.Util;
-using VF.Scene.Common;
 using VF.Session;
 
 /// <summary>

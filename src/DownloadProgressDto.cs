@@ -1,6 +1,4 @@
 using LANNEZO.Core;
-using UVF.Dao;
-using UVF.Util;
 
 public class DownloadProgressDto
 {

@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using VF.Texture;
 
 /// <summary>
 /// Texture handles for the download screens, all loaded from ResourceDirectory.DownloadTexture.

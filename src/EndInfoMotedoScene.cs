@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using UVFExtensionMethod;
 
 /// <summary>
 /// Shows the player's score, the S, A and B thresholds and a start button.

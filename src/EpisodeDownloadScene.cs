@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LANNEZO.Core;
-using UVF.Resource;
 
-using Scm.Common.GameParameter;
-using Scm.Common.Master;
 
 /// <summary>
 /// ダウンロード画面

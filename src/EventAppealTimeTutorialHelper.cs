@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Impl;
-using LANNEZO.Core.VFSceneManager;
 
 /***
  * チュートリアルの作成ヘルパー

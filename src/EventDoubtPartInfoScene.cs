@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using LANNEZO.Core;
-using Extensions;
 
 public class EventDoubtPartInfoScene : AbstractVFScene
 {

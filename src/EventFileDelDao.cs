@@ -1,6 +1,5 @@
 using LANNEZO.Core;
 using LANNEZO.Sqlite;
-using UVF.Download;
 using System.Collections.Generic;
 using System.Text;
 

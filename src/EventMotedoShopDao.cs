@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Unity.Const;
 using System;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UVF.Unity.Const;
 using LANNEZO.Core;
 using System.IO;
 using System;

@@ -1,7 +1,4 @@
 using LANNEZO.Core;
-using UVF.Enumerable;
-using UVF.Resource;
-using UVF.Resource.Builder;
 
 /// <summary>
 /// Sprite set for the event ranking screens. Each public field below is a handle to one sprite in

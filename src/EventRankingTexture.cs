@@ -1,4 +1,3 @@
-using GameDataEnum;
 using LANNEZO.Core;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using LANNEZO.Core;
 
 using System.Collections.Generic;
-using GameDataEnum;
 
 /// <summary>
 /// TextureList and EventEndDate are null until assigned; the ints are 0 and the flags false.

@@ -1,7 +1,4 @@
 using LANNEZO.Core;
-using UVF.Enumerable;
-using UVF.Resource;
-using UVF.Resource.Builder;
 
 /// <summary>
 /// Sprite set for the event story map and its detail popups. It follows the same pattern as the

@@ -4,8 +4,6 @@ using Facebook.MiniJSON;
 using Facebook.Unity;
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.Localize.Templates;
-using UVF.Resource.Builder;
 
 /// <summary>
 /// ファイル名 : FacebookShareHelper

@@ -4,10 +4,6 @@ using Facebook.MiniJSON;
 using Facebook.Unity;
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.Enumerable;
-using UVF.Resource;
-using UVF.Resource.Builder;
-using UVF.Localize;
 
 
 /// <summary>

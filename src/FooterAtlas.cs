@@ -1,7 +1,4 @@
 using LANNEZO.Core;
-using UVF.Enumerable;
-using UVF.Resource;
-using UVF.Resource.Builder;
 
 /// <summary>
 /// Sprite set for the footer bar.

@@ -1,4 +1,3 @@
-using MiniJSON;
 
 /// <summary>
 /// The values are explicit and start at 1, so 0 is not a defined member.

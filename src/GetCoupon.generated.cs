@@ -1,4 +1,3 @@
-using MiniJSON;
 
 /// <summary>
 /// Each placement has a separate iOS and Android value, and the values are not contiguous.

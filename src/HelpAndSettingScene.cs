@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Panel;
 
 /// <summary>
 /// Help And Settingシーン

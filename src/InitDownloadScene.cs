@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Scm.Common.GameParameter;
 
 using LANNEZO.Core;
-using UVF.Resource;
 
 /// <summary>
 /// ダウンロード画面

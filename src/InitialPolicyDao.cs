@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Extension;
 
 /// <summary>
 /// Reads the terms and privacy-policy texts and splits each into pages of at most 10 lines.

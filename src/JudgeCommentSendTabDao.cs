@@ -1,6 +1,5 @@
 using System;
 using LANNEZO.Core;
-using UVF.Extension;
 
 /// <summary>
 /// 審査員コメント送付DAO

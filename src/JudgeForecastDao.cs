@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Extension;
 
 public class JudgeForecastDao : AbstractVFHttpConnectDicDao<JudgeForecastDto> {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using LANNEZO.Core;
-using UVF.Extension;
 
 /// <summary>
 /// 審査員予想実行状況取得DAO

@@ -1,7 +1,5 @@
 using System;
 using LANNEZO.Core;
-using LANNEZO.Core.UserInterface;
-using UVF.Debug;
 using UnityEngine;
 
 public static class JudgeForecastPopupBuildHelper {

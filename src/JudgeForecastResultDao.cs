@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Extension;
 
 /// <summary>
 /// 審査員予想結果DAO

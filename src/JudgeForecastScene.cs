@@ -2,12 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using UVF.Book.Tool;
 using LANNEZO.Core;
-using LANNEZO.Core.Constant;
-using LANNEZO.Core.UserInterface;
 using UnityEngine;
-using UVF.Debug;
 
 public class JudgeForecastScene : AbstractVFScene {
 

@@ -1,7 +1,6 @@
 using System;
 using LANNEZO.Core;
 using UnityEngine;
-using UVF;
 
 /// <summary>
 /// ライブグランプリのポップアップ生成処理クラス

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LANNEZO.Core;
-using Map;
 
 /// <summary>
 /// Depth values and the shared Dto are read eagerly while the builders are composed, so Create sets

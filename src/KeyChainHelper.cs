@@ -1,7 +1,5 @@
 using UnityEngine;
-using UVF;
 using LANNEZO.Core;
-using UVF.Biller;
 
 /// <summary>
 /// KeyChainへ、DLAPUidを保存するためのHelper

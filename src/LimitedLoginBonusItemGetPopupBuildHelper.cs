@@ -1,4 +1,3 @@
-using NetworkDefine;
 using UnityEngine;
 using LANNEZO.Core;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using VFW;
 
 /// <summary>
 /// Each visit shows one logo and moves on to this same scene again, until the last logo has been

@@ -1,4 +1,3 @@
-using VFS;
 
 /// <summary>
 /// AppLogo表示用のsession

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.ResourceObject;
 
 /// <summary>
 /// The sprite fields bind to the static ResourceAtlas instance, so each sprite name must match an

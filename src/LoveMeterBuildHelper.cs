@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Setting;
 
 /// <summary>
 /// All state is static, so only one meter can be live at a time. Create resets it before building,

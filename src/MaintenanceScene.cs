@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using VFW;
 
 /// <summary>
 /// メンテナンス画面

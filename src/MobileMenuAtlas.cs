@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.ResourceObject;
 
 /// <summary>
 /// Each string must match a sprite name in the atlas loaded from LocalDir. A mismatch is not caught

@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using VFW;
 /// <summary>
 /// モテ筋ミッション
 /// </summary>

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using VFW;
-using VFS;
 using LANNEZO.Core;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
 using Object = UnityEngine.Object;
-using UVF.Behavior;
 
 /// <summary>
 /// モテ度ミッションの画面

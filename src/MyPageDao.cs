@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using LANNEZO.Core;
-using UVF.Layout;
 
 /// <summary>
 ///  MyPage画面を構成するのに必要なデータの取得を行います。

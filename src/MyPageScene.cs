@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using LANNEZO.Core;
-using LANNEZO.Core.Tween;
 using UnityEngine;
 
 /// <summary>

@@ -2,9 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Wrapper;
-using LANNEZO.Core.Util;
-using Wrapper;
 
 public static class OfferEpisodePopupBuildHelper
 {

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using LANNEZO.Core;
-using LANNEZO.Core.Util;
 
 
 public class OfferItemDto

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UVF;
 using LANNEZO.Core;
 /// <summary>
 /// Static state for one open popup at a time. Create resets it, so it is also used to rebuild the

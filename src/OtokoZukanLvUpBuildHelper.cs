@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.UI;
 
 /// <summary>
 /// Level-up popup with an effect prefab. AfterLvCount and controller are static, so they are shared

@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UVF;
 using LANNEZO.Core;
-using UVF2UnityScript;
-using UVF.Util;
-using UVF.VF;
 
 /// <summary>
 /// Static holder for one policy popup at a time. Every field is shared, so CreatePanel must reset

@@ -1,6 +1,4 @@
 using LANNEZO.Core;
-using UVF.Util;
-using UVF2UnityScript;
 
 /// <summary>
 /// Sprite handles for the "PopUp" atlas. Each string must match a sprite name inside that atlas.

@@ -1,6 +1,5 @@
 using LANNEZO.Core;
 using System.Collections.Generic;
-using UVF.Effect;
 using System;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using LANNEZO.Core;
-using UVF.Network;
-using UVF.Effect;
 using UnityEngine;
 using System;
 using LANNEZO.Purchase;

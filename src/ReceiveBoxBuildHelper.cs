@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LANNEZO.Core;
-using UVF.Controller;
 
 /// <summary>
 /// All state is kept in static fields, so only one receive box can exist at a time. Each

@@ -1,4 +1,3 @@
-using ObjectModel;
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;

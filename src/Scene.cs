@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SDK;
-using UVF;
 using LANNEZO.Core;
-using UVF.Scene;
 
 /// <summary>
 /// シーン遷移使用できるクラスです

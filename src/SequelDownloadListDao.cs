@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using ObjectModel;
 
 public class SequelDownloadListDao : AbstractVFHttpConnectDicDao<IList<DownloadResource>>
 {

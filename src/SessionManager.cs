@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using ApServer;
 
 /// <summary>
 /// セッション内に保持する情報を管理する

@@ -1,9 +1,4 @@
-using Brivanix.EventBus;
-using Brivanix.Monocore;
-using Scenes.Shop;
-using Scenes.StoryMap;
 using LANNEZO.Core;
-using UVF.Entity;
 
 /// <summary>
 /// Catalogue of the sprites in the ShopAtlas atlas. Each public field is a handle to one sprite,

@@ -1,25 +1,9 @@
-using Brivanix.EventBus;
-using Brivanix.Net;
-using Brivanix.Navigation;
-using Brivanix.Scenes;
-using Brivanix.Try.Api;
-using Brivanix.Try.Api.Dao;
-using Brivanix.Try.CircleAnimation;
-using Brivanix.Try.Common;
-using Brivanix.Try.Dialog;
-using Brivanix.Try.Services;
 using UnityEngine;
-using Brivanix.Try;
 using System.Collections;
-using Scenes.Mission;
-using Scenes.StoryMap;
 using System;
-using Monocore.Common;
 using System.Collections.Generic;
 
-using UVF.Entity;
 using LANNEZO.Core;
-using Brivanix.Monocore;
 
 /// <summary>
 /// Builds the install promotion pop-up: an image carousel with page dots, the app icon and name,

@@ -1,19 +1,7 @@
-using Brivanix.EventBus;
-using Brivanix.Net;
-using Brivanix.Navigation;
-using Brivanix.Scenes;
-using Brivanix.Try.Api;
-using Brivanix.Try.Common;
 using UnityEngine;
-using Brivanix.Try;
-using Scenes.Mission;
-using Scenes.StoryMap;
 using System;
-using Monocore.Common;
 
-using UVF.Entity;
 using LANNEZO.Core;
-using Brivanix.Monocore;
 
 /// <summary>
 /// Builds the detail pop-up for one campaign: detail image, titles, body text and an install

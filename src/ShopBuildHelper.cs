@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using LANNEZO.Core;
-using UVF.Util;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.Network;
 using System.Collections.Generic;
 
 public static class StillSaveHelper

@@ -1,6 +1,4 @@
 using LANNEZO.Core;
-using UVF.Controller;
-using UVF.DataModel;
 /// <summary>
 /// The whole-receive click overwrites this on every attempt, e.g. "12,15,20".
 /// </summary>

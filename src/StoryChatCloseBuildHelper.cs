@@ -1,6 +1,5 @@
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.VFSceneManager;
 
 /// <summary>
 /// ストーリーチャットトップ画面 : 「閉じる」ボタン生成クラス

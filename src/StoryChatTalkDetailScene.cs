@@ -1,12 +1,9 @@
-using DataTable;
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.DebugWindow;
 using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Story;
 
 
 public class StoryChatTalkDetailScene : AbstractVFScene

@@ -1,6 +1,4 @@
 using LANNEZO.Core;
-using UVF.Model;
-using UVF.Util;
 using LANNEZO.DebugWindow;
 using UnityEngine;
 

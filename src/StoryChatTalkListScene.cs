@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Model;
-using UVF.Util;
 using LANNEZO.DebugWindow;
 using UnityEngine;
 using System.Linq;

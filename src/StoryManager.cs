@@ -1,4 +1,3 @@
-using ApServer;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

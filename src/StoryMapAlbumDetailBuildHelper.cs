@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF.Util;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Shared "new" badge flags for the story map tabs. Each one is false until set.

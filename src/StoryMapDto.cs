@@ -1,5 +1,4 @@
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Pairs the shared badge flags with one tab's data. T is that tab's payload type.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// One event entry for the map. The thumbnail is kept as a plain file name.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// One chapter of a love episode. The three textures hold the normal, unreleased and cleared icons,

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Love-route episode entry built from raw master values. Textures are created in the constructor.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// One purchasable episode with its header, image and button textures. ChapterDtoList is not

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Episode type with its release state and the episodes under it.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.Utilities;
 
 /// <summary>
 /// Builds the chapter screen for the episode at SessionManager.StoryMap.LoveSummaryEpisodeIndex.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// Carries the same texture fields as StoryMapLoveEpisodeDto. It holds a single StoryDto where that

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MasterData;
 
 /// <summary>
 /// One story: its ids, its name, and the file name of each kind of script the story may use.

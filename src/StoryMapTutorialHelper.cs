@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LANNEZO.Core;
-using UVF;
 
 public static class StoryMapTutorialHelper
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using LANNEZO.Core;
-using UVF.Web;
 
 public class StoryPopupBuildHelper
 {

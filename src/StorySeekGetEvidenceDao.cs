@@ -2,7 +2,6 @@
 //  m_story_evidenceテーブルのDaoクラス
 //  UVF
 //
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.Sqlite;
 using System.Collections.Generic;

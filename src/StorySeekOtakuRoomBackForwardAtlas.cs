@@ -1,4 +1,3 @@
-using UVF.Cache;
 using LANNEZO.Core;
 
 /// <summary>

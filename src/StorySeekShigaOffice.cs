@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using StorySeek;
 using LANNEZO.Core;
 
 /// <summary>汐華オフィス</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utage;
 
 
 // 2022.11.27 : 探偵モードで使用するチュートリアルのヘルパー。

@@ -1,5 +1,3 @@
-using ApiData.StoryNovel;
-using UVF.Api.Story;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

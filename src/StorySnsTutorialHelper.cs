@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using LANNEZO.Core;
-using UVF.Gui;
-using LANNEZO.Core.Util;
-using UVF.Resource;
 
 /// <summary>
 /// Runs the social-feed tutorial as a chain of TutorialDto steps keyed by TutorialSns. Only one

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LANNEZO.Core;
-using LANNEZO.Core.VFSceneManager;
 
 /// <summary>
 ///チュートリアルヘルパー

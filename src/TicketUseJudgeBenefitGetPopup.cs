@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LANNEZO.Core;
-using LANNEZO.Core.Setting;
 
 public class TicketUseJudgeBenefitGetPopup : IBenefitGetPopup
 {

@@ -1,14 +1,8 @@
-using Extension;
-using Guide;
-using Pripara.Core;
-using Pripara.Core.Model;
-using Pripara.Core.Plugin;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UVF.Base;
 using LANNEZO.Core;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using VFW;
 
 /// <summary>
 /// VoteRankingシーンの画面遷移の引数

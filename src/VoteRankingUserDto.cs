@@ -1,5 +1,4 @@
 using LANNEZO.Core;
-using VFW;
 
 /// <summary>
 /// Rank表示部の各ユーザのDTO

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Extensions;
-using UVF;
 using LANNEZO.Core;
 using LANNEZO.WebView;
 

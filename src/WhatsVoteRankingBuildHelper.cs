@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LANNEZO.Core;
-using VFW;
 
 /// <summary>
 /// Builds the vote ranking explanation popup. Each Create call makes a separate popup with its own

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LANNEZO.Core;
-using Extensions;
 
 /// <summary>
 /// 拡大画像のヘルパです。
