@@ -1,3 +1,4 @@
+using LANNEZO.Core;
 
 /// <summary>
 /// One downloadable texture per rank, from S to C, each created once from its file name.

@@ -143,7 +143,7 @@ public static class AchievementTutorialHelper
         dto.TutorialNumber = Achievement.TD14Popup1_1;
         dto.NextTutorialNumber = Achievement.TD14Popup1_2;
 
-        TutorialMessage message = TutorialMessage.TD14Popup1_1;
+        var message = TutorialMessage.TD14Popup1_1;
         dto.Message = message;
 
         Action callback = () => {
@@ -161,7 +161,7 @@ public static class AchievementTutorialHelper
         dto.TutorialNumber = Achievement.TD14Popup1_2;
         dto.NextTutorialNumber = Achievement.TD14Arrow1;
 
-        TutorialMessage message = TutorialMessage.TD14Popup1_2;
+        var message = TutorialMessage.TD14Popup1_2;
         dto.Message = message;
 
         Action callback = () => {

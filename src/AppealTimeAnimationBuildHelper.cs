@@ -114,7 +114,7 @@ public class AppealTimeAnimationBuildHelper
 			VFSceneManager.SceneController.StartCoroutine(AnimationCoroutine(animation));
 		});
 		// Only Normal picks the normal prefab; any other QuestionType value gets the special one.
-		if (SessionManager.AppealTime.QuestionType == (int)AppealTimeHelper.JugdingType.Normal) {
+		if (SessionManager.AppealTime.QuestionType == (int)AppealTimeHelper.QuestionType.Normal) {
 			var prefab = new AppealTimeStartNormalPrefab ();
 			builder.Prefab = prefab;
 		} else{
@@ -180,9 +180,9 @@ public class AppealTimeAnimationBuildHelper
 		var builder = new VFPrefabBuilder(gameObject => 
 		{
 			SelectionAnimationController = gameObject.GetComponent<AppealTimeSelectAnimationController>();
-			SelectionAnimationController.BasePanelDepth = (int)PanelDepth.NormalDialog;
-			SelectionAnimationController.SelectButtonPanelDepth = (int)PanelDepth.DialogButton;
-			SelectionAnimationController.FooterPanelDepth = (int)PanelDepth.GlobalMenu;
+			SelectionAnimationController.BasePanelDepth = (int)PanelDepth.AppealTimeSelection;
+			SelectionAnimationController.SelectButtonPanelDepth = (int)PanelDepth.AppealTimeSelectButton;
+			SelectionAnimationController.FooterPanelDepth = (int)PanelDepth.AppealTimeSelectionFooter;
 
 			var controller = gameObject.GetComponentInChildren<VFAnimationController>();
 			// This assigns rather than adds, so it replaces any handler already on this
@@ -200,7 +200,7 @@ public class AppealTimeAnimationBuildHelper
 				VFSceneManager.SceneController.StartCoroutine (DestroySelectionBuildHelper ());
 			};
 		});
-		if(SessionManager.AppealTime.QuestionType == (int)AppealTimeHelper.JugdingType.Normal){
+		if(SessionManager.AppealTime.QuestionType == (int)AppealTimeHelper.QuestionType.Normal){
 			var prefab = new AppealTimeSelectNormalPrefab();
 			builder.Prefab = prefab;
 		}
@@ -255,8 +255,8 @@ public class AppealTimeAnimationBuildHelper
 		var builder = new VFPrefabBuilder (gameObject => 
 		{
 			ResultAnimationController = gameObject.GetComponent<AppealTimeResultAnimationController>();
-			ResultAnimationController.BasePanelDepth = (int)PanelDepth.FixedDialog;
-			ResultAnimationController.MaskPanelDepth = (int)PanelDepth.AppealTimeMask;
+			ResultAnimationController.BasePanelDepth = (int)PanelDepth.AppealTimeResultAnimation;
+			ResultAnimationController.MaskPanelDepth = (int)PanelDepth.AppealTimeResultMask;
 		});
 		// Only Good picks the good prefab; any other SuccessType value gets the excellent one.
 		if(SessionManager.AppealTime.SuccessType == (int)AppealTimeHelper.SuccessType.Good){

@@ -97,7 +97,7 @@ public static class BannerBuildHelper {
             PopupBuildHelper.CreateCommonYesNoPopup(CreateGotoAppliStorePopupLabelBuilderList(), PopUpAtlas.ButtonPopupYes, PopUpAtlas.ButtonPopupNO, () => {
                 // The store link opens only while a connection exists; with none, Yes does nothing
                 // more here.
-                if (ConnectionUtil.GetConnectionType() != ConnectionType.Off) {
+                if (ConnectionUtil.GetConnectionType() != NetworkReachability.NotReachable) {
                     VLinkPlugin.OpenStoreLink(url, "25", SiteSettings.ContentsId, UserPrefs.DlapUid);
                 }
             }, null, PopUpAtlas.CommonMaskBackground);

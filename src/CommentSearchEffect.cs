@@ -49,7 +49,7 @@ public class CommentSearchEffect : ISearchEffect
 
     public CommentSearchEffect() { }
 
-    public IList<CommentDto> CommentList { get { return _CommentList; } }
+    public IList<CommentDto> CommentList { get { return _CommentList; } set { _CommentList = value; } }
     public bool IsMaskDestroy { get { return false; } }
 
     public void Create(Action callback)

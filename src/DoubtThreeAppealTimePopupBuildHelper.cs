@@ -34,8 +34,8 @@ public static class DoubtThreeAppealTimePopupBuildHelper {
 		var subtitle = CreateSubtitleLabel(new VFPosition(0.0f, 30f), new VFMessage(Message.StaminaShortageBody.Message), 20, 300, 20);
 		var body = CreateBodyLabel(new VFPosition(0.0f, 4.0f), new VFMessage(string.Format(Message.NowCoin.Message, StringUtil.FormatNumber(SessionManager.UserStatus.CoinCount))), 40, 300, 18);
 		var coinButton = CreatePositiveButton(AppealTimeAtlas.StaminaRecoverButton, new VFPosition(0.0f, -49.0f), () => {
-			// The exchange status is set before the recovery request is sent.
-			SessionManager.AppealTime.ExchangeStatus = AppealTimeExchangeStatus.StaminaExchange;
+			// The exchange status is reset before the recovery request is sent.
+			SessionManager.AppealTime.ExchangeStatus = 0;
 			var trainingChoiceRaiseStaminaDao = new StaminaRecoverDao(result => {
 				if (result) {
 					DoubtThreeAppealTimeHelper.AfterStaminaRecoverProcess();

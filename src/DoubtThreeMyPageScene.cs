@@ -520,7 +520,7 @@ public class DoubtThreeMyPageScene : U.Core.AbstractVFScene
 			{
 				// The entry popup is shown on failure only while a network connection is
 				// reachable.
-				if (ConnectionUtil.GetConnectionType() != ConnectionType.NotReachable)
+				if (ConnectionUtil.GetConnectionType() != NetworkReachability.NotReachable)
 				{
 					var Popup = new EventEntryPopup();
 					Popup.Create();

@@ -326,16 +326,16 @@ public class DoubtThreeMypageDao :
             }
         }
         // The news popup is added only while it has not been shown this session and the
-        // registration step is past Step180_MyPage.
+        // registration step is past TUTORIAL_TA01.
         if (!SessionManager.MyPage.IsNewsPopupShowed
-            && SessionManager.UserStatus.RegStep > RegStep.Step180_MyPage) {
+            && SessionManager.UserStatus.RegStep > UStatusRegStep.TUTORIAL_TA01) {
             myPageDto
             .MyPagePopupList
             .Add(new NewsPopup());
         }
         // mission_clear_notice_flag was already copied into the session above, whatever the step.
-        // The DTO flag and the challenge-clear popup are set only past Step170_Event.
-        if (SessionManager.UserStatus.RegStep > RegStep.Step170_Event) {
+        // The DTO flag and the challenge-clear popup are set only past TUTORIAL_TA00.
+        if (SessionManager.UserStatus.RegStep > UStatusRegStep.TUTORIAL_TA00) {
             myPageDto.IsMissionClearNotice =
                 result.GetBool(JsonKey.mission_clear_notice_flag, false);
             if (myPageDto.IsMissionClearNotice) {

@@ -95,7 +95,7 @@ public static class DoubtThreeStoryMapDoubtEndBuildHelper
         builder.Sprite = PopUpAtlas.ButtonPopupClose;
         builder.LocalPosition = new LANNEZO.Core.VFPosition(5, -352, 0);
         builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
-        builder.SE = Common.ResourceSE.SE_02;
+        builder.SE = ResourceSE.SE_02;
         builder.OnClick += action;
         return builder;
     }
@@ -157,7 +157,7 @@ public static class DoubtThreeStoryMapDoubtEndBuildHelper
         builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
         builder.Children.Add(CreateRegularPriceLabelBuilder(regularPrice));
         builder.Children.Add(CreatePriceLabelBuilder(price));
-        builder.SE = Common.ResourceSE.SE_01;
+        builder.SE = ResourceSE.SE_01;
         // At click time the button's parent is the scroll view. A negative wheel delta scrolls the
         // list toward the set panel further down.
         builder.OnClick += () =>
@@ -222,7 +222,7 @@ public static class DoubtThreeStoryMapDoubtEndBuildHelper
         builder.Pressed = UnityEngine.Color.white;
         builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
         builder.Children.Add(CreateButtonLabelBuilder(dto.ButtonLabel, dto.IsAvailable));
-        builder.SE = Common.ResourceSE.SE_01;
+        builder.SE = ResourceSE.SE_01;
         builder.OnClick += () =>
         {
             string popupTitle = null;
@@ -309,7 +309,7 @@ public static class DoubtThreeStoryMapDoubtEndBuildHelper
         // Lets a drag that starts on the button still scroll the list.
         builder.AddSetting += (gameObject) => gameObject.AddComponent<UIDragScrollView>();
         builder.Children.Add(CreateEndSetLabelBuilder(dto.EndSetButtonLabel, dto.IsEndSetAvailable));
-        builder.SE = Common.ResourceSE.SE_01;
+        builder.SE = ResourceSE.SE_01;
         builder.OnClick += () =>
         {
             // Same strict check as single endings, against the discounted set price.
@@ -377,7 +377,7 @@ public static class DoubtThreeStoryMapDoubtEndBuildHelper
         builder.Pressed = UnityEngine.Color.white;
         builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
         builder.AddSetting += (gameObject) => gameObject.AddComponent<UIDragScrollView>();
-        builder.SE = Common.ResourceSE.SE_01;
+        builder.SE = ResourceSE.SE_01;
         builder.OnClick += () =>
         {
             StoryManager.SelectStoryStart(dto.BadEndStoryId);

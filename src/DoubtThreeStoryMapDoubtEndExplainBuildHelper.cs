@@ -69,7 +69,7 @@ public static class DoubtThreeStoryMapDoubtEndExplainBuildHelper
         builder.Sprite = StoryMapDoubtEndExplainAtlas.CloseButton;
         builder.LocalPosition = new VFPosition(5, -352, 0);
         builder.AddSetting += ButtonUtility.PressedScaleUpEffect;
-        builder.SE = Common.ResourceSE.SE_02;
+        builder.SE = ResourceSE.SE_02;
         builder.OnClick += action;
         return builder;
     }

@@ -88,7 +88,7 @@ public class DoubtTwoAppealTimeResultBuildHelper
         var builder = new LANNEZO.Core.VFGameObjectBuilder();
 
         builder.NameAndDepth = Depth.Background;
-        if (SessionManager.DoubtTwoAppealTime.SuccessType == DoubtTwoAppealTimeSuccessType.GOOD)
+        if (SessionManager.DoubtTwoAppealTime.SuccessType == (int)DoubtTwoAppealTimeHelper.SuccessType.Good)
         {
             builder.Texture = DoubtTwoAppealTimeTexture.ResultGoodBackground;
         } else
@@ -136,7 +136,7 @@ public class DoubtTwoAppealTimeResultBuildHelper
         var builder = new LANNEZO.Core.VFGameObjectBuilder();
         builder.NameAndDepth = Depth.RandomChara;
         builder.Texture = new DlTexture(SessionManager.DoubtTwoAppealTime.IconFileName);
-        if (SessionManager.DoubtTwoAppealTime.SuccessType == DoubtTwoAppealTimeSuccessType.GOOD)
+        if (SessionManager.DoubtTwoAppealTime.SuccessType == (int)DoubtTwoAppealTimeHelper.SuccessType.Good)
         {
             // Type 1 is the normal question; any other value uses the same position as the
             // non-GOOD result.
@@ -168,7 +168,7 @@ public class DoubtTwoAppealTimeResultBuildHelper
     {
         var builder = new LANNEZO.Core.VFGameObjectBuilder();
         builder.NameAndDepth = Depth.ResultObjects;
-        if (SessionManager.DoubtTwoAppealTime.SuccessType == DoubtTwoAppealTimeSuccessType.GOOD)
+        if (SessionManager.DoubtTwoAppealTime.SuccessType == (int)DoubtTwoAppealTimeHelper.SuccessType.Good)
         {
             builder.Texture = DoubtTwoAppealTimeTexture.ResultGoodIcon;
             if (CurrentQuestionType == 1)
@@ -714,7 +714,7 @@ public class DoubtTwoAppealTimeResultBuildHelper
         var builder = new LANNEZO.Core.VFGameObjectBuilder();
 
         builder.NameAndDepth = Depth.FeverBanner;
-        if (SessionManager.DoubtTwoAppealTime.SuccessType == DoubtTwoAppealTimeSuccessType.GOOD)
+        if (SessionManager.DoubtTwoAppealTime.SuccessType == (int)DoubtTwoAppealTimeHelper.SuccessType.Good)
         {
             builder.Texture = DoubtTwoAppealTimeTexture.FeverBannerAreaSuccess;
         }

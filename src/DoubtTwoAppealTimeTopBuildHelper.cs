@@ -183,7 +183,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
         // FeverEndDate is used directly as the label text, limited to one line.
         builder.Message = new VFMessage(SessionManager.DoubtTwoAppealTime.FeverEndDate);
         builder.Font = ResourceFont.MainFont;
-        builder.FontSize = ResourceFontSize.SIZE_16;
+        builder.FontSize = 16;
         builder.Height = 40;
         builder.Width = 250;
         builder.Alignment = NGUIText.Alignment.Left;
@@ -204,7 +204,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
         builder.NameAndDepth = Depth.Label;
         builder.Message = new VFMessage(SessionManager.DoubtTwoAppealTime.FeverText);
         builder.Font = ResourceFont.MainFont;
-        builder.FontSize = ResourceFontSize.SIZE_16;
+        builder.FontSize = 16;
         builder.Height = 80;
         builder.Width = 250;
         builder.Alignment = NGUIText.Alignment.Left;
@@ -535,7 +535,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
         builder.NameAndDepth = Depth.Label;
         builder.Message = new VFMessage(StringUtil.FormatNumber(currentMotedoScore));
         builder.Font = ResourceFont.MainFont;
-        builder.FontSize = ResourceFontSize.SIZE_25;
+        builder.FontSize = 25;
         builder.Height = 40;
         builder.Width = 150;
         builder.Alignment = NGUIText.Alignment.Center;
@@ -602,7 +602,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
         builder.NameAndDepth = Depth.Label;
         builder.Message = new VFMessage(StringUtil.FormatNumber(diffScore));
         builder.Font = ResourceFont.MainFont;
-        builder.FontSize = ResourceFontSize.SIZE_23;
+        builder.FontSize = 23;
         builder.Height = 40;
         builder.Width = 100;
         builder.Alignment = NGUIText.Alignment.Center;
@@ -738,7 +738,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
 
         builder.NameAndDepth = Depth.Label;
         builder.Font = ResourceFont.MainFont;
-        builder.FontSize = ResourceFontSize.SIZE_18;
+        builder.FontSize = 18;
         builder.Height = 30;
         builder.Width = 100;
         builder.Alignment = NGUIText.Alignment.Center;

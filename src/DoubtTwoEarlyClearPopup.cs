@@ -51,7 +51,7 @@ public class DoubtTwoEarlyClearPopup : IMyPagePopup
             NameAndDepth = Depth.Mask,
             Sprite = PopUpAtlas.CommonMaskBackground,
             SpriteType = UIBasicSprite.Type.Sliced,
-            LocalPosition = new VFPosition(Center, (UISpriteData)null, 0),
+            LocalPosition = new VFPosition(VFPositionType.Center, (UISpriteData)null, 0),
             Height = ScreenUtil.MaskHeight,
             Width = ScreenUtil.MaskWidth
         };

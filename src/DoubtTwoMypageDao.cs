@@ -470,7 +470,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
         }
 
         // ニュースのポップアップを上記までの順番でとんできた中で、一番最後(下に)配置する為の処理
-        if (!this.SessionManager.MyPage.IsNewsPopupShowed && (int)this.SessionManager.UserStatus.RegStep > 180)
+        if (!SessionManager.MyPage.IsNewsPopupShowed && (int)SessionManager.UserStatus.RegStep > 180)
         {
             // IsNewsPopupShowed is only read in this method, never set, so the news popup is added
             // on every response while the flag stays false. The popups built on the client go
@@ -481,7 +481,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
         }
 
         // チャレンジミッション達成通知
-        if ((int)this.SessionManager.UserStatus.RegStep > 170)
+        if ((int)SessionManager.UserStatus.RegStep > 170)
         {
             // The same flag was already copied to the session unconditionally above. The dto copy
             // and this popup need RegStep above 170, while the news popup needs above 180. So
@@ -681,7 +681,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
                 case (int)PopupType.Lead:
                     // GetResult cleared IsLeadPopupNeed before parsing, so after a response it is
                     // true only when that response carried a Lead popup.
-                    this.SessionManager.MyPage.IsLeadPopupNeed = true;
+                    SessionManager.MyPage.IsLeadPopupNeed = true;
                     LeadPopup dto2 = new LeadPopup();
                     return dto2;
 

@@ -431,7 +431,7 @@ public class DoubtTwoMyPageScene : AbstractVFScene {
       else {
         // The failure pop-up appears only when a network connection exists. Offline, nothing is
         // shown here.
-        if (ConnectionUtil.GetConnectionType() != ConnectionUtil.ConnectionType.NOT_REACHABLE) {
+        if (ConnectionUtil.GetConnectionType() != NetworkReachability.NotReachable) {
           var popup = new EventEntryPopup();
           popup.Create();
         }

@@ -68,11 +68,11 @@ public static class DoubtTwoStoryChatCloseBuildHelper {
         var isEnabled = false;
 
         // Outside search the button is always enabled. In search it needs RegStep at or past
-        // START_POINT_FINISH.
+        // TUTORIAL_TD16.
         if (!SessionManager.DoubtTwoStoryChatTalk.IsSearch) {
 
             isEnabled = true;
-        } else if (SessionManager.UserStatus.RegStep >= StoryRegistrationStep.START_POINT_FINISH) {
+        } else if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16) {
 
             isEnabled = true;
         } else {

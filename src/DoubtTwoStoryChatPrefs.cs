@@ -18,8 +18,8 @@ public class DoubtTwoStoryChatPrefs : AbstractVFPrefs
 
 	private static VFJsonDictionary TalkReadFlagDic
 	{
-		get { return Load<VFJsonDictionary>( StoryChatPrefsKey.TalkReadFlagDic, new VFJsonDictionary() ); }
-		set { Save<VFJsonDictionary>( StoryChatPrefsKey.TalkReadFlagDic, value ); }
+		get { return Load( StoryChatPrefsKey.TalkReadFlagDic, new VFJsonDictionary() ); }
+		set { Save( StoryChatPrefsKey.TalkReadFlagDic, value ); }
 	}
 
 	#region 会話済みフラグ

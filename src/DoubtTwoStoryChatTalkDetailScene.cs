@@ -524,7 +524,7 @@ public class DoubtTwoStoryChatTalkDetailScene : AbstractVFScene {
     private IVFGameObjectBuilder CreateCloseButtonBuilder() {
         var isEnabled = false;
         // Read once when the button is built, so later RegStep changes do not affect it.
-        if (SessionManager.UserStatus.RegStep >= VFRegStep.Step1_6_STEP2) {
+        if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16) {
             isEnabled = true;
         } else {
             isEnabled = false;

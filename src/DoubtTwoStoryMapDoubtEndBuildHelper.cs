@@ -290,7 +290,7 @@ public static class DoubtTwoStoryMapDoubtEndBuildHelper
                     SessionManager.UserStatus.CoinCount,
                     Message.StoryExchangeCompleteEpisode1,
                     0,
-                    ConMessageConvert.ConMessageToEpilogueExchangeComfirmPopupForDoubtMap,
+                    ShopPopupBuildHelper.ExchangeItemType_Epilogue_Storymap,
                     () => {CreateCompleteExchangeStoryPopUp(refresh);},
                     null
                 );                
@@ -376,7 +376,7 @@ public static class DoubtTwoStoryMapDoubtEndBuildHelper
                     SessionManager.UserStatus.CoinCount,
                     Message.StoryExchangeCompleteEpisode1,
                     0,
-                    ConMessageConvert.ConMessageToEpilogueSetExchangeComfirmPopupForDoubtMap,
+                    ShopPopupBuildHelper.ExchangeItemType_EndSet_StoryMap,
                     () => {CreateCompleteExchangeStoryPopUp(refresh);},
                     null
                 );

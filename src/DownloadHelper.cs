@@ -203,8 +203,8 @@ public static class DownloadHelper
         // steps.
         if (SessionManager.Download.IsInitDownload)
         {
-            if (SessionManager.UserStatus.RegStep == VF.Session.Response.Dto.UStatusRegStep.DOUBT_TWO_TOP ||
-            SessionManager.UserStatus.RegStep == VF.Session.Response.Dto.UStatusRegStep.DOUBT_TWO_DOWNLOAD )
+            if (SessionManager.UserStatus.RegStep == UStatusRegStep.DOUBT_TWO_TOP ||
+            SessionManager.UserStatus.RegStep == UStatusRegStep.DOUBT_TWO_DOWNLOAD )
             {
                 //DL済みに設定
                 DownloadPrefs.IsDoubtTwoDownload = true;

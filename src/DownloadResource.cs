@@ -7,7 +7,7 @@ using VF.Session;
 /// </summary>
 public class DownloadResource : VFResource
 {
-	public DownloadResource(string name, IVFLocalDirectory localDir, IVFServerDirectory serverDir, int version) : base(name, localDir, serverDir)
+	public DownloadResource(string fileName, IVFLocalDirectory directry, IVFServerDirectory src, int version = 0) : base(fileName, directry, src)
 	{
 		Version = version;
 	}

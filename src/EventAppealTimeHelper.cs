@@ -19,6 +19,7 @@ public class EventAppealTimeHelper
     {
         Normal = 1,
         Special = 2,
+        TreasureBox = 3,
     }
 
     public enum EventChoice
@@ -452,7 +453,7 @@ public class EventAppealTimeHelper
         switch (SessionManager.AppealTime.ExchangeStatus)
         {
             case (int)EventExchangeStatus.CoinShortage:
-                PopupBuildHelper.CreateCommonOKPopup(Message.CoinShortage, maskBackground: PopUpAtlas.CommonMaskBackground);
+                PopupBuildHelper.CreateCommonOKPopup(Message.CoinShortage, mask: PopUpAtlas.CommonMaskBackground);
                 break;
             case (int)EventExchangeStatus.Success:
                 // The recovery notification is cancelled only when stamina was actually restored.
@@ -460,7 +461,7 @@ public class EventAppealTimeHelper
                 EventAppealTimePopupBuildHelper.CreateEventStaminaRecoveredPopup();
                 break;
             case (int)EventExchangeStatus.Unnecessary:
-                PopupBuildHelper.CreateCommonOKPopup(Message.StaminaRecoverUnnecessary, maskBackground: PopUpAtlas.CommonMaskBackground);
+                PopupBuildHelper.CreateCommonOKPopup(Message.StaminaRecoverUnnecessary, mask: PopUpAtlas.CommonMaskBackground);
                 break;
             case (int)EventExchangeStatus.Failed:
             default:

@@ -153,7 +153,7 @@ public static class EventAppealTimePopupBuildHelper
       vfLabelBuilder.Message = message;
     vfLabelBuilder.Height = height;
     vfLabelBuilder.Width = width;
-    vfLabelBuilder.Font = (UnityEngine.Object) ResourceFont.MainFont;
+    vfLabelBuilder.Font = ResourceFont.MainFont;
     vfLabelBuilder.FontSize = fontSize;
     vfLabelBuilder.MaxLine = 2;
     vfLabelBuilder.Alignment = NGUIText.Alignment.Center;
@@ -172,7 +172,7 @@ public static class EventAppealTimePopupBuildHelper
       Message = message,
       Height = height,
       Width = width,
-      Font = (UnityEngine.Object) ResourceFont.MainFont,
+      Font = ResourceFont.MainFont,
       FontSize = fontSize,
       MaxLine = 1,
       Alignment = NGUIText.Alignment.Center,
@@ -191,7 +191,7 @@ public static class EventAppealTimePopupBuildHelper
       Message = message,
       Height = height,
       Width = width,
-      Font = (UnityEngine.Object) ResourceFont.MainFont,
+      Font = ResourceFont.MainFont,
       FontSize = fontSize,
       MaxLine = 2,
       Alignment = NGUIText.Alignment.Center,

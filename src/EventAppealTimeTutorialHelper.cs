@@ -80,7 +80,7 @@ public static class EventAppealTimeTutorialHelper
         Debug.Log("▪ SetCurrentTutorialNumber : " + CurrentTutorialNumber.ToString() + "  " + CurrentTutorialNumber.GetHashCode());
         // Each call starts its own coroutine, and nothing here cancels one still waiting out
         // WaitSec.
-        SceneController.StartCoroutine(GoNextStepTutorial());
+        VFSceneManager.SceneController.StartCoroutine(GoNextStepTutorial());
     }
 
     /**

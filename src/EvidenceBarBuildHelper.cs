@@ -238,9 +238,9 @@ public static class EvidenceBarBuildHelper
 			}
 		};
 
-		// The button responds only once RegStep is at least ID_PASS_INPUT.
+		// The button responds only once RegStep is at least TUTORIAL_TD16.
 		builder.IsEnabled += delegate() {
-			if (SessionManager.UserStatus.RegStep >= REG_STEP.ID_PASS_INPUT) {
+			if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16) {
 				return true;
 			}
 
@@ -310,7 +310,7 @@ public static class EvidenceBarBuildHelper
 		};
 
 		builder.IsEnabled += delegate() {
-			if (SessionManager.UserStatus.RegStep >= REG_STEP.ID_PASS_INPUT) {
+			if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16) {
 				return true;
 			}
 			

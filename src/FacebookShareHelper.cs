@@ -135,7 +135,7 @@ public class FacebookShareHelper
 		{
 			// エラー
 			Debug.Log( "Error Response:" + result.Error);
-			PopupBuildHelper.CreateCommonOKPopup(messageList:Message.FacebookShareFailed);
+			PopupBuildHelper.CreateCommonOKPopup(message:Message.FacebookShareFailed);
 		} 
 		else if (!string.IsNullOrEmpty (result.PostId)) 
 		{
@@ -163,7 +163,7 @@ public class FacebookShareHelper
 	    } 
 		else 
 		{
-			PopupBuildHelper.CreateCommonOKPopup(messageList:Message.FacebookShareFailed);
+			PopupBuildHelper.CreateCommonOKPopup(message:Message.FacebookShareFailed);
 	    }
 		// Logs out after every result, even before the conversion callback returns, so each share
 		// requires a fresh login.

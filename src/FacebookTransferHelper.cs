@@ -431,7 +431,7 @@ public class FacebookTransferHelper
 	{
 		if (OutputMessage)
         {
-			PopupBuildHelper.CreateCommonOKPopup(new List<IVFGameObjectBuilder>() { CompleteConfLabel(msg) }, next: next);
+			PopupBuildHelper.CreateCommonOKPopup(new List<IVFGameObjectBuilder>() { CompleteConfLabel(msg) }, callback: next);
 		}
 	}
 	/// <summary>
@@ -502,7 +502,7 @@ public class FacebookTransferHelper
 				ppbList.Add( CreateTransferCompLabel() );
 
 				PopupBuildHelper.CreateCommonOKPopup( ppbList,
-													  next: delegate ()
+													  callback: delegate ()
 					{
 						// The scene change waits until the player closes the popup.
 						Scene.Start.Move();

@@ -752,10 +752,10 @@ public static class FooterBuildHelper
                 null,
                 PopUpAtlas.CommonMaskBackground);
         };
-        // The button is disabled until the registration step reaches Completed, in addition to the
-        // enable flag. The negated less-than is the same as RegStep >= Completed.
+        // The button is disabled until the registration step reaches TUTORIAL_TA00, in addition to the
+        // enable flag. The negated less-than is the same as RegStep >= TUTORIAL_TA00.
         builder.IsEnabled += () =>
-            IsStoryMypageButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsStoryMypageButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }
@@ -1074,7 +1074,7 @@ public static class FooterBuildHelper
             {
                 case SeasonId.Event:
                     return IsEndInfoButtonEnabled
-                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.Completed
+                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TA00
                         && !SessionManager.Story.IsEventAllRouteClearStoryRead;
                 case SeasonId.DoubtTwo:
                     // Doubt Two and Three keep end info disabled through their prologue: with a
@@ -1095,12 +1095,12 @@ public static class FooterBuildHelper
                 case SeasonId.LovePart:
                 case SeasonId.Sequel:
                     return IsEndInfoButtonEnabled
-                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.Completed
+                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TA00
                         && !SessionManager.Story.IsEventAllRouteClearStoryRead;
                 default:
                     return IsEndInfoButtonEnabled
                         && SessionManager.Story.IsEndInfoEnabled
-                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.Completed
+                        && SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TA00
                         && !SessionManager.Story.IsEventAllRouteClearStoryRead;
             }
         };
@@ -1198,7 +1198,7 @@ public static class FooterBuildHelper
             }
         };
         builder.IsEnabled += () =>
-            IsMypageButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsMypageButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }
@@ -1247,7 +1247,7 @@ public static class FooterBuildHelper
             }
         };
         builder.IsEnabled += () =>
-            IsStoryMapButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsStoryMapButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }
@@ -1340,7 +1340,7 @@ public static class FooterBuildHelper
             }
         };
         builder.IsEnabled += () =>
-            IsAppealTimeButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsAppealTimeButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }
@@ -1386,7 +1386,7 @@ public static class FooterBuildHelper
             }
         };
         builder.IsEnabled += () =>
-            IsOtokoZukanButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsOtokoZukanButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }
@@ -1420,7 +1420,7 @@ public static class FooterBuildHelper
             Scene.HelpAndSetting.Move();
         };
         builder.IsEnabled += () =>
-            IsHelpButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.Completed);
+            IsHelpButtonEnabled && !(SessionManager.UserStatus.RegStep < UStatusRegStep.TUTORIAL_TA00);
 
         return builder;
     }

@@ -161,7 +161,7 @@ public class GetEventAppealInfoDao : AbstractVFHttpConnectDicDao<GetEventAppealI
 		}
 
 		//フィーバーアイテムレート
-		dto.ItemFeverRate = EventAppealTimeHelper.EventFeverRate.EventFeverNone;
+		dto.ItemFeverRate = default(EventAppealTimeHelper.EventFeverRate);
 		// Fever state is always set to none with 0 time left here.
 		dto.ItemFeverLeftTime = 0;
 

@@ -113,7 +113,7 @@ public class GetResultOfEventAppealDao : AbstractVFHttpConnectDicDao<GetResultOf
 			EventHurdleClearFlagFromWeb = result.GetBool(JsonKey.event_hurdle_clear_flag),
 			EventRankingFromWeb = result.GetInt(JsonKey.rank),
 			//フィーバーアイテムフラグ
-			ItemFeverRate = EventAppealTimeHelper.EventFeverRate.EventFeverNone,
+			ItemFeverRate = default(EventAppealTimeHelper.EventFeverRate),
 			ItemFeverLeftTime = 0,
 
 			IsDisplayEventRank = result.GetBool(JsonKey.rank_display_release_flag),

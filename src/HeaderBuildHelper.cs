@@ -506,7 +506,7 @@ public static class HeaderBuildHelper
                               {
                                   // Cycles the frames whose names start with this prefix, such as
                                   // button_header_shop_01, at two per second.
-                                  SpriteAnimation anime = gameObject.AddComponent<SpriteAnimation>();
+                                  UISpriteAnimation anime = gameObject.AddComponent<UISpriteAnimation>();
                                   anime.namePrefix = "button_header_shop_";
                                   anime.framesPerSecond = 2;
                                   ButtonUtility.PressedScaleUpEffect.Invoke(gameObject);
@@ -519,8 +519,8 @@ public static class HeaderBuildHelper
                                }
                                Scene.Shop.Move();
                            };
-        // Relies on UStatusRegStep ordering: the shop opens only from tutorial step TA50 onward.
-        builder.IsEnabled = () => IsShopButtonEnabled && SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TA50;
+        // Relies on UStatusRegStep ordering: the shop opens only from tutorial step TA00 onward.
+        builder.IsEnabled = () => IsShopButtonEnabled && SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TA00;
 
         return builder;
     }

@@ -355,7 +355,7 @@ public class JudgeForecastScene : AbstractVFScene {
 		};
 		explainButton.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		explainButton.OnClick += () => {
-			new WebViewBuilder(NativeWebViewType.GambleSite) {
+			new WebViewBuilder() {
 				Url = Dto.JudgeForecastInfoUrl
 			}.Create();
 		};

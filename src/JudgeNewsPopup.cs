@@ -9,7 +9,7 @@ public class JudgeNewsPopup : IMyPagePopup
         // ローカルストレージにpopup表示日を記録する
         JudgeMypagePrefs.NewsPopupDisplayDate = TimeUtil.GetUnixTime().ToString();
 
-        new WebViewBuilder(OverlayTiming.AfterLowerBannerNotDisplay)
+        new WebViewBuilder(2)
         {
             Url = WebCgi.JudgeNews.Url,
             ClosePopupAction = afterClosePopup,

@@ -108,7 +108,7 @@ public class MatchingScene : AbstractVFScene
 			SE = ResourceSE.SE_01,
 			AddSetting = ButtonUtility.PressedScaleUpEffect,
 			OnClick = () => {
-				new WebViewBuilder(WebViewSpecifiedType.Common) {
+				new WebViewBuilder() {
 					Url = WebCgi.FlickBannerToWeb.Url + "&tf=" + VFEncryptUtil.Encode(string.Format("judge_matching_info"))
 				}.Create();
 			},

@@ -612,7 +612,7 @@ public class MyPageScene : AbstractVFScene
             {
                 // On entry failure the popup is shown only when a connection exists. Offline,
                 // nothing is shown here.
-                if(ConnectionUtil.GetConnectionType() != ConnectionType.none)
+                if(ConnectionUtil.GetConnectionType() != NetworkReachability.NotReachable)
                 {
                     EventEntryPopup popup = new EventEntryPopup();
                     popup.Create(null);

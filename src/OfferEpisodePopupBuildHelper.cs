@@ -189,7 +189,7 @@ public static class OfferEpisodePopupBuildHelper
         {
             IsPopupPanelDestroy = true;
             // OfferTimingType is read here, before ResetSession clears the offer session below.
-            if (SessionManager.Offer.CurrentOfferDto.OfferTimingType == (int)OfferTimingType.Story)
+            if (SessionManager.Offer.CurrentOfferDto.OfferTimingType == (int)OfferAnimationBuildHelper.OfferTimingType.ReadEnd)
             {
                 StoryPopupBuildHelper.CreateAskFinishingStoryPopup();
             }
@@ -524,7 +524,7 @@ public static class OfferEpisodePopupBuildHelper
 				//購入への確認のポップアップ
                 SessionManager.Shop.EpisodeRateId = dto.EpisodeRateId;
 				message = Message.StoryExchangeCompleteEpisode2;
-				storyEpisodeNotation = (int)StoryEpisodeNotation.DotNotation;
+				storyEpisodeNotation = ShopPopupBuildHelper.ExchangeItemType_Episode_Shop;
 				// One less than LoveSummaryEpisodeIndex, so an index of 3 is passed as 2.
 				number = dto.LoveSummaryEpisodeIndex - 1;
 

@@ -237,7 +237,7 @@ public static class OfferItemPopupBuildHelper {
 			Sprite = OfferAtlas.ShopButton,
 			OnClick = () => {
 				IsPopupPanelDestroy = true;
-				new ShopBuildHelper ().CreateTicketShop (isBunnerLink: true);
+				new ShopBuildHelper ().CreateTicketShop (hasTabs: true);
 			}
 		};
 	}
@@ -371,7 +371,7 @@ public static class OfferItemPopupBuildHelper {
 						PopupBuildHelper.CreateCommonOKPopup (Message.PurchaseUserCancel, null, cancelCallback, PopUpAtlas.CommonMaskBackground);
 						break;
 					case 1005:
-						ShopPopupBuildHelper.CreatePurchaseInvalidPopup (cancelCallback: cancelCallback);
+						ShopPopupBuildHelper.CreatePurchaseInvalidPopup (callback: cancelCallback);
 						break;
 					case 1006:
 						PopupBuildHelper.CreateCommonOKPopup (Message.PurchaseTicketPaymentNotAllowed, null, cancelCallback, PopUpAtlas.CommonMaskBackground);

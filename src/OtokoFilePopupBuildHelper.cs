@@ -38,7 +38,7 @@ public static class OtokoFilePopupBuildHelper
         VoiceMask = 24,
     }
 
-    public static void Create(OtokoFileDto dto, Action closeAction)
+    public static void Create(OtokoFileDto dto, Action closeAction = null)
     {
         if (dto == null)
             return;

@@ -53,14 +53,14 @@ public static class PopupBuildHelper
 		builder.Create ();
 	}
 
-	public static void CreateCommonOKPopup(IVFMessage message, IVFSprite spriteOK,  Action callback = null, IVFSprite mask = null)
+	public static void CreateCommonOKPopup(IVFMessage message, IVFSprite spriteOK = null,  Action callback = null, IVFSprite mask = null)
 	{
 		var builderList = new List<IVFGameObjectBuilder>();
 		builderList.Add(CreateCommonLabel(new VFPosition(0, 50, 0), message, null, 18));
 		CreateCommonOKPopup (builderList, spriteOK, callback, mask);
 	}
 
-	public static void CreateCommonOKPopup(IList<IVFGameObjectBuilder> builderList, IVFSprite spriteOK, Action callback = null, IVFSprite mask = null)
+	public static void CreateCommonOKPopup(IList<IVFGameObjectBuilder> builderList, IVFSprite spriteOK = null, Action callback = null, IVFSprite mask = null)
 	{
 		var okButton = CreateCommonOKButton(new VFPosition (0, -9, 0), null, callback, spriteOK, 130, 52);
 		var knightBuilder = CreateCharmKnigtLeftBuilder (new VFPosition (-146.5f, 140f, 0));

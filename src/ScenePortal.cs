@@ -177,7 +177,7 @@ public static class ScenePortal
                     () =>　null, 
                     () => {
                         var popup = new MyPageZukanLevelUpPopup() { BackgroundTexture = MyPageTexture.ZukanLevelUpPopupBGSpecal, CurrentLevel = 3, PreviousLevel = 2 };
-                        popup.Create();
+                        popup.Create(null);
 						// Removes the debug window by its hierarchy path so it does not cover the
 						// popup.
 						UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("DebugWindow/VFDebugButton/DebugWindow"));

@@ -1,4 +1,5 @@
 using LANNEZO.Core;
+using VF.Session.Download;
 
 /// <summary>
 /// セッション内に保持する情報を管理する

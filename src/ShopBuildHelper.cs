@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using IDataDao = LANNEZO.Core.IVFAsyncTask;
 using System.Collections;
 using LANNEZO.Core;
 using UnityEngine;
@@ -968,7 +969,7 @@ public class ShopBuildHelper
 	/// CreateCoinShop
 	/// </summary>
 	/// <param name="hasTabs">タブを追加するか(ストーリー購入遷移時：false,その他：true)</param>
-	public void CreateCoinShop(bool hasTabs)
+	public void CreateCoinShop(bool hasTabs = true)
 	{
 		HasTabs = hasTabs;
 

@@ -380,7 +380,7 @@ public class StartScene : AbstractVFScene
 
     /// <summary>
     /// Season one flow. A first launch goes to the init download scene. This flow also adds a check
-    /// placed before the timestamp comparison: a player past DoubtFirstClear4 without the season
+    /// placed before the timestamp comparison: a player past DOUBT_ONE_CLEAR without the season
     /// two download gets the second download even when up to date.
     /// </summary>
     void DoubtOneMoveScene()
@@ -395,7 +395,7 @@ public class StartScene : AbstractVFScene
             },
             PopUpAtlas.CommonMaskBackground);
         }
-        else if((int)SessionManager.UserStatus.RegStep > (int)RegStep.DoubtFirstClear4 
+        else if((int)SessionManager.UserStatus.RegStep > (int)UStatusRegStep.DOUBT_ONE_CLEAR 
             && !DownloadPrefs.IsDoubtTwoDownload)
         {
             SessionManager.Download.IsInitDownload = true;
@@ -424,9 +424,9 @@ public class StartScene : AbstractVFScene
             return Scene.Name.DoubtTwoMypage.ToString ();
         } else if (SessionManager.Story.SeasonId == SeasonId.DoubtThree) {
             return Scene.Name.DoubtThreeMypage.ToString ();
-        } else if ((int)SessionManager.UserStatus.RegStep < (int)RegStep.SetName) {
+        } else if ((int)SessionManager.UserStatus.RegStep < (int)UStatusRegStep.NameRegistered) {
             return Scene.Name.NameSetting.ToString ();
-        } else if ((int)SessionManager.UserStatus.RegStep < (int)RegStep.DoubtStart) {
+        } else if ((int)SessionManager.UserStatus.RegStep < (int)UStatusRegStep.TUTORIAL_TD00) {
             return Scene.Name.StartStory.ToString ();
         } else {
             return Scene.Name.MyPage.ToString ();

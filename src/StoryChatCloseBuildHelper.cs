@@ -26,7 +26,7 @@ public static class StoryChatCloseBuildHelper
             SessionManager.StoryChatTalk.IsInit = true;
         }
 
-        return new VFPanelBuilder(controller: null)
+        return new VFPanelBuilder(null)
         {
             NameAndDepth = PanelDepth.StoryChatFooter,
             Children = { CreateBackgroundBuilder() }
@@ -75,14 +75,14 @@ public static class StoryChatCloseBuildHelper
         var isEnabled = false;
 
         // The button is disabled only when coming from chat home while RegStep is below
-        // STORY_START. The result is captured once here, so a later RegStep change takes effect
+        // TUTORIAL_TD16. The result is captured once here, so a later RegStep change takes effect
         // only on a rebuild.
         if (!SessionManager.StoryChatTalk.IsSearch)
         {
             // ストーリーからの遷移の場合は有効
             isEnabled = true;
         }
-        else if (SessionManager.UserStatus.RegStep >= UStatusRegStep.STORY_START)
+        else if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16)
         {
             // チュートリアル終了後はボタン有効
             isEnabled = true;

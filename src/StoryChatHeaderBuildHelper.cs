@@ -16,9 +16,9 @@ public static class StoryChatHeaderBuildHelper
     /// </summary>
     /// <param name="headerTitle">ヘッダータイトル</param>
     /// <param name="headerOptionList">ヘッター領域のボタン一覧</param>
-    public static IVFPanelBuilder CreateHeaderPanel(IVFMessage headerTitle, System.Collections.Generic.IList<IVFGameObjectBuilder> headerOptionList)
+    public static IVFPanelBuilder CreateHeaderPanel(IVFMessage headerTitle, System.Collections.Generic.IList<IVFGameObjectBuilder> headerOptionList = null)
     {
-        return new VFPanelBuilder(controller: null)
+        return new VFPanelBuilder(null)
         {
             NameAndDepth = PanelDepth.Control,
             Children = { CreateHeaderBarBuilder(headerOptionList, headerTitle) }
@@ -34,7 +34,7 @@ public static class StoryChatHeaderBuildHelper
     {
         // HeaderHeight / 2 is integer division: 53 / 2 = 26. The bar's centre therefore sits 26
         // units below BodyAreaTop.
-        var headerBarBuilder = new VFGameObjectBuilder(controller: null)
+        var headerBarBuilder = new VFGameObjectBuilder(null)
         {
             NameAndDepth = StoryChatDepth.HeaderBar,
             Sprite = StoryChatAtlas.Header,
@@ -66,7 +66,7 @@ public static class StoryChatHeaderBuildHelper
     {
         // The label spans the same BaseWidth as the bar, so Center alignment centres the title on
         // the header. Bold tags are added to the given message.
-        return new VFLabelBuilder(controller: null)
+        return new VFLabelBuilder(null)
         {
             NameAndDepth = StoryChatDepth.HeaderLabel,
             Message = StringUtil.AddBoldTags(headerTitle),

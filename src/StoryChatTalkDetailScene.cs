@@ -579,9 +579,9 @@ public class StoryChatTalkDetailScene : AbstractVFScene
     private IVFGameObjectBuilder CreateCloseButtonBuilder()
     {
         var isEnabled = false;
-        // The close button works only once registration has reached tutorial_intro, and it is
+        // The close button works only once registration has reached TUTORIAL_TD16, and it is
         // disabled while the input form is hidden.
-        if (SessionManager.UserStatus.RegStep >= RegSteps.tutorial_intro)
+        if (SessionManager.UserStatus.RegStep >= UStatusRegStep.TUTORIAL_TD16)
         {
             isEnabled = true;
         }
@@ -784,7 +784,7 @@ public class StoryChatTalkDetailScene : AbstractVFScene
 
         if (currentPost.Friend == null)
         {
-            IVFPanelBuilder panelBuilder;
+            IVFGameObjectBuilder panelBuilder;
             if (currentPost.Thumbnail != null)
             {
                 var zoom = new ZoomImageDto();
@@ -849,7 +849,7 @@ public class StoryChatTalkDetailScene : AbstractVFScene
         }
         else
         {
-            IVFPanelBuilder panelBuilder;
+            IVFGameObjectBuilder panelBuilder;
             if (currentPost.Thumbnail != null)
             {
                 var zoom = new ZoomImageDto();

@@ -565,7 +565,7 @@ public class StoryManager : AbstractVFPermanent
         // Forwarding is stopped before the movie and is not resumed here.
         CheckFastOrAutoForwardAndStop();
         StoryScene.IsMaskCreated = true;
-        MovieUtil.StartMovie(movieFileName, callback);
+        MovieHelper.CreateMovieForDownload(movieFileName, false, isSkip => callback());
     }
 
     /// <summary>

@@ -335,14 +335,14 @@ public static class StoryMapDoubtEndBuildHelper
                 // The coin count is read at click time. On completion, the complete popup receives
                 // refresh, which closes and rebuilds this list.
                 ShopPopupBuildHelper.CreateStoryEpisodeExchangeComfirmPopup(
-                    episodeName: episodeName,
-                    price: dto.Price,
-                    currentCoinCount: SessionManager.UserStatus.CoinCount,
-                    message: Message.StoryExchangeCompleteEpisode1,
-                    type: 0,
-                    flag: 4,  // 心当たり
-                    callback: () => CreateCompleteExchangeStoryPopUp(refresh),
-                    closeCallback: null
+                    exchangeStoryName: episodeName,
+                    requireCoin: dto.Price,
+                    nowCoin: SessionManager.UserStatus.CoinCount,
+                    guidanceChapter: Message.StoryExchangeCompleteEpisode1,
+                    loveSummaryEpisodeIndex: 0,
+                    itemType: 4,  // 心当たり
+                    successCallback: () => CreateCompleteExchangeStoryPopUp(refresh),
+                    callbackNo: null
                 );
             }
         };
@@ -437,14 +437,14 @@ public static class StoryMapDoubtEndBuildHelper
             // The set's rate id is kept in SessionManager.StoryMap, not in SessionManager.Shop as
             // for single ends.
             ShopPopupBuildHelper.CreateStoryEpisodeExchangeComfirmPopup(
-                episodeName: dto.EndSetName,
-                price: dto.EndSetPrice,
-                currentCoinCount: SessionManager.UserStatus.CoinCount,
-                message: Message.StoryExchangeCompleteEpisode1,
-                type: 0,
-                flag: 6,  // 沼ってDXを買って全部見る！
-                callback: () => CreateCompleteExchangeStoryPopUp(refresh),
-                closeCallback: null
+                exchangeStoryName: dto.EndSetName,
+                requireCoin: dto.EndSetPrice,
+                nowCoin: SessionManager.UserStatus.CoinCount,
+                guidanceChapter: Message.StoryExchangeCompleteEpisode1,
+                loveSummaryEpisodeIndex: 0,
+                itemType: 6,  // 沼ってDXを買って全部見る！
+                successCallback: () => CreateCompleteExchangeStoryPopUp(refresh),
+                callbackNo: null
             );
             return;
         };
@@ -543,10 +543,10 @@ public static class StoryMapDoubtEndBuildHelper
         // The message shows the required price and the current coin count, both passed through
         // FormatNumber. Its button opens the coin shop.
         ShopPopupBuildHelper.CreateAlertPopup(
-            priceType: Message.CoinShortage,
-            message: new VFMessage(string.Format(Message.RequireAndNowCoin.Message, StringUtil.FormatNumber(price), StringUtil.FormatNumber(SessionManager.UserStatus.CoinCount))),
-            picture: ShopAtlas.PopupButtonGoCoinShop,
-            callback: () =>
+            title: Message.CoinShortage,
+            body: new VFMessage(string.Format(Message.RequireAndNowCoin.Message, StringUtil.FormatNumber(price), StringUtil.FormatNumber(SessionManager.UserStatus.CoinCount))),
+            spriteYes: ShopAtlas.PopupButtonGoCoinShop,
+            callbackYes: () =>
             {
                 var helper = new ShopBuildHelper();
                 helper.CreateCoinShop(true);

@@ -697,7 +697,7 @@ public static class StoryMapDoubtPartBuildHelper
 
                     // 移動量を、最後の10回の移動量の平均で算出.
                     var inertia = 0f;
-                    foreach (var move in inertiaList) { inertia += move; }
+                    foreach (var inertiaMove in inertiaList) { inertia += inertiaMove; }
                     var inertiaAverage = inertia / inertiaList.Count;
 
                     // 慣性移動が機能するように減算.

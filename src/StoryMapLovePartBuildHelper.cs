@@ -98,7 +98,7 @@ public static class StoryMapLovePartBuildHelper
 		{
 			StoryMapTutorialHelper.Create();
 			StoryMapTutorialHelper.SetTutorialNumber(StoryMapTutorialHelper.TutorialMap.TL00WaitWhatsLovePopup);
-			IVFTexture tex = new DlTexture("object_storymap_lovepart_recommend.png");
+			DlTexture tex = new DlTexture("object_storymap_lovepart_recommend.png");
 			StoryMapLovePartCharDetailBuildHelper.Create(tex);
 		}
 		return vFGameObjectBuilder;
@@ -117,7 +117,7 @@ public static class StoryMapLovePartBuildHelper
 		};
 		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
 		{
-			IVFTexture tex = new DlTexture("object_storymap_lovepart_recommend.png");
+			DlTexture tex = new DlTexture("object_storymap_lovepart_recommend.png");
 			StoryMapLovePartCharDetailBuildHelper.Create(tex);
 		});
 		return vFButtonBuilder;

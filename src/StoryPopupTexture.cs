@@ -10,5 +10,5 @@ public class StoryPopupTexture
     /// インセンティブへのリンク
     /// </summary>
     public static readonly IVFTexture LinkToIncentive = new DlTexture(
-        fileName: "button_popup_ticket_shortage_link_incentive.png");
+        name: "button_popup_ticket_shortage_link_incentive.png");
 }

@@ -138,7 +138,7 @@ public static class StorySeekItemBuildHelper
                             {
                                 Text = Message.NoticeGetEvidence
                             };
-                            effect.Create();
+                            effect.Create(null);
                         }
                     };
 

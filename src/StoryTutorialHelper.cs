@@ -138,7 +138,7 @@ public static class StoryTutorialHelper
         UnityEngine.Debug.Log("▪ SetCurrentTutorialNumber : " + CurrentTutorialNumber + "  " + CurrentTutorialNumber.GetHashCode());
 
         // The coroutine reads CurrentTutorialNumber itself, so the number must be set first.
-        SceneController.StartCoroutine(GoNextStepTutorial());
+        VFSceneManager.SceneController.StartCoroutine(GoNextStepTutorial());
     }
 
     /// <summary>

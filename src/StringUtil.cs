@@ -4,17 +4,17 @@ using LANNEZO.Core;
 
 public static class StringUtil {
 	// Public Methods
-	public static string FormatNumber (int number) {
+	public static string FormatNumber (this int number) {
 		// Uses the current culture's group separator. For example, 1234567 gives "1,234,567" and
 		// -1234 gives "-1,234".
 		return string.Format ("{0:#,##0}", number);
 	}
 
-	public static IVFMessage GetFormatNumberMessage (int number) {
+	public static IVFMessage GetFormatNumberMessage (this int number) {
 		return new VFMessage (FormatNumber (number));
 	}
 
-	public static Color HexToColor (string hex, Color? defaultColor = null) {
+	public static Color HexToColor (this string hex, Color? defaultColor = null) {
 		var Max255 = 255;
 
 		// Only "#RRGGBB" is accepted; anything else gives defaultColor or black. A null hex
@@ -38,12 +38,12 @@ public static class StringUtil {
 		return text;
 	}
 
-	public static string AddBoldTags (string text) {
+	public static string AddBoldTags (this string text) {
 		// Only the opening marker is prepended.
 		return "[b]" + text;
 	}
 
-	public static IVFMessage AddBoldTags (IVFMessage text) {
+	public static IVFMessage AddBoldTags (this IVFMessage text) {
 		return new VFMessage (AddBoldTags (text.Message));
 	}
 
@@ -51,7 +51,11 @@ public static class StringUtil {
 		return AddBoldTags (FormatNumber (number));
 	}
 
-	public static IVFMessage GetBoldAndFormatNumberMessage (int number) {
+	public static IVFMessage GetBoldAndFormatNumberMessage (this int number) {
 		return new VFMessage (AddBoldAndFormatNumber (number));
+	}
+
+	public static string ToBinaryString (this bool value) {
+		return VFStringUtil.ToBinaryString (value);
 	}
 }

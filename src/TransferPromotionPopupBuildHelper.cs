@@ -108,7 +108,7 @@ public static class TransferPromotionPopupBuildHelper
         {
             NameAndDepth = Depth.Mask,
             Sprite = PopUpAtlas.CommonMaskBackground,
-            SpriteType = UnityEngine.UIBasicSprite.Type.Sliced,
+            SpriteType = UIBasicSprite.Type.Sliced,
             LocalPosition = new VFPosition(VFPositionType.Center),
             Height = ScreenUtil.MaskHeight,
             Width = ScreenUtil.MaskWidth,

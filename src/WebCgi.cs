@@ -1200,9 +1200,9 @@ public static class WebCgi
                 // path and every other environment gets the production path.
                 if (VFSettingManager.Config.Environment == VFEnvironment.Test)
                 {
-                    return new VFServerDirectory("https://adv.game-site.example/lead_test/ggl");
+                    return new VFServerDirectory(ApServer.WebRoot, "lead_test/ggl");
                 }
-                return new VFServerDirectory("https://adv.game-site.example/lead/ggl");
+                return new VFServerDirectory(ApServer.WebRoot, "lead/ggl");
             }
         }
         /// <summary>

@@ -140,7 +140,7 @@ public class MyPageZukanLevelUpPopup : IMyPagePopup
             // The level-up animation starts 0.2 seconds after the rotate animation ends.
             VFSceneManager.SceneController.StartCoroutine(this.PlayLevelUpAnimation());
         };
-        parent.AddAnimation(new PopupRotateAnimation());
+        VFBuildHelper.AddAnimation(parent, new PopupRotateAnimation());
 
         self.transform.localPosition = Vector3.zero;
     }

@@ -6,7 +6,7 @@ namespace LANNEZO.Core {
 	/// PublishProgress blocks until ProgressUpdate has run, so ProgressUpdate must be invoked from
 	/// a thread other than Background's.
 	/// </summary>
-	public abstract class AbstractVFAsyncTask : IVFAsyncTask {
+	public abstract class AbstractVFAsyncTask : IVFAsyncTask, IVFDao {
 		// Private Fields
 		private bool _FinishFlag = false;
 		private bool _IsProgressUpdate = false;

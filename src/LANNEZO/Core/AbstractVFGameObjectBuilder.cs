@@ -43,7 +43,7 @@ namespace LANNEZO.Core
 
         public IVFResourceAnimation Animation { get; set; }
 
-        public List<IVFGameObjectBuilder> Children { get { return _Children; } }
+        public List<IVFGameObjectBuilder> Children { get { return _Children; } set { _Children = value; } }
         private List<IVFGameObjectBuilder> _Children = new List<IVFGameObjectBuilder>();
 
         public Action<GameObject> AddSetting { get; set; }

@@ -1,5 +1,5 @@
 namespace LANNEZO.Core {
-    public abstract class AbstractVFLocalDirectory : AbstractVFDirectory<IVFLocalDirectory> {
+    public abstract class AbstractVFLocalDirectory : AbstractVFDirectory<IVFLocalDirectory>, IVFLocalDirectory {
         protected AbstractVFLocalDirectory() {
         }
 

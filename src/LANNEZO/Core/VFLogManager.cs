@@ -17,7 +17,7 @@ namespace LANNEZO.Core
         }
         private static IList<VFLogRecord> LogList { get { return GetInstance<VFLogManager>()._LogList; } }
 
-        private VFLogManager() : base(false) { }
+        private VFLogManager() { }
 
         private int? _LogPerFrame = null;
         private IList<VFLogRecord> _LogList = new List<VFLogRecord>();

@@ -8,6 +8,8 @@ namespace LANNEZO.Core
     /// </summary>
     public class VFPosition
     {
+        public VFPosition() { }
+
         public VFPosition(float x, float y, float z = 0)
         {
             this.X = x;

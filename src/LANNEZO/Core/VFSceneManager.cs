@@ -13,7 +13,7 @@ namespace LANNEZO.Core
 	/// </summary>
 	public class VFSceneManager : AbstractVFPermanent
 	{
-		public VFSceneManager() : base(false) { }
+		public VFSceneManager() { }
 
 		public static VFSceneController SceneController
 		{

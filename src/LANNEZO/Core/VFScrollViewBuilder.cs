@@ -6,7 +6,7 @@ namespace LANNEZO.Core
 	/// <summary>
 	/// ScrollView Builder
 	/// </summary>
-	public class VFScrollViewBuilder : AbstractVFGameObjectBuilder
+	public class VFScrollViewBuilder : AbstractVFGameObjectBuilder, IVFPanelBuilder
 	{
 		/// <summary>
 		/// コンストラクタ

@@ -7,7 +7,7 @@ namespace LANNEZO.Core
 	/// </summary>
 	public class VFSettingManager : AbstractVFPermanent
 	{
-		public VFSettingManager() : base(false) { }
+		public VFSettingManager() { }
 
 		public static IVFSiteConfig Config
 		{

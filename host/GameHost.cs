@@ -1,0 +1,225 @@
+// The host example: does the Unity player's part for the game and no more. It loads the Startup
+// scene, gives each later scene and each prefab what its file would hold, runs frames and takes
+// typed commands (tap TEXT, type NAME TEXT, dump, wait SECONDS, back, quit).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using LANNEZO.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+	public class GameHost
+	{
+		public const float FrameTime = 1f / 30f;
+
+		/// <summary>Game seconds that tap and type wait for their object to appear.</summary>
+		public float FindTimeout = 20f;
+
+		public TextWriter Output = Console.Out;
+
+		/// <summary>Loads the Startup scene: one GameObject with the game's startup controller,
+		/// and the objects that native code sends messages to.</summary>
+		public void Start()
+		{
+			EngineLoop.Reset();
+			SceneManager.SceneBuilder = BuildScene;
+			Resources.PrefabBuilder = Prefabs.Fill;
+			new GameObject("Startup").AddComponent<DoubtStartupController>();
+			new GameObject("TransferObject").AddComponent<TransferObject>();
+			new GameObject("ThreeDTouchObject").AddComponent<ThreeDTouchObject>();
+		}
+
+		/// <summary>What a scene file holds: the scene controller, and for the story the scenario
+		/// engine's objects.</summary>
+		private static void BuildScene(string sceneName)
+		{
+			var root = new GameObject("SceneController");
+			root.AddComponent<VFSceneController>();
+			if (sceneName == "Story")
+			{
+				ScriptEngine.EngineStandIn.BuildScene(new GameObject("ScriptEngine"));
+			}
+		}
+
+		/// <summary>Runs frames for the given game seconds, letting real HTTP answers arrive.</summary>
+		public void Wait(float seconds)
+		{
+			for (float t = 0; t < seconds; t += FrameTime)
+			{
+				Frame();
+			}
+		}
+
+		private static void Frame()
+		{
+			EngineLoop.Frame(FrameTime);
+			Thread.Sleep(1);
+		}
+
+		/// <summary>Runs one command line; returns false on quit.</summary>
+		public bool Execute(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				return true;
+			}
+			int space = line.IndexOf(' ');
+			string verb = space < 0 ? line : line.Substring(0, space);
+			string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+			switch (verb)
+			{
+				case "quit":
+					return false;
+				case "wait":
+					Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+					break;
+				case "dump":
+					Output.Write(Dump());
+					break;
+				case "back":
+					EngineLoop.PressKey(KeyCode.Escape);
+					Wait(FrameTime * 2);
+					break;
+				case "tap":
+					Tap(rest);
+					break;
+				case "type":
+					int split = rest.IndexOf(' ');
+					TypeText(split < 0 ? rest : rest.Substring(0, split), split < 0 ? "" : rest.Substring(split + 1));
+					break;
+				default:
+					Output.WriteLine("unknown command: " + verb);
+					break;
+			}
+			return true;
+		}
+
+		/// <summary>Sends OnClick to the active clickable object whose label text or name matches,
+		/// waiting for it to appear.</summary>
+		public bool Tap(string text)
+		{
+			GameObject target = WaitFor(() => FindClickable(text));
+			if (target == null)
+			{
+				Output.WriteLine("tap: nothing clickable matches \"" + text + "\"");
+				return false;
+			}
+			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Wait(FrameTime * 2);
+			return true;
+		}
+
+		/// <summary>Sets the value of the UIInput on the named object and fires its change and
+		/// submit delegates.</summary>
+		public bool TypeText(string name, string text)
+		{
+			GameObject target = WaitFor(() => Active().FirstOrDefault(o => o.name == name && o.GetComponent<UIInput>() != null)
+				?? Active().FirstOrDefault(o => o.name == name && o.GetComponentInChildren<UIInput>() != null));
+			UIInput input = target == null ? null : target.GetComponentInChildren<UIInput>();
+			if (input == null)
+			{
+				Output.WriteLine("type: no input named \"" + name + "\"");
+				return false;
+			}
+			input.value = text;
+			input.Submit();
+			Wait(FrameTime * 2);
+			return true;
+		}
+
+		private GameObject WaitFor(Func<GameObject> find)
+		{
+			for (float t = 0; t <= FindTimeout; t += FrameTime)
+			{
+				GameObject found = find();
+				if (found != null)
+				{
+					return found;
+				}
+				Frame();
+			}
+			return null;
+		}
+
+		private static IEnumerable<GameObject> Active()
+		{
+			return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.activeInHierarchy);
+		}
+
+		private static bool IsClickable(GameObject o)
+		{
+			var button = o.GetComponent<UIButton>();
+			if (button != null)
+			{
+				return button.enabled && button.isEnabled;
+			}
+			return o.GetComponents<MonoBehaviour>().Any(c => c != null && c.enabled
+				&& c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null);
+		}
+
+		private static GameObject FindClickable(string text)
+		{
+			var clickable = Active().Where(IsClickable).ToList();
+			return clickable.FirstOrDefault(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text) == text))
+				?? clickable.FirstOrDefault(o => o.name == text)
+				?? clickable.FirstOrDefault(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text).Contains(text)));
+		}
+
+		/// <summary>A label's text without NGUI markup.</summary>
+		public static string Plain(string text)
+		{
+			return text == null ? "" : Regex.Replace(text, @"\[(?:[0-9A-Fa-f]{6}|[0-9A-Fa-f]{8}|-|/?[bius]|/?sub|/?sup|/?url[^\]]*)\]", "");
+		}
+
+		/// <summary>The active tree: names, label texts, sprite and texture names.</summary>
+		public string Dump()
+		{
+			var text = new StringBuilder();
+			foreach (var root in Active().Where(o => o.transform.parent == null).OrderBy(o => o.name))
+			{
+				Dump(root, 0, text);
+			}
+			return text.ToString();
+		}
+
+		private static void Dump(GameObject o, int depth, StringBuilder text)
+		{
+			if (!o.activeInHierarchy)
+			{
+				return;
+			}
+			text.Append(' ', depth * 2).Append(o.name);
+			var label = o.GetComponent<UILabel>();
+			if (label != null)
+			{
+				text.Append(" \"").Append(Plain(label.text).Replace("\n", "\\n")).Append('"');
+			}
+			var sprite = o.GetComponent<UISprite>();
+			if (sprite != null)
+			{
+				text.Append(" sprite=").Append(sprite.spriteName);
+			}
+			var texture = o.GetComponent<UITexture>();
+			if (texture != null && texture.mainTexture != null)
+			{
+				text.Append(" texture=").Append(texture.mainTexture.name);
+			}
+			if (IsClickable(o))
+			{
+				text.Append(" [tap]");
+			}
+			text.Append('\n');
+			for (int i = 0; i < o.transform.childCount; i++)
+			{
+				Dump(o.transform.GetChild(i).gameObject, depth + 1, text);
+			}
+		}
+	}
+}

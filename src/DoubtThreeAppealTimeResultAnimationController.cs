@@ -1,0 +1,6 @@
+/// <summary>
+/// The appeal time result of the third part.
+/// </summary>
+public class DoubtThreeAppealTimeResultAnimationController : AppealTimeResultAnimationController
+{
+}

@@ -1,0 +1,9 @@
+namespace LANNEZO.Core
+{
+    /// <summary>
+    /// A sound effect; it only plays.
+    /// </summary>
+    public interface IVFResourceSE : IVFResourceAudio
+    {
+    }
+}

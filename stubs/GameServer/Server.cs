@@ -1,0 +1,186 @@
+// Stand-in for the game's server: answers {base}/ap/.. and {base}/chatwork/.. from api/<name>.json, {base}/src/<path> from files/<path>.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+	public sealed class Server
+	{
+		public const int DefaultPort = 8931;
+
+		private readonly HttpListener listener = new HttpListener();
+		private readonly Dictionary<string, byte[]> built;
+
+		public int Port { get; }
+		public string Root { get; }
+		public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
+
+		/// <summary>
+		/// api/_common.json: keys added to every JSON object answer that lacks them (the user's status).
+		/// Tests may change it; a request carrying last_name/first_name stores them in user_status.
+		/// </summary>
+		public JsonObject Common { get; }
+
+		private Server(int port, string root)
+		{
+			Port = port;
+			Root = root;
+			built = DataFiles.Build(Path.Combine(root, "files"));
+			string common = Path.Combine(root, "api", "_common.json");
+			Common = File.Exists(common) ? JsonNode.Parse(File.ReadAllText(common)).AsObject() : new JsonObject();
+			listener.Prefixes.Add(BaseUrl + "/");
+		}
+
+		/// <summary>Starts listening on 127.0.0.1:port (0 picks a free port). root holds api/ and files/ (default: beside the executable).</summary>
+		public static Server Start(int port = 0, string root = null)
+		{
+			var server = new Server(port == 0 ? FreePort() : port, root ?? AppContext.BaseDirectory);
+			server.listener.Start();
+			Task.Run(server.Loop);
+			return server;
+		}
+
+		public static int FreePort()
+		{
+			var l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		private async Task Loop()
+		{
+			while (listener.IsListening) {
+				HttpListenerContext context;
+				try {
+					context = await listener.GetContextAsync();
+				} catch (Exception) {
+					return;
+				}
+				_ = Task.Run(() => Answer(context));
+			}
+		}
+
+		private void Answer(HttpListenerContext context)
+		{
+			try {
+				string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Trim('/');
+				Dictionary<string, string> parameters = ReadParams(context.Request);
+				byte[] body = path.StartsWith("src/") ? FileBytes(path.Substring(4)) : Api(path, parameters);
+				if (body == null) {
+					context.Response.StatusCode = 404;
+					body = Encoding.UTF8.GetBytes("{\"ERROR_CODE\":404,\"error\":\"not found: " + path + "\"}");
+				}
+				context.Response.ContentLength64 = body.Length;
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			} catch (Exception e) {
+				Console.WriteLine("GameServer error: " + e.Message);
+				context.Response.Abort();
+			}
+		}
+
+		/// <summary>Query and body parameters: "body=" carries the JSON itself, "ada=" the JSON in URL-safe Base64 (VFEncryptUtil).</summary>
+		private static Dictionary<string, string> ReadParams(HttpListenerRequest request)
+		{
+			var result = new Dictionary<string, string>();
+			foreach (string key in request.QueryString.AllKeys) {
+				if (key != null) {
+					result[key] = request.QueryString[key];
+				}
+			}
+			string body = new StreamReader(request.InputStream).ReadToEnd();
+			foreach (string pair in body.Split('&')) {
+				int eq = pair.IndexOf('=');
+				if (eq < 0) {
+					continue;
+				}
+				string value = Uri.UnescapeDataString(pair.Substring(eq + 1));
+				try {
+					string base64 = value.Replace('-', '+').Replace('_', '/');
+					string json = pair.StartsWith("body=") ? value : Encoding.UTF8.GetString(Convert.FromBase64String(base64.PadRight(base64.Length + (4 - base64.Length % 4) % 4, '=')));
+					foreach (JsonProperty property in JsonDocument.Parse(json).RootElement.EnumerateObject()) {
+						result[property.Name] = property.Value.ToString();
+					}
+				} catch (Exception) {
+					result[pair.Substring(0, eq)] = value;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The answer for the last path segment (e.g. ap/top_api.php -> api/top_api.json, or .html for a web page).
+		/// In it "{base}" is this server's address and "{req:key|default}" a request parameter.
+		/// </summary>
+		private byte[] Api(string path, Dictionary<string, string> parameters)
+		{
+			string name = Path.GetFileNameWithoutExtension(path);
+			string file = Path.Combine(Root, "api", name + ".json");
+			if (!File.Exists(file)) {
+				file = Path.ChangeExtension(file, ".html");
+			}
+			if (name.Length == 0 || !File.Exists(file)) {
+				Console.WriteLine("GameServer: unknown API " + name + " (" + path + ")");
+				return null;
+			}
+			string text = File.ReadAllText(file).Replace("{base}", BaseUrl);
+			text = Regex.Replace(text, @"\{req:(\w+)(?:\|([^}]*))?\}", m => {
+				string value;
+				return parameters.TryGetValue(m.Groups[1].Value, out value) && value.Length > 0 ? JsonEncodedText.Encode(value).ToString() : m.Groups[2].Value;
+			});
+			if (file.EndsWith(".html")) {
+				return Encoding.UTF8.GetBytes(text);
+			}
+			JsonObject answer = JsonNode.Parse(text) as JsonObject;
+			lock (Common) {
+				JsonObject status = Common["user_status"] as JsonObject;
+				foreach (string key in new[] { "last_name", "first_name" }) {
+					if (status != null && parameters.ContainsKey(key)) {
+						status[key] = parameters[key];
+					}
+				}
+				foreach (KeyValuePair<string, JsonNode> pair in Common) {
+					if (answer != null && !answer.ContainsKey(pair.Key)) {
+						answer[pair.Key] = pair.Value.DeepClone();
+					}
+				}
+			}
+			return Encoding.UTF8.GetBytes(answer != null ? answer.ToJsonString() : text);
+		}
+
+		private byte[] FileBytes(string relative)
+		{
+			if (relative.Contains("..")) {
+				return null;
+			}
+			byte[] bytes;
+			if (built.TryGetValue(relative, out bytes)) {
+				return bytes;
+			}
+			string file = Path.Combine(Root, "files", relative);
+			if (File.Exists(file)) {
+				return File.ReadAllBytes(file);
+			}
+			if (relative.EndsWith(".png") || relative.EndsWith(".jpg")) {
+				return DataFiles.BlankPng;
+			}
+			Console.WriteLine("GameServer: missing file " + relative);
+			return null;
+		}
+	}
+}

@@ -1,0 +1,66 @@
+// Stand-in for the Unity engine (UnityEngine): the Android bridge as a plain device whose calls return defaults; the billing activity answers through the game's callback.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	/// <summary>Test setting: the purchase activity answers "paid" only when Paid is set.</summary>
+	public static class AndroidBilling
+	{
+		public static bool Paid;
+	}
+
+	public delegate void AndroidJavaRunnable();
+
+	/// <summary>
+	/// A Java object on no device: calls return defaults, except that object results are fresh dummies
+	/// and strings are empty, so chained calls go on. Calls are remembered by method name.
+	/// </summary>
+	public class AndroidJavaObject : IDisposable
+	{
+		readonly Dictionary<string, object[]> calls = new Dictionary<string, object[]>();
+
+		public AndroidJavaObject(string className, params object[] args) { }
+
+		public void Call(string methodName, params object[] args) { Called(methodName, args); }
+		public T Call<T>(string methodName, params object[] args) { Called(methodName, args); return Default<T>(); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+		public T GetStatic<T>(string fieldName) { return Default<T>(); }
+		public void Dispose() { }
+
+		static T Default<T>()
+		{
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
+			if (typeof(T) == typeof(string)) return (T)(object)"";
+			return default(T);
+		}
+
+		void Called(string methodName, object[] args)
+		{
+			calls[methodName] = args;
+			if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable run)
+				EngineLoop.nextFrame.Add(() => run());
+			else if (methodName == "startActivity" && args.Length > 0 && args[0] is AndroidJavaObject intent)
+				intent.Started();
+		}
+
+		// An intent for the purchase activity: its JSON extra names the object and method to answer.
+		void Started()
+		{
+			if (!calls.TryGetValue("setClassName", out object[] names) || names.Length < 2 || !(names[1] as string ?? "").EndsWith("PurchaseActivity")) return;
+			if (!calls.TryGetValue("putExtra", out object[] extra) || extra.Length < 2 || !(extra[1] is string json)) return;
+			JsonElement root = JsonDocument.Parse(json).RootElement;
+			string objectName = root.GetProperty("return_object_name").GetString();
+			string methodName = root.GetProperty("return_method_name").GetString();
+			string reply = AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "";
+			EngineLoop.nextFrame.Add(() => GameObject.Find(objectName)?.SendMessage(methodName, reply));
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}
