@@ -1,6 +1,6 @@
 // The host example: does the Unity player's part for the game and no more. It loads the Startup
 // scene, gives each later scene and each prefab what its file would hold, runs frames and takes
-// typed commands (tap TEXT, type NAME TEXT, dump, wait SECONDS, back, quit).
+// typed commands (tap TEXT[#N], type NAME TEXT, dump, wait SECONDS, back, quit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,7 +112,8 @@ namespace Host
 				return false;
 			}
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			Wait(FrameTime * 2);
+			// Longer than the game's button lock (VFButtonController.ButtonInhibitTime), as a finger would be.
+			Wait(0.3f);
 			return true;
 		}
 
@@ -164,12 +165,16 @@ namespace Host
 				&& c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null);
 		}
 
+		/// <summary>"TEXT#N" takes the Nth of several objects that match alike (counted from 1).</summary>
 		private static GameObject FindClickable(string text)
 		{
+			Match nth = Regex.Match(text, @"^(.+)#(\d+)$");
+			int skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
+			text = nth.Success ? nth.Groups[1].Value : text;
 			var clickable = Active().Where(IsClickable).ToList();
-			return clickable.FirstOrDefault(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text) == text))
-				?? clickable.FirstOrDefault(o => o.name == text)
-				?? clickable.FirstOrDefault(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text).Contains(text)));
+			return clickable.Where(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text) == text)).Skip(skip).FirstOrDefault()
+				?? clickable.Where(o => o.name == text).Skip(skip).FirstOrDefault()
+				?? clickable.Where(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text).Contains(text))).Skip(skip).FirstOrDefault();
 		}
 
 		/// <summary>A label's text without NGUI markup.</summary>

@@ -11,6 +11,23 @@ public static class DaoHelper
 		ERROR_CODE,
 		//メンテナンス終了日時
 		maintenance_end_date,
+		//ユーザステータス
+		user_status,
+		reg_step,
+		last_name,
+		first_name,
+		coin_count,
+		ticket_count,
+		daily_free_ticket,
+		stamina,
+		free_stamina,
+		motedo_score,
+		doubt_two_motedo_score,
+		doubt_three_motedo_score,
+		event_motedo_score,
+		submission_flag,
+		incentive_open_flag,
+		popular_tab_open_flag,
 	}
 
 	/// <summary>
@@ -25,10 +42,14 @@ public static class DaoHelper
 
 	/// <summary>
 	/// Maintenance and version-up codes move to their scene and reject the result; every other
-	/// result is left to its caller.
+	/// result is left to its caller. The user's status that comes with a result is kept in the session.
 	/// </summary>
 	public static bool CheckCommonData(VFJsonDictionary dic, VFAsyncTaskOperation operation)
 	{
+		if (dic.ContainsKey(Key.user_status))
+		{
+			SetUserStatus(dic.GetJsonDic(Key.user_status));
+		}
 		if (!dic.ContainsKey(Key.ERROR_CODE))
 		{
 			return true;
@@ -44,5 +65,25 @@ public static class DaoHelper
 				return false;
 		}
 		return true;
+	}
+
+	private static void SetUserStatus(VFJsonDictionary json)
+	{
+		var status = SessionManager.UserStatus;
+		status.RegStep = (UStatusRegStep)json.GetInt(Key.reg_step);
+		status.UserLastName = json.GetString(Key.last_name);
+		status.UserFirstName = json.GetString(Key.first_name);
+		status.CoinCount = json.GetInt(Key.coin_count);
+		status.TicketCount = json.GetInt(Key.ticket_count);
+		status.DailyFreeTicket = json.GetInt(Key.daily_free_ticket);
+		status.Stamina = json.GetInt(Key.stamina);
+		status.FreeStamina = json.GetInt(Key.free_stamina);
+		status.MotedoScore = json.GetInt(Key.motedo_score);
+		status.DoubtTwoMotedoScore = json.GetInt(Key.doubt_two_motedo_score);
+		status.DoubtThreeMotedoScore = json.GetInt(Key.doubt_three_motedo_score);
+		status.EventMotedoScore = json.GetInt(Key.event_motedo_score);
+		status.SubmissionFlag = json.GetBool(Key.submission_flag);
+		status.IncentiveOpenFlag = json.GetBool(Key.incentive_open_flag);
+		status.PopularTabOpenFlag = json.GetBool(Key.popular_tab_open_flag);
 	}
 }

@@ -15,7 +15,7 @@ public class InquireServer : LANNEZO.Core.AbstractVFServer
 	/// </summary>
 	public static readonly LANNEZO.Core.IVFServerDirectory Root = new LANNEZO.Core.VFServerDirectory((LANNEZO.Core.IVFServerDirectory)Instance, "ggl/cgi-bin");
 
-	protected override string TestUrl { get { return "https://support.test-server.example/doubt_en/uvf"; } }
-	protected override string StagingUrl { get { return "https://support.staging-server.example/doubt_en/uvf"; } }
-	protected override string ActualUrl { get { return "https://support.game-server.example/doubt_en/uvf"; } }
+	protected override string TestUrl { get { return SiteSettings.ServerUrl + "/inquire"; } }
+	protected override string StagingUrl { get { return SiteSettings.ServerUrl + "/inquire"; } }
+	protected override string ActualUrl { get { return SiteSettings.ServerUrl + "/inquire"; } }
 }

@@ -11,9 +11,9 @@ public class OtokoZukanScene : AbstractVFScene
     /// These strings are both the pull-down's item texts and the keys ConvertSortNameToSortType
     /// matches, so changing one changes both.
     /// </summary>
-    private const string Number = "Newest";
+    private const string Number = "Numerical";
     private const string Rarity = "Rarity";
-    private const string NewArrival = "Numerical";
+    private const string NewArrival = "Newest";
     private const int OtokoFileEpisodeId = 999;
     /// <summary>
     /// One bonus item per page. The paging math divides by this.

@@ -9,7 +9,7 @@ public class TransferMailServer : LANNEZO.Core.AbstractVFServer
 	/// All three environments return the same address, so switching between test, staging and live
 	/// never changes where mail-transfer requests go.
 	/// </summary>
-	protected override string TestUrl { get { return "https://mailreg.game-server.example/doubt_en"; } }
-	protected override string StagingUrl { get { return "https://mailreg.game-server.example/doubt_en"; } }
-	protected override string ActualUrl { get { return "https://mailreg.game-server.example/doubt_en"; } }
+	protected override string TestUrl { get { return SiteSettings.ServerUrl + "/mailreg"; } }
+	protected override string StagingUrl { get { return SiteSettings.ServerUrl + "/mailreg"; } }
+	protected override string ActualUrl { get { return SiteSettings.ServerUrl + "/mailreg"; } }
 }

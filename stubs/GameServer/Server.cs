@@ -154,6 +154,14 @@ namespace GameServer
 						status[key] = parameters[key];
 					}
 				}
+				// A user made by top_api (no uid yet) has no name; entry_name_api registers it (NameRegistered).
+				if (status != null && name == "top_api" && string.IsNullOrEmpty(parameters.GetValueOrDefault("dlap_uid"))) {
+					status["reg_step"] = 0;
+					status["last_name"] = "";
+					status["first_name"] = "";
+				} else if (status != null && name == "entry_name_api") {
+					status["reg_step"] = 20;
+				}
 				foreach (KeyValuePair<string, JsonNode> pair in Common) {
 					if (answer != null && !answer.ContainsKey(pair.Key)) {
 						answer[pair.Key] = pair.Value.DeepClone();

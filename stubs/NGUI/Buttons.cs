@@ -152,6 +152,12 @@ public class UIPopupList : MonoBehaviour
 		}
 	}
 
+	/// <summary>As NGUI: on start an empty list picks its first item, running onChange.</summary>
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mValue) && items.Count > 0) value = items[0];
+	}
+
 	/// <summary>
 	/// Opens "Drop-down List" beside the list's object, one child per item named by its index,
 	/// holding a label, a collider, a position tween and a button that picks the item.

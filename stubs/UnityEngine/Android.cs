@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the Android bridge as a plain device whose calls return defaults; the billing activity answers through the game's callback.
+// Stand-in for the Unity engine (UnityEngine): the Android bridge as a plain device whose calls return defaults; the billing and movie activities answer through the game's callback.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -46,15 +46,18 @@ namespace UnityEngine
 				intent.Started();
 		}
 
-		// An intent for the purchase activity: its JSON extra names the object and method to answer.
+		// An intent for the purchase or movie activity: its JSON extra names the object and method to answer.
+		// The movie activity answers at once that the movie was played to its end.
 		void Started()
 		{
-			if (!calls.TryGetValue("setClassName", out object[] names) || names.Length < 2 || !(names[1] as string ?? "").EndsWith("PurchaseActivity")) return;
+			if (!calls.TryGetValue("setClassName", out object[] names) || names.Length < 2) return;
+			bool movie = (names[1] as string ?? "").EndsWith("MovieActivity");
+			if (!movie && !(names[1] as string ?? "").EndsWith("PurchaseActivity")) return;
 			if (!calls.TryGetValue("putExtra", out object[] extra) || extra.Length < 2 || !(extra[1] is string json)) return;
 			JsonElement root = JsonDocument.Parse(json).RootElement;
 			string objectName = root.GetProperty("return_object_name").GetString();
 			string methodName = root.GetProperty("return_method_name").GetString();
-			string reply = AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "";
+			string reply = movie ? "{\"result\":\"1\"}" : AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "";
 			EngineLoop.nextFrame.Add(() => GameObject.Find(objectName)?.SendMessage(methodName, reply));
 		}
 	}

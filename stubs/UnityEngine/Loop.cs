@@ -173,7 +173,7 @@ namespace UnityEngine
 		{
 			if (!owner.go.Live)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine { owner = owner, root = routine };
@@ -238,7 +238,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -267,13 +267,9 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Log("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Log("Exception: " + exception); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static bool developerConsoleVisible { get; set; }
 		public static void Break() { }
 		public static void ClearDeveloperConsole() { }

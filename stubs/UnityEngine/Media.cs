@@ -113,6 +113,7 @@ namespace UnityEngine
 
 		public Animation() { all.Add(this); }
 		public AnimationClip clip { get; set; }
+		public bool playAutomatically { get; set; } = true;
 		public bool isPlaying { get { return playing != null; } }
 
 		public void AddClip(AnimationClip clip, string newName)
@@ -130,8 +131,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		// The default clip plays by itself when the object becomes active.
-		void OnEnable() { if (clip != null && playing == null) Play(clip.name); }
+		// The default clip plays by itself when the object becomes active, unless playAutomatically is off.
+		void OnEnable() { if (playAutomatically && clip != null && playing == null) Play(clip.name); }
 
 		internal override void Cloned() { clips = new Dictionary<string, AnimationClip>(clips); }
 
@@ -150,8 +151,10 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
+		internal override void Cloned() { bools = new Dictionary<string, bool>(bools); }
 	}
 
 	public class Collider : Component
