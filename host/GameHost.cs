@@ -106,6 +106,12 @@ namespace Host
 		public bool Tap(string text)
 		{
 			GameObject target = WaitFor(() => FindClickable(text));
+			if (target != null)
+			{
+				// A new button takes its enabled state in its first frames, as before a finger can reach it.
+				Wait(FrameTime * 2);
+				target = WaitFor(() => FindClickable(text));
+			}
 			if (target == null)
 			{
 				Output.WriteLine("tap: nothing clickable matches \"" + text + "\"");
@@ -165,6 +171,15 @@ namespace Host
 				&& c.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null);
 		}
 
+		/// <summary>The nearest clickable at or above each label whose text matches, so that a button
+		/// inside another button is found itself.</summary>
+		private static IEnumerable<GameObject> LabelOwners(Func<string, bool> match)
+		{
+			return Active().Select(o => o.GetComponent<UILabel>()).Where(l => l != null && match(Plain(l.text)))
+				.Select(l => { Transform t = l.transform; while (t != null && !IsClickable(t.gameObject)) t = t.parent; return t?.gameObject; })
+				.Where(o => o != null).Distinct();
+		}
+
 		/// <summary>"TEXT#N" takes the Nth of several objects that match alike (counted from 1).</summary>
 		private static GameObject FindClickable(string text)
 		{
@@ -172,9 +187,9 @@ namespace Host
 			int skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
 			text = nth.Success ? nth.Groups[1].Value : text;
 			var clickable = Active().Where(IsClickable).ToList();
-			return clickable.Where(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text) == text)).Skip(skip).FirstOrDefault()
+			return LabelOwners(l => l == text).Skip(skip).FirstOrDefault()
 				?? clickable.Where(o => o.name == text).Skip(skip).FirstOrDefault()
-				?? clickable.Where(o => o.GetComponentsInChildren<UILabel>().Any(l => Plain(l.text).Contains(text))).Skip(skip).FirstOrDefault();
+				?? LabelOwners(l => l.Contains(text)).Skip(skip).FirstOrDefault();
 		}
 
 		/// <summary>A label's text without NGUI markup.</summary>

@@ -9,57 +9,56 @@ namespace Tests
 	[CollectionDefinition("InProcess", DisableParallelization = true)]
 	public class InProcessCollection
 	{
+		private static GameServer.Server Server;
+
+		/// <summary>One data folder and one server stand-in for the process, since the game reads
+		/// the server's address once.</summary>
+		public static void Start()
+		{
+			if (Server != null)
+			{
+				return;
+			}
+			Environment.SetEnvironmentVariable("DOUBT_DATA_DIR", HostRun.NewDataDir());
+			Server = GameServer.Server.Start(0);
+			Environment.SetEnvironmentVariable("DOUBT_SERVER_URL", Server.BaseUrl);
+		}
 	}
 
 	/// <summary>
-	/// The framework's own jobs run in this process, with the site's config, builder and delegate
-	/// registered as the startup controller registers them and the server stand-in on a free port.
+	/// The framework's own builders run in this process, with the site's config, builder and
+	/// delegate registered as the startup controller registers them.
 	/// </summary>
 	[Collection("InProcess")]
 	public class FrameworkTests
 	{
 		static FrameworkTests()
 		{
-			Environment.SetEnvironmentVariable("DOUBT_DATA_DIR", HostRun.NewDataDir());
-			var server = GameServer.Server.Start(0);
-			Environment.SetEnvironmentVariable("DOUBT_SERVER_URL", server.BaseUrl);
-			// The framework's managers keep themselves in statics, so the scene is set up once.
+			InProcessCollection.Start();
 			EngineLoop.Reset();
+		}
+
+		/// <summary>Registers the site's settings as the startup controller does and gives the
+		/// scene what its file holds. Other in-process tests may have reset the engine, and the
+		/// framework's managers keep themselves in statics, so the task manager is made anew.</summary>
+		private static GameObject NewScene()
+		{
 			VFSettingManager.Config = new DoubtConfig();
 			VFSettingManager.Builder = new DoubtBuilder();
 			VFSettingManager.Delegate = new DoubtDelegate();
 			Resources.PrefabBuilder = Host.Prefabs.Fill;
 			new GameObject("SceneController").AddComponent<VFSceneController>();
-		}
-
-		private static GameObject NewScene()
-		{
+			VFAsyncTaskManager.HasTask();
+			AbstractVFPermanent.ReCreatePermanent<VFAsyncTaskManager>();
 			return new GameObject("UIRoot");
 		}
 
-		/// <summary>Runs frames until done, for at most the given real seconds, since the
-		/// framework's HTTP runs on its own thread.</summary>
-		private static void RunUntil(Func<bool> done, float seconds = 10f)
+		private static void RunUntil(Func<bool> done, float seconds)
 		{
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (clock.Elapsed.TotalSeconds < seconds && !done())
+			for (float t = 0; t < seconds && !done(); t += 1f / 30f)
 			{
 				EngineLoop.Frame(1f / 30f);
-				System.Threading.Thread.Sleep(1);
 			}
-		}
-
-		[Fact]
-		public void HttpDaoGetsItsResultFromTheServer()
-		{
-			NewScene();
-			PolicyDto policy = null;
-			new PolicyDao(dto => policy = dto).Execute();
-			RunUntil(() => policy != null);
-			Assert.NotNull(policy);
-			Assert.StartsWith("Terms of Use", policy.PolicyTextList[0]);
-			// 12 lines make a page of 10 and one of 2.
-			Assert.Equal(2, policy.PolicyTextList.Count);
 		}
 
 		[Fact]

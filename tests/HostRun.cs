@@ -19,7 +19,8 @@ namespace Tests
 			return dir;
 		}
 
-		public static string Run(string script, string dataDir = null, int timeoutSeconds = 240)
+		/// <summary>environment: extra settings for the host and its server stand-in (name, value).</summary>
+		public static string Run(string script, string dataDir = null, int timeoutSeconds = 240, params (string Name, string Value)[] environment)
 		{
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -37,6 +38,10 @@ namespace Tests
 			start.ArgumentList.Add("--server");
 			start.ArgumentList.Add(port.ToString());
 			start.Environment["DOUBT_DATA_DIR"] = dataDir ?? NewDataDir();
+			foreach (var (name, value) in environment)
+			{
+				start.Environment[name] = value;
+			}
 			start.WorkingDirectory = AppContext.BaseDirectory;
 			using var process = Process.Start(start);
 			var output = new System.Text.StringBuilder();

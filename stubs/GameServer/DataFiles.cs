@@ -36,7 +36,10 @@ namespace GameServer
 			return Path.GetRelativePath(root, path).Replace(Path.DirectorySeparatorChar, '/');
 		}
 
-		/// <summary>Zips a folder's files; a *.sql inside becomes the SQLite file without the .sql.</summary>
+		/// <summary>
+		/// Zips a folder's files; a *.sql inside becomes the SQLite file without the .sql, and each line of
+		/// a *.blank file names an image put in the zip as a blank PNG.
+		/// </summary>
 		private static byte[] Zip(string dir)
 		{
 			var memory = new MemoryStream();
@@ -44,6 +47,15 @@ namespace GameServer
 				foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories)) {
 					string name = Relative(dir, file);
 					byte[] bytes = File.ReadAllBytes(file);
+					if (name.EndsWith(".blank")) {
+						foreach (string image in File.ReadAllLines(file)) {
+							if (image.Trim().Length > 0) {
+								zip.PutNextEntry(new ZipEntry(image.Trim()));
+								zip.Write(BlankPng, 0, BlankPng.Length);
+							}
+						}
+						continue;
+					}
 					if (name.EndsWith(".sql")) {
 						name = name.Substring(0, name.Length - 4);
 						bytes = Sqlite(File.ReadAllText(file));

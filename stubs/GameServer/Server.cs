@@ -25,7 +25,8 @@ namespace GameServer
 
 		/// <summary>
 		/// api/_common.json: keys added to every JSON object answer that lacks them (the user's status).
-		/// Tests may change it; a request carrying last_name/first_name stores them in user_status.
+		/// Tests may change it; a request carrying last_name/first_name stores them in user_status, and the
+		/// environment may set it (DOUBT_SERVER_ERROR_CODE, DOUBT_SERVER_REG_STEP).
 		/// </summary>
 		public JsonObject Common { get; }
 
@@ -36,6 +37,12 @@ namespace GameServer
 			built = DataFiles.Build(Path.Combine(root, "files"));
 			string common = Path.Combine(root, "api", "_common.json");
 			Common = File.Exists(common) ? JsonNode.Parse(File.ReadAllText(common)).AsObject() : new JsonObject();
+			// Test settings: DOUBT_SERVER_ERROR_CODE puts an ERROR_CODE in every answer (900 maintenance, 999 update).
+			string errorCode = Environment.GetEnvironmentVariable("DOUBT_SERVER_ERROR_CODE");
+			if (!string.IsNullOrEmpty(errorCode)) {
+				Common["ERROR_CODE"] = int.Parse(errorCode);
+				Common["maintenance_end_date"] = "2030/01/01 12:00";
+			}
 			listener.Prefixes.Add(BaseUrl + "/");
 		}
 
@@ -138,6 +145,9 @@ namespace GameServer
 				Console.WriteLine("GameServer: unknown API " + name + " (" + path + ")");
 				return null;
 			}
+			if (parameters.ContainsKey("error_message")) {
+				Console.WriteLine("GameServer: error report: " + parameters["error_message"]);
+			}
 			string text = File.ReadAllText(file).Replace("{base}", BaseUrl);
 			text = Regex.Replace(text, @"\{req:(\w+)(?:\|([^}]*))?\}", m => {
 				string value;
@@ -155,10 +165,14 @@ namespace GameServer
 					}
 				}
 				// A user made by top_api (no uid yet) has no name; entry_name_api registers it (NameRegistered).
+				// DOUBT_SERVER_REG_STEP instead makes the new user one at that step with the default name.
 				if (status != null && name == "top_api" && string.IsNullOrEmpty(parameters.GetValueOrDefault("dlap_uid"))) {
-					status["reg_step"] = 0;
-					status["last_name"] = "";
-					status["first_name"] = "";
+					string regStep = Environment.GetEnvironmentVariable("DOUBT_SERVER_REG_STEP");
+					status["reg_step"] = string.IsNullOrEmpty(regStep) ? 0 : int.Parse(regStep);
+					if (string.IsNullOrEmpty(regStep)) {
+						status["last_name"] = "";
+						status["first_name"] = "";
+					}
 				} else if (status != null && name == "entry_name_api") {
 					status["reg_step"] = 20;
 				}

@@ -21,12 +21,31 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object[]> calls = new Dictionary<string, object[]>();
 
-		public AndroidJavaObject(string className, params object[] args) { }
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			// new java.io.File(parent, child) or new java.io.File(path)
+			if (className == "java.io.File" && args.Length > 0)
+				path = args[0] is AndroidJavaObject parent ? parent.path + (args.Length > 1 && (args[1] as string ?? "") != "" ? "/" + args[1] : "") : args[0] as string ?? "";
+		}
 
 		public void Call(string methodName, params object[] args) { Called(methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { Called(methodName, args); return Default<T>(); }
+		// A java.io.File's path: getFilesDir gives the app's files folder, Application.persistentDataPath,
+		// which Environment.getExternalStorageDirectory gives as well.
+		string path = "";
+
+		public T Call<T>(string methodName, params object[] args)
+		{
+			Called(methodName, args);
+			if (methodName == "getFilesDir") return (T)(object)new AndroidJavaObject("java.io.File") { path = Application.persistentDataPath };
+			if (methodName == "getAbsolutePath" || methodName == "getPath") return (T)(object)path;
+			return Default<T>();
+		}
 		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			if (methodName == "getExternalStorageDirectory") return (T)(object)new AndroidJavaObject("java.io.File", Application.persistentDataPath);
+			return Default<T>();
+		}
 		public T GetStatic<T>(string fieldName) { return Default<T>(); }
 		public void Dispose() { }
 

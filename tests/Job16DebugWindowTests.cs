@@ -1,0 +1,68 @@
+using System;
+using Host;
+using LANNEZO.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Job 16: the debug window and the game's scene portal list, registered by the startup
+	/// controller and opened only where the config's IsDebug says so.
+	/// </summary>
+	[Collection("InProcess")]
+	public class Job16DebugWindowTests
+	{
+		private class DebugConfig : DoubtConfig
+		{
+			public override bool IsDebug { get { return true; } }
+		}
+
+		/// <summary>The game's startup controller with a config whose IsDebug is on.</summary>
+		private class DebugStartupController : DoubtStartupController
+		{
+			protected override IVFSiteConfig Config { get { return new DebugConfig(); } }
+		}
+
+		static Job16DebugWindowTests()
+		{
+			InProcessCollection.Start();
+		}
+
+		/// <summary>Starts the game as the host does, with the given startup controller.</summary>
+		private static GameHost Start<T>() where T : DoubtStartupController
+		{
+			EngineLoop.Reset();
+			SceneManager.SceneBuilder = name => new GameObject("SceneController").AddComponent<VFSceneController>();
+			Resources.PrefabBuilder = Prefabs.Fill;
+			new GameObject("Startup").AddComponent<T>();
+			var host = new GameHost { Output = new System.IO.StringWriter(), FindTimeout = 5f };
+			host.Wait(3f);
+			return host;
+		}
+
+		[Fact]
+		public void DebugConfigOpensTheWindowAndItsPortalMovesToMyPage()
+		{
+			GameHost host = Start<DebugStartupController>();
+			// The boot settles on the start screen, which waits for the player.
+			host.Wait(40f);
+			Assert.True(host.Tap("デバッグ\nボタン"), host.Dump());
+			Assert.True(host.Tap("シーンポータル"), host.Dump());
+			string portals = host.Dump();
+			Assert.True(portals.Contains("\"マイページ\""), portals);
+			Assert.True(host.Tap("マイページ"));
+			host.Wait(30f);
+			Assert.IsType<MyPageScene>(VFSceneManager.Scene);
+		}
+
+		[Fact]
+		public void ReleaseConfigKeepsTheWindowClosed()
+		{
+			GameHost host = Start<DoubtStartupController>();
+			Assert.DoesNotContain("デバッグ", host.Dump());
+			Assert.Null(GameObject.Find(typeof(LANNEZO.DebugWindow.VFDebugWindowManager).FullName));
+		}
+	}
+}
