@@ -5,7 +5,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	/// <summary>Test setting: the purchase activity answers "paid" only when Paid is set.</summary>
+	/// <summary>Test setting: the purchase activity answers "paid" only when Paid is set, else "cancelled by the user".</summary>
 	public static class AndroidBilling
 	{
 		public static bool Paid;
@@ -76,7 +76,7 @@ namespace UnityEngine
 			JsonElement root = JsonDocument.Parse(json).RootElement;
 			string objectName = root.GetProperty("return_object_name").GetString();
 			string methodName = root.GetProperty("return_method_name").GetString();
-			string reply = movie ? "{\"result\":\"1\"}" : AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "";
+			string reply = movie ? "{\"result\":\"1\"}" : AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "{\"result\":\"0\",\"ERROR_CODE\":1004}";
 			EngineLoop.nextFrame.Add(() => GameObject.Find(objectName)?.SendMessage(methodName, reply));
 		}
 	}

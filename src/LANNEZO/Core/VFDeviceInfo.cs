@@ -58,11 +58,11 @@ namespace LANNEZO.Core
 
         /// <summary>
         /// Free bytes on the drive that holds path; a path not made yet is measured at its nearest
-        /// existing folder.
+        /// existing folder; an empty path (the resource root) is the working folder.
         /// </summary>
         public static long GetFreeSpace(string path)
         {
-            string dir = System.IO.Path.GetFullPath(path);
+            string dir = System.IO.Path.GetFullPath(path.Length == 0 ? "." : path);
             while (!Directory.Exists(dir))
             {
                 dir = System.IO.Path.GetDirectoryName(dir);

@@ -1,0 +1,28 @@
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Job 3: the story map from my page: the doubt part with its episodes from doubt_map_api, and the
+	/// love part tab with its characters from love_map_api.
+	/// </summary>
+	public class Job3StoryMapTests
+	{
+		[Fact]
+		public void StoryMapShowsTheDoubtPartAndTheLovePartTab()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ndump\ntap TabLoveOff\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("TabDoubtOn sprite=button_storymap_tab_doubt_on", output);
+			Assert.Contains("DoubtPiece2", output);
+			Assert.Contains("ChapterProgressLabel \"1 / 5\"", output);
+			Assert.Contains("EarlyClearBonusLabel \"100\"", output);
+			Assert.Contains("TabLoveOn sprite=button_storymap_tab_love_on", output);
+			Assert.Contains("WhatsLovePartButton", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+	}
+}

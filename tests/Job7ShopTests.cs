@@ -1,0 +1,38 @@
+using System;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Job 7: the shop from my page's header: the coin tab's items, a purchase the store cancels, and
+	/// the charm exchange with too few coins (to the coin shop) and with enough (its complete popup).
+	/// </summary>
+	public class Job7ShopTests
+	{
+		[Fact]
+		public void CoinPurchaseCancelsAndTheExchangeCompletesOrSendsToTheCoinShop()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Button\nwait 10\ntap ButtonCoin\nwait 10\ntap Buy\nwait 10\ndump\ntap OKButton\nwait 3\n" +
+				"tap TabMotedo\nwait 10\ntap Buy#2\nwait 3\ndump\ntap OKButton\nwait 10\ndump\n" +
+				"tap TabMotedo\nwait 10\ntap Buy\nwait 3\ntap OKButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(5, dumps.Length);
+			// The store answers "cancelled": the cancel popup, the coins as they were.
+			Assert.Contains("CoinNumber \"120 Coins\"", dumps[1]);
+			Assert.Contains("Purchase Cancelled", dumps[1]);
+			Assert.Contains("CoinNumLabel \"150\"", dumps[1]);
+			// 500 coins needed, 150 held: the alert, whose button opens the coin tab.
+			Assert.Contains("Title \"You do not have enough Coins.\"", dumps[2]);
+			Assert.Contains("Coins needed: 500 \\nCurrent Coins: 150", dumps[2]);
+			Assert.Contains("TabShop sprite=button_4tab_coin_on", dumps[3]);
+			Assert.Contains("CoinNumber \"1350 Coins\"", dumps[3]);
+			// 100 coins: exchanged, the header shows what is left.
+			Assert.Contains("Title \"Exchange Completed\"", dumps[4]);
+			Assert.Contains("CoinNumLabel \"50\"", dumps[4]);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Job 9: the men catalogue from my page's menu: its file list (new mark, high-rarity effect,
+	/// files not gained as question marks), a file's popup, its still saved into the data folder,
+	/// and the ranking tab with its borders.
+	/// </summary>
+	public class Job9CollectionTests
+	{
+		[Fact]
+		public void CatalogueShowsFilesSavesAStillAndShowsTheRanking()
+		{
+			string dataDir = HostRun.NewDataDir();
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ndump\n" +
+				"tap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StillButton\nwait 5\ntap SaveButton\nwait 40\ndump\n" +
+				"tap CloseButton\ntap CloseButton\ntap CloseButton\ntap OffZukanRankingTab\nwait 10\ndump\n",
+				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("NewIcon sprite=object_event_otokozukan_icon_new", output);
+			Assert.Contains("OtokoFileHighRarityEffect", output);
+			Assert.Contains("FileThumbNailisAquired:False:Number:2:Rarity:3 texture=object_event_icon_otokofile_question", output);
+			Assert.Contains("CurrentSelectedSortTypeLabel \"Newest\"", output);
+			Assert.Contains("FileTitleLabel \"Kaito at the station\"", output);
+			Assert.Contains("Label \"Saved\"", output);
+			Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataDir, "files", "gamestudio", "ダウト", "still_001.png")));
+			Assert.Contains("UserNameLabel \"Mika\"", output);
+			Assert.Contains("PullDownLabel \"Top 100\"", output);
+		}
+	}
+}
