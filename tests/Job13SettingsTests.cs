@@ -4,7 +4,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Job 13: help and settings from my page's menu: the sound switches stored in the user prefs,
-	/// and the transfer popup with its Facebook and mail choices.
+	/// and the transfer popup with its Facebook and mail choices, the mail one sending its mail.
 	/// </summary>
 	public class Job13SettingsTests
 	{
@@ -15,12 +15,15 @@ namespace Tests
 			string output = HostRun.Run(
 				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
 				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
-				"tap Help\nwait 10\ntap Button#4\nwait 2\ndump\ntap SetButton#2\nwait 1\ndump\ntap CloseButton\ntap Button#2\nwait 3\ndump\n",
+				"tap Help\nwait 10\ntap Button#4\nwait 2\ndump\ntap SetButton#2\nwait 1\ndump\ntap CloseButton\ntap Button#2\nwait 3\ndump\n" +
+				"tap MailTransfer\nwait 5\ntype InputPassword abcd1234\ntype InputMailAddress user@example.com\ntap SendMailButton\nwait 5\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("PopupBackground texture=bg_help_popup_bgmse", output);
 			Assert.Contains("SetButton sprite=button_story_setting_valid_off", output);
 			Assert.Contains("Text \"Please select a Transfer method.\\n\"", output);
 			Assert.Contains("MailTransfer sprite=mail_transfer_button [tap]", output);
+			// The mail request goes to TransferMailServer, which the setting points at the server stand-in.
+			Assert.Contains("We have sent an e-mail", output);
 		}
 	}
 }

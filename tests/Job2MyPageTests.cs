@@ -4,10 +4,15 @@ namespace Tests
 {
 	/// <summary>
 	/// Job 2: my page after the boot: the header, the notice bar, the popup chain (login bonus, route
-	/// select, news) and the receive box with its receive-all.
+	/// select, news), the receive box with its receive-all, the status popup, the back-key popup, the
+	/// menu and footer moves and the season switch.
 	/// </summary>
 	public class Job2MyPageTests
 	{
+		private const string Boot =
+			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+			"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
+
 		[Fact]
 		public void MyPageShowsItsPopupsAndTheReceiveBoxReceivesAll()
 		{
@@ -22,6 +27,46 @@ namespace Tests
 			Assert.Contains("ItemCaption \"Apology gift\"", output);
 			Assert.Contains("Label \"Tickets: 1\\nCoins: 10\"", output);
 			Assert.Contains("CoinNumLabel \"160\"", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+		}
+
+		[Fact]
+		public void StatusPopupBackKeyAndMenuAndFooterButtonsReachTheirScreens()
+		{
+			string output = HostRun.Run(Boot +
+				"tap Status\nwait 10\ndump\ntap TabLoveOff\nwait 10\ndump\ntap CloseButton\nwait 3\nback\nwait 3\ndump\ntap NGButton\nwait 3\n" +
+				"tap News\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Liar Files\nwait 30\ndump\ntap HelpButton\nwait 30\ndump\n" +
+				"tap AppealTimeButton\nwait 30\ndump\ntap StoryMapButton\nwait 30\ndump\ntap OtokoZukan\nwait 10\ndump\n" +
+				"tap CloseButton\nwait 5\ntap MypageButton\nwait 60\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("TrueEndLamp sprite=object_status_popup_doubt_part_true_on", output);
+			Assert.Contains("LoveEndLamp sprite=object_status_popup_doubt_part_love_on", output);
+			Assert.Contains("SecretCover texture=object_status_popup_love_part_cover_secret", output);
+			Assert.Contains("Label \"Are you sure \\nyou want to quit the app?\"", output);
+			// The news menu entry and, with the zukan not released, the footer's zukan button open the news.
+			Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "      PopupBase texture=").Count);
+			Assert.Contains("TabDoubtOn sprite=button_storymap_tab_doubt_on", output);
+			Assert.Contains("OtokoZukanExplanationButton", output);
+			Assert.Contains("Button sprite=button_help_faq", output);
+			Assert.Contains("    AppealTimeTop", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+		}
+
+		[Fact]
+		public void ChangeRouteSwitchesBetweenTheThreeSeasonsWithTheirPopups()
+		{
+			string output = HostRun.Run(Boot +
+				"tap Change Liar Route\nwait 15\ndump\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\n" +
+				"tap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 20\ntap CheckButton\nwait 20\ndump\ntap OKButton\nwait 10\n" +
+				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\ntap CloseButton\nwait 5\n" +
+				"tap Change Liar Route\nwait 15\ntap BackButton\nwait 5\ntap BackButton\nwait 5\ntap StartButton\nwait 90\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("CurrentPlayDoubtImage", output);
+			Assert.Contains("NoticeLabel0 \"Season 2: a new liar awaits.\"", output);
+			Assert.Contains("Label \"Until  12/31 23:59\"", output);
+			Assert.Contains("    ComebackPopup", output);
+			Assert.Contains("NoticeLabel0 \"Season 3: a new liar awaits.\"", output);
+			Assert.True(output.LastIndexOf("NoticeLabel0 \"New episodes are out now!\"") > output.LastIndexOf("Season 3: a new liar awaits."));
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
 	}

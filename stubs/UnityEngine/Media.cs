@@ -94,11 +94,11 @@ namespace UnityEngine
 		public float time { get; set; }
 	}
 
-	/// <summary>A blank clip of one second; events added to it are kept.</summary>
+	/// <summary>A blank clip of one second (a host may give it the length its asset has); events added to it are kept.</summary>
 	public class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> list = new List<AnimationEvent>();
-		public float length { get { return 1f; } }
+		public float length { get; set; } = 1f;
 		public AnimationEvent[] events { get { return list.ToArray(); } }
 		public void AddEvent(AnimationEvent evt) { list.Add(evt); }
 	}
