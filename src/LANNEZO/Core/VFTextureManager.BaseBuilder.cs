@@ -98,7 +98,6 @@ namespace LANNEZO.Core
                 }
                 else
                 {
-                    UnityEngine.Debug.Log("W2BTMP Resource Not Found:" + texture.PathWithExtention);
 
                     // The download progress is reset only outside debug on the Actual environment.
                     // Everywhere else a missing file is only logged.
