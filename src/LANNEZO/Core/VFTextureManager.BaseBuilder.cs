@@ -98,6 +98,7 @@ namespace LANNEZO.Core
                 }
                 else
                 {
+                    Debug.Log("Resource Not Found:" + texture.PathWithExtention);
 
                     // The download progress is reset only outside debug on the Actual environment.
                     // Everywhere else a missing file is only logged.
