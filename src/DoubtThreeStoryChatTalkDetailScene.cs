@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
 using LANNEZO.DebugWindow;
+using DoubtThreeStoryChatPostBuildHelper = DoubtTwoStoryChatPostBuildHelper;
 
 /// <summary>
 /// 「謎解きストーリー」トーク内容画面クラス
