@@ -50,12 +50,12 @@ namespace Host
 			["DoubtThreeAppealTimeSelectSpecial"] = Select<DoubtThreeAppealTimeSelectAnimationController>,
 			["EventAppealTimeSelectNormal"] = EventSelect,
 			["EventAppealTimeSelectSpecial"] = EventSelect,
-			["AppealTimeStartNormal"] = EndClip,
-			["AppealTimeStartSpecial"] = EndClip,
-			["DoubtTwoAppealTimeStartNormal"] = EndClip,
-			["DoubtTwoAppealTimeStartSpecial"] = EndClip,
-			["DoubtThreeAppealTimeStartNormal"] = EndClip,
-			["DoubtThreeAppealTimeStartSpecial"] = EndClip,
+			["AppealTimeStartNormal"] = StartClip,
+			["AppealTimeStartSpecial"] = StartClip,
+			["DoubtTwoAppealTimeStartNormal"] = StartClip,
+			["DoubtTwoAppealTimeStartSpecial"] = StartClip,
+			["DoubtThreeAppealTimeStartNormal"] = StartClip,
+			["DoubtThreeAppealTimeStartSpecial"] = StartClip,
 			["CompleteEffect"] = EndClip,
 			["MotedoMissionStart"] = EndClip,
 			["MotedoMissionClear"] = EndClip,
@@ -153,7 +153,7 @@ namespace Host
 		{
 			go.AddComponent<VFAnimationController>();
 			go.AddComponent<EventAppealTimeStartAnimationController>();
-			Clip(go, false, true);
+			Clip(go, false, true, StartLength);
 			Textures(go, "BoxTop", "BoxBottom", "LetterOpen", "LetterClose", "LetterHeart");
 		}
 
@@ -164,10 +164,20 @@ namespace Host
 			Clip(go, false, true);
 		}
 
-		/// <summary>An Animation whose default clip sends EndEvent at its end when endEvent is set.</summary>
-		static void Clip(GameObject go, bool auto, bool endEvent)
+		/// <summary>The appeal-time start clips outlast the 2.5 s after which the game builds the selection
+		/// screen, whose controller their end uses.</summary>
+		const float StartLength = 3.5f;
+
+		static void StartClip(GameObject go)
 		{
-			var clip = new AnimationClip { name = go.name };
+			go.AddComponent<VFAnimationController>();
+			Clip(go, false, true, StartLength);
+		}
+
+		/// <summary>An Animation whose default clip sends EndEvent at its end when endEvent is set.</summary>
+		static void Clip(GameObject go, bool auto, bool endEvent, float length = 1f)
+		{
+			var clip = new AnimationClip { name = go.name, length = length };
 			if (endEvent)
 			{
 				clip.AddEvent(new AnimationEvent { functionName = VFAnimationController.EndEventFunctionName, time = clip.length });
