@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -133,11 +134,14 @@ namespace GameServer
 		/// <summary>
 		/// The answer for the last path segment (e.g. ap/top_api.php -> api/top_api.json, or .html for a web page).
 		/// In it "{base}" is this server's address and "{req:key|default}" a request parameter.
+		/// An answer that depends on a request value stands in api/<name>[key=value].json, which wins
+		/// where the request has key=value.
 		/// </summary>
 		private byte[] Api(string path, Dictionary<string, string> parameters)
 		{
 			string name = Path.GetFileNameWithoutExtension(path);
-			string file = Path.Combine(Root, "api", name + ".json");
+			string file = parameters.Select(p => Path.Combine(Root, "api", name + "[" + p.Key + "=" + p.Value + "].json")).FirstOrDefault(File.Exists)
+				?? Path.Combine(Root, "api", name + ".json");
 			if (!File.Exists(file)) {
 				file = Path.ChangeExtension(file, ".html");
 			}
