@@ -41,6 +41,8 @@ namespace Host
 					host.Wait(GameHost.FrameTime);
 				}
 			}
+			// The player quitting ends the game's worker threads too (a task may still be waiting on one).
+			Environment.Exit(0);
 			return 0;
 		}
 	}

@@ -27,3 +27,42 @@ namespace Tests
 		}
 	}
 }
+
+namespace Tests
+{
+	/// <summary>
+	/// Job 13: the transfer link the device passes to TransferObject (native code calls it by
+	/// SendMessage; nothing in the game or the host starts it): a link made for another user id is
+	/// refused at once, without asking the server, and the result scene shows the failure.
+	/// </summary>
+	[Collection("InProcess")]
+	public class Job13TransferLinkTests
+	{
+		static Job13TransferLinkTests()
+		{
+			InProcessCollection.Start();
+		}
+
+		[Fact]
+		public void LinkOfAnotherDeviceIsRefused()
+		{
+			UnityEngine.EngineLoop.Reset();
+			LANNEZO.Core.VFSettingManager.Config = new DoubtConfig();
+			LANNEZO.Core.VFSettingManager.Builder = new DoubtBuilder();
+			LANNEZO.Core.VFSettingManager.Delegate = new DoubtDelegate();
+			UnityEngine.Resources.PrefabBuilder = Host.Prefabs.Fill;
+			UnityEngine.SceneManagement.SceneManager.SceneBuilder = name => new UnityEngine.GameObject("SceneController").AddComponent<LANNEZO.Core.VFSceneController>();
+			var transfer = new UnityEngine.GameObject("TransferObject").AddComponent<TransferObject>();
+			UserPrefs.DlapUid = "u00000001";
+			System.Func<string, string> e = LANNEZO.Core.VFEncryptType.Cryption.Encrypt;
+			TransferInfoRegEndPopUpBuildHelper.TransferRegEndMassage = string.Empty;
+
+			transfer.RegistTransferInfo(SiteSettings.UrlScheme + "://?ma=" + e("user@example.com") +
+				"&pw=" + e("abcd1234") + "&du=" + e("u00000002") + "&tm=" + e("20260101"));
+			Assert.Equal(Message.TransferInfoRegFail.Message, TransferInfoRegEndPopUpBuildHelper.TransferRegEndMassage);
+			// Nothing was kept for the server's check.
+			Assert.Null(SessionManager.UserStatus.TranferRegistMailAddress);
+			UnityEngine.EngineLoop.Reset();
+		}
+	}
+}

@@ -4,7 +4,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Job 1: the start. Logo -> Init -> Movie -> Start (terms) -> InitDownload -> MyPage, the name
-	/// setting of a new user, the second start, and the server's maintenance and update codes.
+	/// setting of a new user and its tutorial story, the second start, and the server's maintenance and update codes.
 	/// </summary>
 	public class Job1StartupTests
 	{
@@ -33,17 +33,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void NewUserMustAgreeAndNameThemselvesBeforeTheTutorial()
+		public void NewUserAgreesNamesThemselvesAndPlaysTheTutorialToMyPage()
 		{
 			string output = HostRun.Run(
 				"wait 14\ntap PolicyDetailButton\nwait 1\ndump\ntap OKButton\n" + Boot.Substring("wait 14\n".Length) + "wait 30\n" +
 				"tap OKButton\nwait 1\ndump\ntap OKButton#2\n" +
 				"type LastNameInput Abcdefghijk\ntype FirstNameInput Aki\ntap OKButton\nwait 1\ndump\ntap OKButton#2\n" +
-				"type LastNameInput Mori\ntap OKButton\ntap OKButton#2\nwait 15\ndump\n");
+				"type LastNameInput Mori\ntap OKButton\ntap OKButton#2\nwait 15\ndump\n" +
+				"tap OKButton\nwait 40\ntap StoryText\nwait 1\ndump\ntap StoryText\nwait 40\ndump\n");
 			Assert.Contains("You cannot play the game unless", output);
 			Assert.Contains("You have not entered a name.", output);
 			Assert.Contains("Name must be between 1 to 10 letters long.", output);
 			Assert.Contains("The tutorial for Uncover the Truth is about to begin!", output);
+			// story_start_api: the tutorial story; its end (story_end_api[story_id=1]) names MyPage past the tutorial.
+			Assert.Contains("StoryText \"Kai: Doubt everyone you meet, Aki Mori.\"", output);
+			Assert.Contains("PlayerNameLabel \"Aki\"", output);
+			Assert.Contains("StartButton sprite=button_mypage_start [tap]", output);
 		}
 
 		[Theory]
@@ -51,7 +56,7 @@ namespace Tests
 		[InlineData("999", "Please update your app.")]
 		public void ServerCodesShowMaintenanceOrForceUpdate(string code, string text)
 		{
-			string output = HostRun.Run("wait 20\ndump\n", null, 120, ("DOUBT_SERVER_ERROR_CODE", code));
+			string output = HostRun.Run("wait 40\ndump\n", null, 120, ("DOUBT_SERVER_ERROR_CODE", code));
 			Assert.Contains(text, output);
 			Assert.DoesNotContain("PolicyPopup", output);
 		}

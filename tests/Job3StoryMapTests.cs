@@ -30,5 +30,22 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void SequelTabLoadsItsEpisodesAndTheirImages()
+		{
+			// sequel_map_api: the tab switches once the episodes' ten piece and button images are downloaded.
+			// Reading an episode asks first, with the map's warning_message, whether to start it over.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\ndump\ntap ReadStoryButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("TabSequelOn sprite=button_storymap_tab_sequel_on", output);
+			Assert.Contains("ReadStoryButton", output);
+			Assert.Contains("StoryInfoButton", output);
+			Assert.Contains("Background sprite=bg_storymap_popup_initialize_confirm_sequel", output);
+			Assert.Contains("Label \"A second play starts this episode over.\"", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
 	}
 }

@@ -34,5 +34,29 @@ namespace Tests
 			Assert.DoesNotContain("Scenario not found", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void SaveSlotResumesAStoryWhoseNextChapterLacksATicketAndOpensTheTicketShop()
+		{
+			// save_slot_flag: my page's start button opens the save slots; story_start_api resumes story 131; its
+			// chat (the story chat's CloseButton is the third) goes back to the story at the last sheet passed,
+			// and its end (story_end_api[story_id=131]) leaves the player without tickets.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\ntap StartButton\nwait 10\ndump\n" +
+				"tap StartButton#2\nwait 15\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 5\n" +
+				"tap MobileMenuButton\nwait 3\ntap StoryChatIcon\nwait 20\ndump\ntap CloseButton#3\nwait 15\ndump\n" +
+				"tap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\ndump\ntap YesButton\nwait 5\ndump\ntap YesButton\nwait 15\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("StoryNameLabel \"Chapter 1: The Invitation\"", output);
+			Assert.Contains("StoryNameLabel \"Kai: First Date\"", output);
+			Assert.Contains("FriendNameLabel \"Ren\"", output);
+			Assert.Contains("StoryText \"Narrator: The hall was quiet, and every door was locked.\" [tap]", output);
+			Assert.Contains("RemainingTicketLabel \"0\"", output);
+			Assert.Contains("Background sprite=bg_popup_ticket_shortage", output);
+			Assert.Contains("CoinNumber \"5 Tickets\"", output);
+			Assert.DoesNotContain("Scenario not found", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
 	}
 }

@@ -28,5 +28,22 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Exception", output);
 		}
+
+		[Fact]
+		public void AGoodAnswerFromAMotedoMissionShowsTheGoodResultAndTheMissionClearPopup()
+		{
+			// A love chapter's mission short of its hurdle links to appeal time; the second choice's end
+			// answer (appeal_time_end_api[choices_id=2]) is a good result that clears the hurdle.
+			string output = HostRun.Run(Boot +
+				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
+				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("ResultObjects sprite=object_appealtime_result_success", output);
+			Assert.Contains("Label \"He nodded politely.\"", output);
+			Assert.Contains("Title \"You have collected \\nenough Cool Points \\nto complete the mission!\"", output);
+			Assert.Contains("OKButton sprite=button_popup_challenge_motedomission [tap]", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Exception", output);
+		}
 	}
 }

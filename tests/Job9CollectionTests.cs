@@ -30,5 +30,22 @@ namespace Tests
 			Assert.Contains("UserNameLabel \"Mika\"", output);
 			Assert.Contains("PullDownLabel \"Top 100\"", output);
 		}
+
+		/// <summary>A bought love episode's summary on the story map opens its album, and a still's detail.</summary>
+		[Fact]
+		public void StoryMapAlbumOpensAStill()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\n" +
+				"tap StoryPurchaseButton\nwait 5\ntap OKButton\nwait 10\ntap CloseButton\nwait 10\ntap StoryGoAlbumButton\nwait 10\ndump\n" +
+				"tap Thumbnail\nwait 5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("StoryMapAlbum\n", dumps[1]);
+			Assert.Contains("StillSaveButton texture=button_album_save_image [tap]", dumps[2]);
+			Assert.DoesNotContain("ErrorPopup", output);
+		}
 	}
 }

@@ -26,8 +26,8 @@ namespace GameServer
 
 		/// <summary>
 		/// api/_common.json: keys added to every JSON object answer that lacks them (the user's status).
-		/// Tests may change it; a request carrying last_name/first_name stores them in user_status, and the
-		/// environment may set it (DOUBT_SERVER_ERROR_CODE, DOUBT_SERVER_REG_STEP).
+		/// Tests may change it; a request carrying last_name/first_name stores them in user_status, so does an
+		/// answer file's own user_status, and the environment may set it (DOUBT_SERVER_ERROR_CODE, DOUBT_SERVER_REG_STEP).
 		/// </summary>
 		public JsonObject Common { get; }
 
@@ -135,12 +135,15 @@ namespace GameServer
 		/// The answer for the last path segment (e.g. ap/top_api.php -> api/top_api.json, or .html for a web page).
 		/// In it "{base}" is this server's address and "{req:key|default}" a request parameter.
 		/// An answer that depends on a request value stands in api/<name>[key=value].json, which wins
-		/// where the request has key=value.
+		/// where the request has key=value; api/<name>[key=value][key2=value2].json wins over both where it has both.
+		/// The user's reg_step counts as a request value (e.g. story_start_api[reg_step=20].json, the tutorial).
 		/// </summary>
 		private byte[] Api(string path, Dictionary<string, string> parameters)
 		{
 			string name = Path.GetFileNameWithoutExtension(path);
-			string file = parameters.Select(p => Path.Combine(Root, "api", name + "[" + p.Key + "=" + p.Value + "].json")).FirstOrDefault(File.Exists)
+			var conditions = parameters.Select(p => "[" + p.Key + "=" + p.Value + "]").Append("[reg_step=" + Common["user_status"]?["reg_step"] + "]").ToList();
+			string file = conditions.SelectMany(c => conditions.Select(c2 => c + c2)).Concat(conditions)
+				.Select(c => Path.Combine(Root, "api", name + c + ".json")).FirstOrDefault(File.Exists)
 				?? Path.Combine(Root, "api", name + ".json");
 			if (!File.Exists(file)) {
 				file = Path.ChangeExtension(file, ".html");
@@ -177,8 +180,16 @@ namespace GameServer
 						status["last_name"] = "";
 						status["first_name"] = "";
 					}
-				} else if (status != null && name == "entry_name_api") {
+				} else if (status != null && name == "entry_name_api" && status["reg_step"]?.GetValue<int>() < 20) {
+					// Only a new user's name moves it on; a rename from the settings keeps the step.
 					status["reg_step"] = 20;
+				}
+				// A user_status in an answer file changes the user (e.g. the tutorial's end moves reg_step on).
+				if (status != null && answer?["user_status"] is JsonObject changed) {
+					foreach (KeyValuePair<string, JsonNode> pair in changed.ToList()) {
+						status[pair.Key] = pair.Value.DeepClone();
+					}
+					answer.Remove("user_status");
 				}
 				foreach (KeyValuePair<string, JsonNode> pair in Common) {
 					if (answer != null && !answer.ContainsKey(pair.Key)) {

@@ -66,7 +66,7 @@ namespace UnityEngine
 		}
 
 		// An intent for the purchase or movie activity: its JSON extra names the object and method to answer.
-		// The movie activity answers at once that the movie was played to its end.
+		// The movie activity answers that the movie was played to its end after MovieSeconds of game time.
 		void Started()
 		{
 			if (!calls.TryGetValue("setClassName", out object[] names) || names.Length < 2) return;
@@ -77,7 +77,15 @@ namespace UnityEngine
 			string objectName = root.GetProperty("return_object_name").GetString();
 			string methodName = root.GetProperty("return_method_name").GetString();
 			string reply = movie ? "{\"result\":\"1\"}" : AndroidBilling.Paid ? "{\"result\":\"1\",\"ERROR_CODE\":0}" : "{\"result\":\"0\",\"ERROR_CODE\":1004}";
-			EngineLoop.nextFrame.Add(() => GameObject.Find(objectName)?.SendMessage(methodName, reply));
+			Answer(movie ? Time.time + MovieSeconds : 0f, () => GameObject.Find(objectName)?.SendMessage(methodName, reply));
+		}
+
+		// The length of every movie the stand-in plays, in game seconds.
+		const float MovieSeconds = 5f;
+
+		static void Answer(float at, Action answer)
+		{
+			EngineLoop.nextFrame.Add(() => { if (Time.time >= at) answer(); else Answer(at, answer); });
 		}
 	}
 
