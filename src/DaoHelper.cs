@@ -28,6 +28,19 @@ public static class DaoHelper
 		submission_flag,
 		incentive_open_flag,
 		popular_tab_open_flag,
+		//審査ステータス
+		judge_status,
+		judge_open_flag,
+		m_judge_id,
+		happy_hour_flag,
+		happy_hour_get_rate,
+		judge_card_count,
+		vote_end_date,
+		vote_ranking_bonus_give_date,
+		forecast_end_date,
+		judge_end_date,
+		vote_ranking_last_update_date,
+		vote_plan_list,
 	}
 
 	/// <summary>
@@ -49,6 +62,10 @@ public static class DaoHelper
 		if (dic.ContainsKey(Key.user_status))
 		{
 			SetUserStatus(dic.GetJsonDic(Key.user_status));
+		}
+		if (dic.ContainsKey(Key.judge_status))
+		{
+			SetJudgeStatus(dic.GetJsonDic(Key.judge_status));
 		}
 		if (!dic.ContainsKey(Key.ERROR_CODE))
 		{
@@ -85,5 +102,32 @@ public static class DaoHelper
 		status.SubmissionFlag = json.GetBool(Key.submission_flag);
 		status.IncentiveOpenFlag = json.GetBool(Key.incentive_open_flag);
 		status.PopularTabOpenFlag = json.GetBool(Key.popular_tab_open_flag);
+	}
+
+	/// <summary>
+	/// The judge's state that comes with a result is kept in SessionManager.Judge for the judge scenes.
+	/// </summary>
+	private static void SetJudgeStatus(VFJsonDictionary json)
+	{
+		var judge = SessionManager.Judge;
+		judge.IsJudgeOpen = json.GetBool(Key.judge_open_flag);
+		judge.JudgeId = json.GetInt(Key.m_judge_id);
+		judge.IsHappyHour = json.GetBool(Key.happy_hour_flag);
+		judge.HappyHourGetRate = json.GetInt(Key.happy_hour_get_rate);
+		judge.JudgeCardCount = json.GetInt(Key.judge_card_count);
+		judge.VoteEndDate = json.GetString(Key.vote_end_date);
+		judge.VoteRankingBonusGiveDate = json.GetString(Key.vote_ranking_bonus_give_date);
+		judge.ForecastEndDate = json.GetString(Key.forecast_end_date);
+		judge.JudgeEndDate = json.GetString(Key.judge_end_date);
+		judge.VoteRankingLastUpdateDate = json.GetString(Key.vote_ranking_last_update_date);
+		judge.JudgeVotePlanList = new System.Collections.Generic.List<JudgeVotePlanDto>();
+		VFJsonArray plans = json.GetJsonArray(Key.vote_plan_list);
+		for (int i = 0; plans != null && i < plans.Count; i++)
+		{
+			judge.JudgeVotePlanList.Add(JudgeVotePlanDto.CreateJudgeVotePlanDto(plans.GetJsonDic(i)));
+		}
+		// No campaign stamps and no early bonus files come with this state.
+		judge.VoteCampaign = new JudgeVoteCampaignDto();
+		judge.EarlyBonusCharaFilePopupList = new System.Collections.Generic.List<OtokoFileDto>();
 	}
 }

@@ -24,5 +24,18 @@ namespace Tests
 			Assert.Contains("Label \"Double motedo until the end of the month\"", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
+
+		[Fact]
+		public void StoryMapDetailShowsTheEventFilesTheUngainedFileAndTheEndStatus()
+		{
+			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
+				"tap OtokoFileIcon#2\nwait 5\ntap GoEndStatusButton\nwait 10\ndump\n", null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("ChapterNameLabel \"Chapter 1: The masked guest\"", output);
+			Assert.Contains("OtokoFileIconLabel \"No.004\"", output);
+			Assert.Contains("comment \"Read chapter 2 to the end.\"", output);
+			Assert.Contains("TitleIcon sprite=bg_event_end_status_popup_title", output);
+			Assert.Contains("RightEndLamp texture=", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+		}
 	}
 }

@@ -20,5 +20,23 @@ namespace Tests
 			Assert.Contains("VoteCountLabel \"40\"", output);
 			Assert.Contains("ApproachComment \"Vote 10 for approach D\"", output);
 		}
+
+		/// <summary>
+		/// The approach's popup takes its header plate from the plan list the judge my page's answer brings
+		/// (judge_status); a vote at the happy hour's rate 2 shows the result and returns to the vote screen.
+		/// </summary>
+		[Fact]
+		public void AVoteAtTheHappyHourRateShowsItsResultAndReturnsToTheVoteScreen()
+		{
+			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\n" +
+				"tap CloseButton\nwait 3\ntap VoteButton\nwait 20\ntap ApproachButton\nwait 10\ntap VoteButton\nwait 5\ndump\n" +
+				"tap OKButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("2票を投票しますか？", output);
+			Assert.Contains("VoteCountlabel \"122\"", output);
+			Assert.DoesNotContain("Exception", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.Contains("VoteTabOn", output.Substring(output.LastIndexOf("VoteCountlabel \"122\"")));
+		}
 	}
 }

@@ -25,6 +25,20 @@ namespace Tests
 			// The mail request goes to TransferMailServer, which the setting points at the server stand-in.
 			Assert.Contains("We have sent an e-mail", output);
 		}
+
+		/// <summary>Renaming from Help: the confirm popup shows the new name, and after the server's answer the header shows it.</summary>
+		[Fact]
+		public void HelpRenamesThePlayer()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Help\nwait 10\ntap Button#3\nwait 3\ntype FirstNameInput Yui\ntap OKButton\nwait 5\ndump\ntap OKButton#2\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Label \" Yui Sato \"", output);
+			Assert.Contains("Label \"\\n\\nUpdate complete\"", output);
+			Assert.Contains("PlayerNameLabel \"Yui\"", output);
+		}
 	}
 }
 

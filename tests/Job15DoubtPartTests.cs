@@ -5,22 +5,47 @@ namespace Tests
 	/// <summary>
 	/// Job 15: a story start whose answer carries doubt_part_milume_info shows the doubt-part info screen
 	/// (its hurdle and miss-count labels, its downloaded images) before the story; its start button plays it.
+	/// That story's end answer (story_end_api[story_id=151]) carries doubt_part_motedo_info: EndInfoMotedo shows
+	/// the score and rank thresholds, and its start button plays the next story (152).
 	/// </summary>
 	public class Job15DoubtPartTests
 	{
 		[Fact]
-		public void MilumeInfoFromTheStoryStartShowsBeforeTheStory()
+		public void MilumeInfoShowsBeforeTheStoryAndMotedoInfoAfterIt()
 		{
 			// reg_step 211: the server answers story_start_api[reg_step=211].json (with the milume info).
 			string output = HostRun.Run(
 				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\ndump\n" +
-				"tap Button#2\nwait 30\ntap StoryText\nwait 1\ndump\n",
+				"tap Button#2\nwait 30\ntap StoryText\nwait 1\ndump\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\n" +
+				"tap Label\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
 			Assert.Contains("Button texture=button_milumeinfo_doubt_start [tap]", output);
 			Assert.Contains("Label \"900\"", output);
 			Assert.Contains("Label \"300\"", output);
 			Assert.Contains("StoryText \"Kai: You must be Hana. We have been waiting for you.\"", output);
+			// EndInfoMotedo: score, then the S, A and B thresholds; its start button (named Label) plays story 152.
+			Assert.Contains("Label texture=button_endinfo_start_story [tap]", output);
+			Assert.Contains("Label \"1,250\"\n      Label \"3,000\"\n      Label \"2,000\"\n      Label \"1,000\"", output);
+			Assert.Contains("StoryText \"Kai: Your score is in, Hana. The doubt part begins.\"", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void ChoosingSeasonTwoAsANewEntryDownloadsItAndStartsItsFirstStory()
+		{
+			// reg_step 211; Change Liar Route, page 2: choose_play_season_api[season_id=5][reg_step=211] (new entry) -> DoubtTwoInitDownload ->
+			// StartStory -> story_start_api[season_id=5][reg_step=211] (story 261).
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 20\ndump\nwait 80\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
+			Assert.Contains("Background texture=d2_bg_initdownload_", output);
+			Assert.Contains("StoryText \"Kai: Welcome back, Hana. A new liar is among us.\"", output);
+			Assert.Contains("NowPlayEpisodeLabel \"The Second Doubt\"", output);
 			Assert.DoesNotContain("Acquiring game data failed", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}

@@ -58,5 +58,42 @@ namespace Tests
 			Assert.DoesNotContain("Scenario not found", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void EndSelectStartsTheChosenEndAfterItsEndInfo()
+		{
+			// After story 102's "Doubt Kai" end, the achievement scene's EndSelectButton lists epilogue_selection_api's
+			// ends; the released True End (story 191) is confirmed, select_story_start_api[story_id=191] shows its end
+			// info (release_epilogue_hurdle) and its start button plays the epilogue.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
+				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
+				"tap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\ntap Button#2\nwait 15\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Label \"Continue to \\nTrue End\"", output);
+			Assert.Contains("Button sprite=button_releasehurdle_start_story [tap]", output);
+			Assert.Contains("Label \"2026/12/31\"", output);
+			Assert.Contains("StoryText \"Kai: You saw through every lie, Hana.\"", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Scenario not found", output);
+		}
+
+		[Fact]
+		public void StorySettingsSwitchTheBgmAndAutoForwardPlaysOn()
+		{
+			// The footer's OptionButton opens the story menu: its settings popup switches the BGM off, and auto
+			// forward then plays the scenario on (past the memo notice and the movie) with no taps.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap OptionButton\nwait 2\n" +
+				"tap SettingsButton\nwait 3\ntap BgmOffButton\nwait 2\ndump\ntap CloseButton#3\nwait 2\ntap AutoForwardButton\nwait 30\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("BgmOnButton sprite=button_story_setting_valid_off [tap]", output);
+			Assert.Contains("BgmOffButton sprite=button_story_setting_invalid_on", output);
+			Assert.Contains("StoryText \"Kai: One of us is lying, Hana.\"", output);
+			Assert.DoesNotContain("Scenario not found", output);
+		}
 	}
 }

@@ -45,5 +45,40 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Exception", output);
 		}
+
+		[Fact]
+		public void EventAppealTimeAsksAFourChoiceQuestionWithItemsAndShowsTheResult()
+		{
+			// event_appeal_time_start_api: four choices, event_reg_step 10 (no tutorial), items by id and count.
+			string output = HostRun.Run(Boot +
+				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
+				"tap Button#2\nwait 5\ntap ItemDeleteChoice\nwait 8\ndump\ntap Flowers.\nwait 13\ntap Button#2\nwait 13\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Label \"What will you bring him?\"", output);
+			Assert.Contains("Label \"Nothing.\"", output);
+			// The delete-choice item (event_appeal_time_get_delete_selection_api) is used up and turned off.
+			Assert.Contains("ItemDeleteChoice sprite=button_event_appealtime_item_choice_off", output);
+			Assert.Contains("ItemCount \"0\"", output);
+			Assert.Contains("ResultObjects sprite=object_event_appealtime_result_great_success", output);
+			Assert.Contains("Label \"He took them with a smile.\"", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Exception", output);
+		}
+
+		[Fact]
+		public void TheSeasonTwoAndThreeMyPagesOpenTheirOwnAppealTime()
+		{
+			// The season my pages' appeal time button has no name: its stamina badge label is tapped.
+			const string Switch = "tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ntap CloseButton\nwait 10\n";
+			const string Appeal = "tap MAX\nwait 20\ndump\ntap Button#2\ntap You look tired.\nwait 13\ntap Button#2\nwait 13\ndump\n";
+			string output = HostRun.Run(Boot + Switch + "tap CloseButton\nwait 10\n" + Appeal + "tap MypageButton\nwait 20\n" + Switch + Appeal,
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Button sprite=d2_button_appealtime_start_again_multi [tap]", output);
+			Assert.Contains("CommentObjects sprite=d3_object_appealtime_doubtyna_comment", output);
+			Assert.True(output.LastIndexOf("ResultObjects sprite=object_appealtime_result_great_success") > output.LastIndexOf("d3_object_appealtime_doubtyna_comment"));
+			Assert.True(output.LastIndexOf("Label \"He smiled at you.\"") > output.LastIndexOf("d3_object_appealtime_doubtyna_comment"));
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Exception", output);
+		}
 	}
 }

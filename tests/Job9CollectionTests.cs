@@ -47,5 +47,21 @@ namespace Tests
 			Assert.Contains("StillSaveButton texture=button_album_save_image [tap]", dumps[2]);
 			Assert.DoesNotContain("ErrorPopup", output);
 		}
+
+		/// <summary>My page's popups (answer keyed on reg_step 213): the catalogue's level-up, then the file it gained.</summary>
+		[Fact]
+		public void MyPageShowsTheLevelUpThenTheGainedFile()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"dump\ntap OKButton\nwait 8\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "213"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("LevelLabel \"003\"", dumps[1]);
+			Assert.DoesNotContain("OtokoZukanLvUpPopup", dumps[2]);
+			Assert.Contains("comment \"★★★★\"", dumps[2]);
+			Assert.Contains("comment \"Catalogue level 3\"", dumps[2]);
+		}
 	}
 }

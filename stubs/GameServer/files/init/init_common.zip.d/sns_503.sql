@@ -1,0 +1,16 @@
+CREATE TABLE m_story_sns_timeline (m_story_sns_timeline_id INTEGER PRIMARY KEY, name TEXT, birthday TEXT, location TEXT, profile_file_name TEXT, profile_thumbnail_file_name TEXT, profile_link_icon_file_name TEXT, friend_link_icon_file_name TEXT);
+INSERT INTO m_story_sns_timeline VALUES (1, 'Kai', '4/12', 'Harbor Town', 'sns_profile_kai.png', 'chat_icon_kai.png', '', '');
+INSERT INTO m_story_sns_timeline VALUES (2, 'Ren', '9/3', 'Old Quarter', 'sns_profile_ren.png', 'chat_icon_ren.png', '', '');
+CREATE TABLE m_story_sns_post (m_story_sns_post_id INTEGER PRIMARY KEY, m_story_sns_timeline_id INTEGER, link_m_story_sns_timeline_id INTEGER, title TEXT, icon_file_name TEXT, post_type INTEGER, location TEXT, post_date TEXT, body TEXT, post_image_file_name TEXT, post_image_thumbnail_file_name TEXT, comment_count INTEGER, m_effect_set_id INTEGER, trigger_type INTEGER);
+INSERT INTO m_story_sns_post VALUES (1, 1, 1, 'Kai', 'chat_icon_kai.png', 0, 'Harbor Town', '10/1 22:00', 'Long night at the hall.', '', '', 2, 0, 0);
+INSERT INTO m_story_sns_post VALUES (2, 1, 2, 'Ren', 'chat_icon_ren.png', 0, 'Old Quarter', '10/1 23:00', 'Who has the spare key?', '', '', 0, 0, 0);
+INSERT INTO m_story_sns_post VALUES (3, 2, 2, 'Ren', 'chat_icon_ren.png', 0, 'Old Quarter', '10/1 20:00', 'Locked up early tonight.', '', '', 0, 0, 0);
+CREATE TABLE m_story_sns_comment (m_story_sns_comment_id INTEGER PRIMARY KEY, m_story_sns_post_id INTEGER, name TEXT, icon_file_name TEXT, body TEXT, comment_date TEXT, link_m_story_sns_timeline_id INTEGER, m_effect_set_id INTEGER);
+INSERT INTO m_story_sns_comment VALUES (1, 1, 'Ren', 'chat_icon_ren.png', 'You left before me.', '10/1 22:10', 2, 0);
+INSERT INTO m_story_sns_comment VALUES (2, 1, 'Kai', 'chat_icon_kai.png', 'Did I?', '10/1 22:12', 1, 0);
+CREATE TABLE m_story_sns_timeline_link (m_story_sns_timeline_link_id INTEGER PRIMARY KEY, m_story_sns_timeline_id INTEGER, link_m_story_sns_timeline_id INTEGER, name TEXT, icon_file_name TEXT, mutual_friend_count INTEGER);
+INSERT INTO m_story_sns_timeline_link VALUES (1, 1, 2, 'Ren', 'chat_icon_ren.png', 3);
+INSERT INTO m_story_sns_timeline_link VALUES (2, 2, 1, 'Kai', 'chat_icon_kai.png', 3);
+CREATE TABLE m_story_sns_profile (m_story_sns_profile_id INTEGER PRIMARY KEY, m_story_sns_timeline_id INTEGER, profile_category_name TEXT, icon_file_name TEXT, body TEXT, m_effect_set_id INTEGER);
+INSERT INTO m_story_sns_profile VALUES (1, 1, 'Work', '', 'Night guard at the hall', 0);
+INSERT INTO m_story_sns_profile VALUES (2, 1, 'Hobby', '', 'Fishing', 0);
