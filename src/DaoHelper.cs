@@ -55,7 +55,7 @@ public static class DaoHelper
 
 	/// <summary>
 	/// Maintenance and version-up codes move to their scene and reject the result; every other
-	/// result is left to its caller. The user's status that comes with a result is kept in the session.
+	/// result is left to its caller. The user's and the judge's status that come with a result are kept in the session.
 	/// </summary>
 	public static bool CheckCommonData(VFJsonDictionary dic, VFAsyncTaskOperation operation)
 	{
