@@ -1,6 +1,6 @@
 // The host example: does the Unity player's part for the game and no more. It loads the Startup
 // scene, gives each later scene and each prefab what its file would hold, runs frames and takes
-// typed commands (tap TEXT[#N], type NAME TEXT, dump, wait SECONDS, back, quit).
+// typed commands (tap TEXT[#N], type NAME TEXT, dump, wait SECONDS, back, link URL, quit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,6 +82,11 @@ namespace Host
 					break;
 				case "dump":
 					Output.Write(Dump());
+					break;
+				case "link":
+					// A link with the game's URL scheme opened on the device: native code hands it to TransferObject.
+					GameObject.Find("TransferObject").SendMessage("RegistTransferInfo", rest);
+					Wait(FrameTime * 2);
 					break;
 				case "back":
 					EngineLoop.PressKey(KeyCode.Escape);

@@ -38,7 +38,10 @@ public abstract class AbstractStoryDao : AbstractVFHttpConnectDicDao<bool> {
 		story.StoryEvidenceScriptFileName = result.GetString(JsonKey.story_evidence_script_file_name);
 		story.StoryMemoScriptFileName = result.GetString(JsonKey.story_memo_script_file_name);
 		story.StorySelectionCharaScriptFileName = result.GetString(JsonKey.story_selection_chara_script_file_name);
+		story.EventStorySelectionCharaFileName = story.StorySelectionCharaScriptFileName;
 		story.StorySelectionScriptFileName = result.GetString(JsonKey.story_selection_script_file_name);
+		SessionManager.StorySeek.Name = result.GetString(JsonKey.story_seek_script_file_name);
+		SessionManager.Judge.JudgeApproachSelectionFileName = story.StorySelectionScriptFileName;
 		SessionManager.Download.LastUpdate = result.GetLong(JsonKey.last_update);
 
 		//進行状況
@@ -135,6 +138,7 @@ public abstract class AbstractStoryDao : AbstractVFHttpConnectDicDao<bool> {
 		story_memo_script_file_name,
 		story_selection_chara_script_file_name,
 		story_selection_script_file_name,
+		story_seek_script_file_name,
 		last_update,
 		episode_clear_flag,
 		epilogue_clear_flag,

@@ -28,6 +28,8 @@ public static class DaoHelper
 		submission_flag,
 		incentive_open_flag,
 		popular_tab_open_flag,
+		age,
+		job,
 		//審査ステータス
 		judge_status,
 		judge_open_flag,
@@ -41,6 +43,8 @@ public static class DaoHelper
 		judge_end_date,
 		vote_ranking_last_update_date,
 		vote_plan_list,
+		comment_term_end_flag,
+		send_comment_end_date,
 	}
 
 	/// <summary>
@@ -102,6 +106,8 @@ public static class DaoHelper
 		status.SubmissionFlag = json.GetBool(Key.submission_flag);
 		status.IncentiveOpenFlag = json.GetBool(Key.incentive_open_flag);
 		status.PopularTabOpenFlag = json.GetBool(Key.popular_tab_open_flag);
+		status.Age = json.GetInt(Key.age);
+		status.Job = json.GetString(Key.job);
 	}
 
 	/// <summary>
@@ -120,6 +126,11 @@ public static class DaoHelper
 		judge.ForecastEndDate = json.GetString(Key.forecast_end_date);
 		judge.JudgeEndDate = json.GetString(Key.judge_end_date);
 		judge.VoteRankingLastUpdateDate = json.GetString(Key.vote_ranking_last_update_date);
+		// The comment screen reads these two (JudgeCommentSendScene); true means comments are taken.
+		judge.IsCommentTermEnd = json.GetBool(Key.comment_term_end_flag);
+		System.DateTime sendCommentEndDate;
+		System.DateTime.TryParse(json.GetString(Key.send_comment_end_date), out sendCommentEndDate);
+		judge.SendCommentEndDate = sendCommentEndDate;
 		judge.JudgeVotePlanList = new System.Collections.Generic.List<JudgeVotePlanDto>();
 		VFJsonArray plans = json.GetJsonArray(Key.vote_plan_list);
 		for (int i = 0; plans != null && i < plans.Count; i++)

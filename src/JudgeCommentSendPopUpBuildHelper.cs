@@ -392,6 +392,13 @@ public static class JudgeCommentSendPopUpBuildHelper
             IsEnabled = () => SendJudgeComment.Plan != null && SendJudgeComment.Type != null && SendJudgeComment.Body != null,
             OnClick = () =>
 			{
+                // A comment the validation refuses shows its first error and stays in the popup.
+                List<string> errorList = ValidateJobInfo(SendJudgeComment.Body.Message);
+                if (errorList.Count > 0)
+                {
+                    PopupBuildHelper.CreateCommonAlertPopup(new VFMessage(errorList[0]));
+                    return;
+                }
                 // The comment goes on the session before the request runs. The popup closes at
                 // once, and the confirm popup is built from whatever result the request returns.
                 SessionManager.CommentSend.Comment = SendJudgeComment;

@@ -813,7 +813,7 @@ public class MatchingScene : AbstractVFScene
 				if (lowerIndex >= 0) {
 					this.CreateRankFrameBuilder (Dto.UserRankList [lowerIndex], startPos - lowerIndex * 84).Create (scrollView);
 					}
-				if (higherIndex < Dto.UserRankList.Count) {
+				if (i > 0 && higherIndex < Dto.UserRankList.Count) {
 					this.CreateRankFrameBuilder (Dto.UserRankList [higherIndex], startPos - higherIndex * 84).Create (scrollView);
 					}
 				yield return 0;

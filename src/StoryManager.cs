@@ -381,6 +381,9 @@ public class StoryManager : AbstractVFPermanent
         if (String.IsNullOrEmpty(SessionManager.Story.StoryTypeName)) return;
 
         Debug.Log("Next Scene:" + SessionManager.Story.StoryTypeName);
+        // A chat or SNS played as the story is its search part (the mobile menu's viewer clears these).
+        SessionManager.StoryChatTalk.IsSearch = SessionManager.StorySns.IsSearch = true;
+        SessionManager.DoubtTwoStoryChatTalk.IsSearch = SessionManager.DoubtThreeStoryChatTalk.IsSearch = true;
 
         // ストーリー再生シーンに遷移する場合の処理
         if (SessionManager.Story.StoryTypeName == "Story")

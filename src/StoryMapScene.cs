@@ -453,8 +453,8 @@ public class StoryMapScene : AbstractVFScene
             // Only the inactive event tab gets this condition; the active one has none.
             builder.IsEnabled += () =>
             {
-                // #3686 EventStartFlag==ture ならイベント中です
-                return SessionManager.Event.EventStartFlag;
+                // #3686 イベント中です (MyPageDao sets IsEventOpen from event_id; EventStartFlag is set nowhere)
+                return SessionManager.Event.IsEventOpen;
             };
 
             builder.OnClick += () =>

@@ -792,6 +792,8 @@ public static class StoryMapSequelPartBuildHelper
 
         builder.OnClick += () =>
         {
+            SessionManager.Story.SeasonId = SeasonId.Sequel;
+            SessionManager.Story.SequelEventId = CurrentDto.SequelEventId;
             StoryManager.SelectStoryStart(CurrentDto.CharaRootSelectStoryId);
         };
 

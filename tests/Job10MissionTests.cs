@@ -39,5 +39,51 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Exception", output);
 		}
+
+		/// <summary>A mission cleared in appeal time: the clear popup's OK plays the clear effect and continues
+		/// the mission's story (appeal_time_end_api[choices_id=2] names it, 1121) into the next one, not my page.</summary>
+		[Fact]
+		public void MissionClearedInAppealTimeContinuesTheStory()
+		{
+			string output = HostRun.Run(Boot + Chapters +
+				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\n" +
+				"tap OKButton\nwait 30\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("StoryText \"Kai: I will walk you home, Hana.\"", output);
+			Assert.DoesNotContain("NoticeLabel0", output);
+		}
+
+		/// <summary>With reg_step 205 the love chapters' start answers name the season three and season two
+		/// missions (select_story_start_api[story_id=1111|1121][reg_step=205]): each reads its own season's
+		/// score (0) against the hurdle, and the season two mission's shop link opens the charm tab.</summary>
+		[Fact]
+		public void SeasonThreeAndSeasonTwoMissionsShowTheirOwnScores()
+		{
+			string output = HostRun.Run(Boot + Chapters +
+				"tap ChapterHeartButton\nwait 40\ndump\ntap MypageButton\nwait 3\ntap OKButton\nwait 30\n" + Chapters +
+				"tap ChapterHeartButton#2\nwait 15\ntap MotedoShopButton\nwait 10\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("Background sprite=bg_motedomission_notclear", dumps[1]);
+			Assert.Contains("DiffMotedoScoreLabel \"1,200\"", dumps[1]);
+			Assert.Contains("Background sprite=d2_bg_motedomission_notclear", dumps[2]);
+			Assert.Contains("DiffMotedoScoreLabel \"1,500\"", dumps[2]);
+			Assert.Contains("ShopHeader sprite=button_event_motedo_on", dumps[2]);
+		}
+
+		/// <summary>An event story whose start answer (event_story_start_api[reg_step=205]) names the event
+		/// mission: the event charm score against its hurdle, and its shop link opens the event charm tab.</summary>
+		[Fact]
+		public void EventMissionShowsTheEventScoreAndItsShop()
+		{
+			string output = HostRun.Run(Boot + "tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
+				"tap StoryReadButton\nwait 30\ndump\ntap EventMotedoShopButton\nwait 10\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
+			Assert.Contains("Background sprite=bg_event_motedomission_notclear", output);
+			Assert.Contains("RequiredEventMotedoScoreLabel \"3,000\"", output);
+			Assert.Contains("ShopHeader sprite=button_event_evemotedo_on", output);
+			Assert.Contains("CoinNumber \"6,000 Event Charm\"", output);
+		}
 	}
 }

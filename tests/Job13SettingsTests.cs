@@ -39,6 +39,47 @@ namespace Tests
 			Assert.Contains("Label \"\\n\\nUpdate complete\"", output);
 			Assert.Contains("PlayerNameLabel \"Yui\"", output);
 		}
+
+		/// <summary>
+		/// Help's FAQ, how-to-play and inquiry pages open in a web view popup and close; the Facebook transfer,
+		/// with the sign-in stand-in not signed in, ends in the login failure message.
+		/// </summary>
+		[Fact]
+		public void HelpPagesOpenAndCloseAndFacebookTransferReportsTheFailedLogin()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Help\nwait 10\ntap Button#5\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Button#6\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
+				"tap Button#8\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\ntap Button#2\nwait 5\ntap FbTransfer\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(6, dumps.Length);
+			for (int i = 1; i <= 3; i++)
+			{
+				Assert.Contains("        WebView\n", dumps[i]);
+			}
+			Assert.DoesNotContain("WebView", dumps[4]);
+			Assert.Contains("Button sprite=button_help_inquiry [tap]", dumps[4]);
+			Assert.Contains("Label \"Facebook login could not be completed. \"", dumps[5]);
+		}
+
+		/// <summary>
+		/// The transfer link opened on this device (the host's link command, as native code passes it on) goes to
+		/// transfer_regist_api, and the result scene shows the server's answer (status 1: registered).
+		/// </summary>
+		[Fact]
+		public void TransferLinkOfThisDeviceIsRegisteredWithTheServersAnswer()
+		{
+			System.Func<string, string> e = LANNEZO.Core.VFEncryptType.Cryption.Encrypt;
+			string link = SiteSettings.UrlScheme + "://?ma=" + e("user@example.com") + "&pw=" + e("abcd1234") +
+				"&du=" + e("u00000001") + "&tm=" + e("20260101");
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\nlink " + link + "\nwait 30\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Registration of\\ntransfer information complete.", output);
+		}
 	}
 }
 
@@ -46,7 +87,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Job 13: the transfer link the device passes to TransferObject (native code calls it by
-	/// SendMessage; nothing in the game or the host starts it): a link made for another user id is
+	/// SendMessage; the host's link command does the same): a link made for another user id is
 	/// refused at once, without asking the server, and the result scene shows the failure.
 	/// </summary>
 	[Collection("InProcess")]
@@ -78,5 +119,6 @@ namespace Tests
 			Assert.Null(SessionManager.UserStatus.TranferRegistMailAddress);
 			UnityEngine.EngineLoop.Reset();
 		}
+
 	}
 }

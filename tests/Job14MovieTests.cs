@@ -26,5 +26,41 @@ namespace Tests
 			Assert.Contains("MovieButton", dumps[5]);
 			Assert.DoesNotContain("    Movie\n", dumps[5]);
 		}
+
+		/// <summary>The event my page's info button opens the event info page (info.php) in a web view popup, and its close button closes it.</summary>
+		[Fact]
+		public void EventInfoWebViewOpensAndCloses()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap EventInfo\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("EventInfo texture= [tap]", dumps[1]);
+			Assert.Contains("        WebView\n", dumps[1]);
+			Assert.Contains("EventInfo texture= [tap]", dumps[2]);
+			Assert.DoesNotContain("WebView", dumps[2]);
+		}
+
+		/// <summary>The shop's bargain corner (my page answer keyed on reg_step 214): its attention button opens the notes page in a web view popup that closes again; an install campaign's button asks before opening the store.</summary>
+		[Fact]
+		public void BargainAttentionWebViewOpensAndCloses()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap Button\nwait 10\ntap ButtonBargain\nwait 10\ntap ShopHeader\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n" +
+				"tap ActionButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "214"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(4, dumps.Length);
+			Assert.Contains("    AttentionWebView\n", dumps[1]);
+			Assert.Contains("        WebView\n", dumps[1]);
+			Assert.Contains("ShopHeader sprite=button_bargain_attention [tap]", dumps[2]);
+			Assert.DoesNotContain("WebView", dumps[2]);
+			// The install campaign's button is registered first (incentive_campaign_activation_api), then asks before leaving for the store.
+			Assert.Contains("Label \"Open up website?\"", dumps[3]);
+		}
 	}
 }

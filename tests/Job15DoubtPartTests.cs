@@ -49,5 +49,71 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data failed", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+			[Fact]
+		public void TheStoryFootersEndInfoButtonShowsTheDoubtPartsEndInfo()
+		{
+			// A season-one story from the save slot: doubt_end_info_api's release hurdles and early clear bonus.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\n" +
+				"tap EndInfoButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Button sprite=button_releasehurdle_back_story [tap]", output);
+			Assert.Contains("Label \"3000\"\n            Label \"900\"\n            Label \"2000\"\n            Label \"600\"", output);
+			Assert.Contains("Label \"1250\"\n          Label \"2026/12/31 23:59\"\n          Label \"100\"", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void TheStoryFootersEndInfoButtonShowsTheLovePartsEndInfo()
+		{
+			// reg_step 215: save_slot_api[reg_step=215] puts a love-part story (2151) in slot 1; love_end_info_api gives its image.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\n" +
+				"tap EndInfoButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "215"));
+			Assert.Contains("StoryText \"Kai: The park is quiet tonight, Hana.\"", output);
+			Assert.Contains("ReleaseHurdlePopup\n      PopupImage texture=\n      Button texture=button_endexplain_back_story [tap]", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void SwitchingToSeasonThreeAsANewEntryDownloadsItAndStartsItsFirstStory()
+		{
+			// reg_step 219; Change Liar Route, page 3: choose_play_season_api[season_id=9][reg_step=219] (new entry) ->
+			// DoubtThreeInitDownload (doubt3_common_download_api) -> StartStory -> story_start_api[season_id=9][reg_step=219].
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap NextButton\nwait 3\ntap StartButton\nwait 20\ndump\nwait 80\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "219"));
+			Assert.Contains("Background texture=d3_bg_initdownload_", output);
+			Assert.Contains("StoryText \"Kai: The ferry is gone, Hana. Nobody leaves this island.\"", output);
+			Assert.Contains("NowPlayEpisodeLabel \"The Third Doubt\"", output);
+			Assert.DoesNotContain("GameServer: unknown", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+			[Fact]
+		public void AfterTheFirstSeasonsClearTheTutorialPointsToTheLiarRouteChoice()
+		{
+			// reg_step 220 (DOUBT_ONE_CLEAR): doubt_map_api[reg_step=220] ends with the full-clear marker; once its
+			// button has faded in, the go-to-DoubtTwo tutorial points at it, and the button opens Change Liar Route.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 15\ndump\ntap ReadEndButton\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "220"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("ReadEndButton texture=button_storymap_go_doubt_other [tap]\n    TutorialMask", dumps[1]);
+			Assert.Contains("Finger texture=object_tutorial_arrow_upper_left", dumps[1]);
+			Assert.Contains("StoryLineButton", dumps[2]);
+			Assert.Contains("StartButton texture= [tap]", dumps[2]);
+			Assert.DoesNotContain("TutorialMask", dumps[2]);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
 	}
 }

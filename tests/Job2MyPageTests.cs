@@ -69,5 +69,78 @@ namespace Tests
 			Assert.True(output.LastIndexOf("NoticeLabel0 \"New episodes are out now!\"") > output.LastIndexOf("Season 3: a new liar awaits."));
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
+
+		/// <summary>
+		/// reg_step 216 (mypage_api[reg_step=216]): the lead banner, campaign and comeback popups follow each other,
+		/// then the offer slides in, its popup lists two love episodes and one is exchanged (offer_episode_exchange_history_api).
+		/// </summary>
+		[Fact]
+		public void LeadCampaignComebackPopupsThenTheOfferExchangesAnEpisode()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"wait 60\ndump\ntap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 10\ntap CheckButton\nwait 10\ndump\ntap OKButton\nwait 10\n" +
+				"tap CloseButton\nwait 10\ntap CloseButton\nwait 60\ndump\ntap PopupButton\nwait 20\ndump\ntap Buy\nwait 5\ntap OKButton\nwait 20\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "216"));
+			Assert.Contains("        Banner texture= [tap]", output);
+			Assert.Contains("CampaignBackground texture=", output);
+			Assert.Contains("    ComebackPopup", output);
+			Assert.Contains("PopupButton sprite=button_checknow [tap]", output);
+			Assert.Contains("EpisodeName \"Love episode: Starlight\"", output);
+			Assert.Contains("Title \"Exchange Completed\"", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+		}
+
+		/// <summary>Season three's status popup lists its doubts' endings.</summary>
+		[Fact]
+		public void SeasonThreeStatusPopupListsItsDoubts()
+		{
+			string output = HostRun.Run(Boot +
+				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap NextButton\nwait 5\ntap StartButton\nwait 90\n" +
+				"tap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Subject texture=d3_object_status_popup_doubt_part_subject", output);
+			Assert.Contains("DoubtIcon sprite=object_status_popup_doubt_part_2nd", output);
+		}
+
+		/// <summary>In a season-one story, the mobile menu's character button opens the profile page (chara_profile.php) in a web view popup that closes again.</summary>
+		[Fact]
+		public void StoryMenuOpensTheCharacterProfilePage()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap MobileMenuButton\nwait 3\n" +
+				"tap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("CharaProfileIcon sprite=button_mobile_character [tap]", dumps[1]);
+			Assert.Contains("        WebView\n", dumps[1]);
+			Assert.DoesNotContain("WebView", dumps[2]);
+		}
+
+		/// <summary>
+		/// reg_step 211: season two entered from Change Liar Route starts its first story (story_start_api[season_id=5][reg_step=211]);
+		/// there the character button opens season two's profile page, and back on season two's my page the status popup
+		/// lists its doubts. The popup picks its view by the season the story answers name (Story.PlayingSeason): before any
+		/// story of the session it stays empty.
+		/// </summary>
+		[Fact]
+		public void SeasonTwoProfilePageAndStatusPopupAfterItsStoryStarted()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 100\ntap MobileMenuButton\nwait 3\ntap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\n" +
+				"tap MypageButton\nwait 5\ntap OKButton\nwait 80\ntap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("CharaProfileIcon sprite=button_mobile_character [tap]", dumps[1]);
+			Assert.Contains("        WebView\n", dumps[1]);
+			Assert.Contains("NoticeLabel0 \"Season 2: a new liar awaits.\"", dumps[2]);
+			Assert.Contains("Subject texture=d2_object_status_popup_doubt_part_subject", dumps[2]);
+			Assert.Contains("LoveEndLamp sprite=object_status_popup_doubt_part_love_on", dumps[2]);
+		}
 	}
 }

@@ -7,6 +7,7 @@ namespace Tests
 	/// the scenario engine stand-in one tap a line (name filled in, memo notice, movie); at its end the
 	/// story-end API names the next chapter, which needs a ticket: AskUsingTicket asks, the ticket is
 	/// used and the next chapter plays with its choice.
+	/// The story's love meter, memo, history and text speed; season two's end select.
 	/// </summary>
 	public class Job4StoryTests
 	{
@@ -64,18 +65,21 @@ namespace Tests
 		{
 			// After story 102's "Doubt Kai" end, the achievement scene's EndSelectButton lists epilogue_selection_api's
 			// ends; the released True End (story 191) is confirmed, select_story_start_api[story_id=191] shows its end
-			// info (release_epilogue_hurdle) and its start button plays the epilogue.
+			// info (release_epilogue_hurdle) and its start button plays the epilogue, whose end returns to the map.
 			string output = HostRun.Run(
 				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
-				"tap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\ntap Button#2\nwait 15\ndump\n",
+				"tap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\ntap Button#2\nwait 15\ndump\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Label \"Continue to \\nTrue End\"", output);
 			Assert.Contains("Button sprite=button_releasehurdle_start_story [tap]", output);
 			Assert.Contains("Label \"2026/12/31\"", output);
 			Assert.Contains("StoryText \"Kai: You saw through every lie, Hana.\"", output);
+			// Its end (story_end_api[story_id=191], epilogue_clear_flag) goes back to the story map.
+			Assert.Contains("TabDoubtOn sprite=button_storymap_tab_doubt_on", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Scenario not found", output);
 		}
@@ -93,6 +97,59 @@ namespace Tests
 			Assert.Contains("BgmOnButton sprite=button_story_setting_valid_off [tap]", output);
 			Assert.Contains("BgmOffButton sprite=button_story_setting_invalid_on", output);
 			Assert.Contains("StoryText \"Kai: One of us is lying, Hana.\"", output);
+			Assert.DoesNotContain("Scenario not found", output);
+		}
+
+		[Fact]
+		public void LoveMeterMemoHistoryAndTextSpeedServeTheStory()
+		{
+			// story_start_api's love_meter_display_flag: the meter stands over the first line until tapped. The mobile menu's
+			// notes open memo_1 (init_common), the history goes back two pages and plays from there, and the auto-forward
+			// icon switches the text speed (low, normal, high) while the story forwards by itself.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\ntap Button\nwait 3\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap MobileMenuButton\nwait 3\ntap NotesIcon\nwait 5\ndump\n" +
+				"tap BackToStory\nwait 3\ntap OptionButton\nwait 2\ntap HistoryButton\nwait 3\ndump\n" +
+				"tap BackButton\nwait 1\ntap BackButton\nwait 1\ndump\ntap PlayFromHereButton\nwait 5\ndump\n" +
+				"tap OptionButton\nwait 2\ntap AutoForwardButton\nwait 0.5\ndump\ntap Icon\nwait 0.3\ntap Icon\nwait 0.5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("LoveMeter\n      Mask sprite=bg_common_mask_slice", output);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "Needle sprite=object_needle"));
+			Assert.Contains("MemoText \"Kai sent the letter to the hall.\\nKai says one of us is lying.\"", output);
+			Assert.Contains("MemoText sprite=memo_name_ren", output);
+			Assert.Contains("HistoryLabel \"Narrator\\nThe hall was quiet, and every door was locked.\"\n          CurrentPageLabel \"3\"", output);
+			Assert.Contains("HistoryLabel \"Narrator\\nThe letter arrived on a rainy evening.\"\n          CurrentPageLabel \"1\"", output);
+			string played = output.Substring(output.LastIndexOf("CurrentPageLabel \"1\""));
+			Assert.Contains("StoryText \"Narrator: The letter arrived on a rainy evening.\"", played);
+			Assert.Contains("Icon sprite=object_story_auto_01 [tap]", output);
+			Assert.Contains("Icon sprite=object_story_auto_03 [tap]", output);
+			Assert.Contains("StoryText \"Kai: You must be Hana. We have been waiting for you.\"", played);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void SeasonTwoDoubtReplayReachesItsEndSelectAndPlaysTheChosenEnd()
+		{
+			// reg_step 218, season two (Change Liar Route, page 2): the map's cleared doubt is read again after the two
+			// attention popups (select_story_start_api[story_id=2212], its episode download); its end
+			// (story_end_api[story_id=2212]) names DoubtTwoAchievement, whose EndSelectButton opens DoubtTwoEndSelect
+			// (epilogue_selection_api[episode_id=2222]); the True End (2214, epilogue_clear_flag) plays and returns to the map.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
+				"tap ReadDoubtButton\nwait 3\ntap OKButton\nwait 3\ntap OKButton\nwait 30\ndump\ntap StoryText\nwait 1\ntap StoryText\nwait 20\n" +
+				"dump\ntap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
+			Assert.Contains("StoryText \"Kai: The hidden room was open all along, Hana.\"", output);
+			Assert.Contains("EndSelectButton sprite=button_achievement_endselect [tap]", output);
+			Assert.Contains("Label \"Continue to \\nSecond Season: The Hidden Room\\nTRUE END\"", output);
+			Assert.Contains("StoryText \"Kai: Only you found the way out, Hana.\"", output);
+			string back = output.Substring(output.LastIndexOf("Only you found the way out"));
+			Assert.Contains("ChapterProgressLabel \"1 / 5\"", back);
+			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Scenario not found", output);
 		}
 	}

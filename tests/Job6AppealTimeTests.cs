@@ -80,5 +80,44 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Exception", output);
 		}
+
+		[Fact]
+		public void WithNoEnergyLeftStartAgainOffersTheRecoveryAndThenAsksTheNextQuestion()
+		{
+			// The third choice's end answer (appeal_time_end_api[choices_id=3]) leaves no stamina: start again
+			// shows the shortage popup (coins enough), its recover button exchanges coins (stamina_recover_api,
+			// exchange_status 1) into the recovered popup, and start again then asks the next question.
+			string output = HostRun.Run(Boot +
+				"tap AppealTimeButton\nwait 20\ntap Button#2\ntap Let's go home.\nwait 13\ntap Button#2\nwait 13\n" +
+				"tap Button#2\nwait 5\ndump\ntap PositiveButton\nwait 8\ndump\ntap CloseButton\nwait 3\ntap Button#2\nwait 20\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Label \"He walked you home.\"", output);
+			Assert.Contains("Title \"You do not have enough Energy.\"", output);
+			Assert.Contains("PositiveButton sprite=button_popup_stamina_recover [tap]", output);
+			Assert.Contains("Title \"Energy Restored\"", output);
+			Assert.Contains("Label \"Energy: 5 \\nCurrent Coins: 50\"", output);
+			Assert.True(output.LastIndexOf("Label \"What do you say to him?\"") > output.IndexOf("Energy Restored"));
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Exception", output);
+		}
+
+		[Fact]
+		public void TheEventQuestionsTimeStopItemHoldsTheTimer()
+		{
+			// The event question has a 15 s timer (EventAppealTimeItemController) that presses the first
+			// choice at zero; it starts once the start animation ends. The time-stop item, used after that,
+			// freezes it (count 2 to 1, turned off): 20 s later all four choices are still there.
+			string output = HostRun.Run(Boot +
+				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
+				"tap Button#2\nwait 21\ntap ItemStopTimeLimit\nwait 20\ndump\ntap A cake.\nwait 13\ntap Button#2\nwait 13\ndump\n",
+				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("ItemStopTimeLimit sprite=button_event_appealtime_item_time_off", output);
+			Assert.Contains("Label \"A cake.\"", output);
+			Assert.DoesNotContain("Label1 \"00.\"", output);
+			Assert.DoesNotContain("nothing clickable matches \"A cake.\"", output);
+			Assert.Contains("ResultObjects sprite=object_event_appealtime_result_great_success", output);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Exception", output);
+		}
 	}
 }

@@ -63,5 +63,63 @@ namespace Tests
 			Assert.Contains("comment \"★★★★\"", dumps[2]);
 			Assert.Contains("comment \"Catalogue level 3\"", dumps[2]);
 		}
+
+		/// <summary>A file's story button: chara_file_download_api, chara_file_select_story_start_api (story 2501),
+		/// its end (chara_file_story_end_api: story 2502, the last) and back to the catalogue.</summary>
+		[Fact]
+		public void AFilesStoryPlaysAndReturnsToTheCatalogue()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Liar Files\nwait 15\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StoryButton\nwait 30\ndump\n" +
+				"tap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\ntap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(4, dumps.Length);
+			Assert.Contains("StoryText \"Kaito: You kept my file, Hana.\"", dumps[0] + dumps[1]);
+			Assert.Contains("StoryText \"Kaito: The next train leaves without us.\"", dumps[1] + dumps[2]);
+			Assert.Contains("CurrentSelectedSortTypeLabel \"Newest\"", dumps[3]);
+			Assert.DoesNotContain("ErrorPopup", output);
+		}
+
+		/// <summary>A story end naming CharaFileGain (story_end_api[story_id=1111][reg_step=206], after the mission's
+		/// clear): the gained files one by one (chara_file_gain_api), the catalogue level-up, then the story goes on.</summary>
+		[Fact]
+		public void CharaFileGainShowsTheGainedFilesAndTheLevelUp()
+		{
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
+				"tap ChapterHeartButton\nwait 15\ntap ChallengeButton\nwait 35\ndump\ntap NextButton\nwait 10\ndump\n" +
+				"tap OKButton\nwait 30\ntap NextButton\nwait 30\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "206"));
+			string[] dumps = output.Split("\nUIRoot\n");
+			Assert.Equal(4, dumps.Length);
+			Assert.Contains("RarityLabel \"★★★☆☆\"", dumps[1]);
+			Assert.Contains("UngainCount \"1\"", dumps[1]);
+			Assert.Contains("RarityLabel \"★★★★★\"", dumps[2]);
+			Assert.Contains("Complete texture=d2_object_event_get_otokofile_complete", dumps[2]);
+			Assert.Contains("LevelLabel \"004\"", dumps[2]);
+			Assert.Contains("NextChapterNameLabel", dumps[3]);
+		}
+
+		/// <summary>A file set as my page's file (chara_file_setting_api): the confirm, the download of its image
+		/// into the season's still folder, and the settings-changed popup.</summary>
+		[Fact]
+		public void AFileIsSetAsMyPagesFile()
+		{
+			string dataDir = HostRun.NewDataDir();
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\n" +
+				"tap MyPageFileButton\nwait 3\ndump\ntap OKButton\nwait 15\ndump\n",
+				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Label \"Set Kaito on my page?\"", output);
+			Assert.Contains("Label \"Settings changed.\"", output);
+			Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataDir, "files", "still_doubt_one", "otoko_file_001.png")));
+		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the Android bridge as a plain device whose calls return defaults; the billing and movie activities answer through the game's callback.
+// Stand-in for the Unity engine (UnityEngine): the Android bridge as a plain device whose calls return defaults; the billing and movie activities and the price query answer through the game's callback.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -40,7 +40,15 @@ namespace UnityEngine
 			if (methodName == "getAbsolutePath" || methodName == "getPath") return (T)(object)path;
 			return Default<T>();
 		}
-		public void CallStatic(string methodName, params object[] args) { }
+		public void CallStatic(string methodName, params object[] args)
+		{
+			// The store's price query answers every product at one stand-in price, to each object of the named query.
+			if (methodName != "getItemPrice" || args.Length < 2 || !(args[1] is string json)) return;
+			JsonElement root = JsonDocument.Parse(json).RootElement;
+			string objectName = root.GetProperty("return_object_name").GetString(), method = root.GetProperty("return_method_name").GetString();
+			string reply = "{" + JsonSerializer.Serialize(root.GetProperty("product_number").GetString()) + ":\"$0.99\"}";
+			Answer(0f, () => { foreach (GameObject g in EngineLoop.objects.ToArray()) if (g.Live && g.name == objectName) g.SendMessage(method, reply, SendMessageOptions.DontRequireReceiver); });
+		}
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
 			if (methodName == "getExternalStorageDirectory") return (T)(object)new AndroidJavaObject("java.io.File", Application.persistentDataPath);

@@ -1,0 +1,6 @@
+CREATE TABLE m_story_evidence (m_story_evidence_id INTEGER PRIMARY KEY, name TEXT, selectable_flag INTEGER, caption TEXT, image_file_name TEXT, evidence_bar_image_filename TEXT, small_icon_file_name TEXT, big_icon_file_name TEXT, expand_image TEXT, unreleased_icon_file_name TEXT, hint TEXT, sort_number INTEGER, del_flag INTEGER);
+INSERT INTO m_story_evidence VALUES (1, 'Kai''s post', 1, 'Kai posted from the hall at 22:00.', 'evidence_post.png', 'evidence_bar_post.png', 'evidence_small_post.png', 'evidence_big_post.png', '', 'evidence_small_unknown.png', 'A post on the feed', 1, 0);
+INSERT INTO m_story_evidence VALUES (2, 'Ren''s comment', 1, 'Ren says Kai left before him.', 'evidence_comment.png', 'evidence_bar_comment.png', 'evidence_small_comment.png', 'evidence_big_comment.png', '', 'evidence_small_unknown.png', 'A comment on the post', 2, 0);
+INSERT INTO m_story_evidence VALUES (3, 'The hall key', 0, 'Ren still has the hall key.', 'evidence_key.png', 'evidence_bar_key.png', 'evidence_small_key.png', 'evidence_big_key.png', '', 'evidence_small_unknown.png', 'Ask Ren', 3, 0);
+CREATE TABLE m_story_selection_evidence (m_story_selection_evidence_id INTEGER PRIMARY KEY, question TEXT, del_flag INTEGER);
+INSERT INTO m_story_selection_evidence VALUES (1, 'What proves Kai left first?', 0);

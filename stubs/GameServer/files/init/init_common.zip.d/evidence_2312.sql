@@ -1,0 +1,2 @@
+CREATE TABLE m_story_evidence (m_story_evidence_id INTEGER PRIMARY KEY, name TEXT, selectable_flag INTEGER, caption TEXT, image_file_name TEXT, evidence_bar_image_filename TEXT, small_icon_file_name TEXT, big_icon_file_name TEXT, expand_image TEXT, unreleased_icon_file_name TEXT, hint TEXT, sort_number INTEGER, del_flag INTEGER);
+INSERT INTO m_story_evidence VALUES (4, 'The strap', 1, 'A strap from the bag.', 'evidence_4.png', 'evidence_bar_4.png', 'evidence_small_4.png', 'evidence_big_4.png', '', 'evidence_small_unknown.png', 'In the bag', 1, 0);
