@@ -177,12 +177,12 @@ public class EventStorySelectionCharaScene : AbstractVFScene
     //////////////////
     private void DaoCallback(EventStorySelectionCharaDto dto)
     {
-        CharaDto = dto;
+        CharaDto = SessionManager.Story.EventCharaSelectDto = dto;
     }
 
     private void DaoCallback2(IList<EventStorySelectionCharaInfoDto> dtoList)
     {
-        CharaInfoDtoList = dtoList;
+        CharaInfoDtoList = SessionManager.Story.EventCharaInfoList = dtoList;
     }
 
     private void DaoCallback3(List<int> dtoList)

@@ -245,7 +245,7 @@ public class EventStorySelectionManyCharaScene : AbstractVFScene
     /// <param name="dto">Dto</param>
     private void DaoCallback(EventStorySelectionCharaDto dto)
     {
-        CharaDto = dto;
+        CharaDto = SessionManager.Story.EventCharaSelectDto = dto;
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ public class EventStorySelectionManyCharaScene : AbstractVFScene
     /// <param name="dto">Dto</param>
     private void DaoCallback2(IList<EventStorySelectionCharaInfoDto> dtoList)
     {
-        CharaInfoDtoList = dtoList;
+        CharaInfoDtoList = SessionManager.Story.EventCharaInfoList = dtoList;
     }
 
     /// <summary>

@@ -40,19 +40,6 @@ namespace Tests
 			Assert.DoesNotContain("Exception", output);
 		}
 
-		/// <summary>A mission cleared in appeal time: the clear popup's OK plays the clear effect and continues
-		/// the mission's story (appeal_time_end_api[choices_id=2] names it, 1121) into the next one, not my page.</summary>
-		[Fact]
-		public void MissionClearedInAppealTimeContinuesTheStory()
-		{
-			string output = HostRun.Run(Boot + Chapters +
-				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\n" +
-				"tap OKButton\nwait 30\ndump\n",
-				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
-			Assert.Contains("StoryText \"Kai: I will walk you home, Hana.\"", output);
-			Assert.DoesNotContain("NoticeLabel0", output);
-		}
-
 		/// <summary>With reg_step 205 the love chapters' start answers name the season three and season two
 		/// missions (select_story_start_api[story_id=1111|1121][reg_step=205]): each reads its own season's
 		/// score (0) against the hurdle, and the season two mission's shop link opens the charm tab.</summary>

@@ -87,19 +87,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void EventInfoAndTheTicketCampaignOpenTheirWebPages()
+		public void TheTicketCampaignOpensItsWebPage()
 		{
-			// The event my page's info button opens info.php; reg_step 212 (mypage_api[reg_step=212]) adds a ticket
-			// campaign popup to my page, whose button opens item_use_campaign_detail.php.
-			string info = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap EventInfo\nwait 10\ndump\n", null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
-			Assert.Contains("PopupBase sprite=bg_popup_large\n        CloseButton sprite=button_popup_close [tap]\n        WebView\n", info);
+			// reg_step 212 (mypage_api[reg_step=212]) adds a ticket campaign popup to my page, whose button opens
+			// item_use_campaign_detail.php (the event info page: Job14MovieTests).
 			string campaign = HostRun.Run("wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
 				"tap OKButton\nwait 5\ndump\ntap CheckButton\nwait 10\ndump\n", null, 120, ("DOUBT_SERVER_REG_STEP", "212"));
 			string[] dumps = campaign.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("Label \"Until  12/31 23:59\"", dumps[1]);
 			Assert.Contains("CheckButton texture= [tap]", dumps[1]);
 			Assert.Contains("        WebView\n", dumps[2]);
-			Assert.DoesNotContain("Could not connect", info + campaign);
+			Assert.DoesNotContain("Could not connect", campaign);
 		}
 
 		[Fact]
@@ -134,6 +132,23 @@ namespace Tests
 			Assert.Contains("IconSlot0\n            CharaIcon texture= [tap]\n              ClearedIcon texture=", dumps[1]);
 			Assert.Contains("IconSlot1", dumps[1]);
 			Assert.Contains("StoryMapButton texture= [tap]", dumps[2]);
+			Assert.DoesNotContain("Acquiring game data", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void TheWebSelectionScenesShowTheSelectionReadBeforeThemAndSendTheirChoices()
+		{
+			// reg_step 240: event_story_start_api[reg_step=240] starts at the character selection (story 2600); its choice's
+			// end answer names EventStorySelectionCharaWeb (2601), whose choice's answer names EventStorySelectionManyCharaWeb
+			// (2602); the web scenes read the selection kept in SessionManager.Story; the last choice ends on the event my page.
+			const string choose = "tap CharaIcon#2\nwait 5\ntap EnterBtn\nwait 5\ntap OKButton\nwait 35\ndump\n";
+			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StartButton\nwait 60\n" + choose + choose + choose,
+				null, 150, ("DOUBT_SERVER_REG_STEP", "240"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("CharaSelectAnimRoot\n      CharaIcon texture= [tap]\n        ClearedIcon texture=", dumps[1]);
+			Assert.Contains("IconSlot0\n            CharaIcon texture= [tap]\n              ClearedIcon texture=", dumps[2]);
+			Assert.Contains("StoryMapButton texture= [tap]", dumps[3]);
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}

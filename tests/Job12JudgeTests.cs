@@ -23,17 +23,21 @@ namespace Tests
 
 		/// <summary>
 		/// The approach's popup takes its header plate from the plan list the judge my page's answer brings
-		/// (judge_status); a vote at the happy hour's rate 2 shows the result and returns to the vote screen.
+		/// (judge_status); a vote at the happy hour's rate 2 shows the result, the campaign stamps and the early bonus file it
+		/// earned, and returns to the vote screen.
 		/// </summary>
 		[Fact]
 		public void AVoteAtTheHappyHourRateShowsItsResultAndReturnsToTheVoteScreen()
 		{
 			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\n" +
 				"tap CloseButton\nwait 3\ntap VoteButton\nwait 20\ntap ApproachButton\nwait 10\ntap VoteButton\nwait 5\ndump\n" +
-				"tap OKButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\n",
+				"tap OKButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\ntap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("2票を投票しますか？", output);
 			Assert.Contains("VoteCountlabel \"122\"", output);
+			// The stamps the vote earned (vote_campaign), then its early bonus file, before the vote screen again.
+			Assert.Contains("BalloonLabel \"Next: an early bonus file\"", output);
+			Assert.Contains("comment \"Early vote bonus\"", output);
 			Assert.DoesNotContain("Exception", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.Contains("VoteTabOn", output.Substring(output.LastIndexOf("VoteCountlabel \"122\"")));

@@ -115,5 +115,22 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data failed", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void TheEventBannersDoubtTwoDownloadDownloadsWhatIsNewAndGoesOnToTheDoubtTwoMyPage()
+		{
+			// reg_step 241: the event entry's event_common_download_api[reg_step=241] moves the user to 242, whose list
+			// (event_common_download_api[reg_step=242]) has a newer init_image.zip; the event my page's second banner opens
+			// DoubtTwoInitDownload (its background image is a button: the tap waits for it), which downloads it under the
+			// event's images and then moves on to the DoubtTwo my page.
+			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 5\ntap Banner1\ntap Background\ndump\nwait 60\ndump\n",
+				null, 150, ("DOUBT_SERVER_REG_STEP", "241"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("Background texture= [tap]\n    ProgressBar\n      ProgressBarOff texture=object_download_progressbar_off", dumps[1]);
+			Assert.Contains("CountLabel \"1 / 1\"", dumps[1]);
+			Assert.Contains("NoticeLabel0 \"Season 2: a new liar awaits.\"", dumps[2]);
+			Assert.DoesNotContain("NullReferenceException", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+		}
 	}
 }

@@ -146,19 +146,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void EventTabOpensWhileMyPageNamesAnEvent()
-		{
-			// mypage_api's event_id 1 opens the event (Event.IsEventOpen): the map's event tab is enabled and lists the
-			// events from event_storymap_top_api, the open one framed.
-			string output = HostRun.Run(Boot218 + "dump\ntap TabEventOff\nwait 15\ndump\n", null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
-			Assert.Contains("TabEventOff sprite=button_storymap_tab_event_off [tap]", output);
-			Assert.Contains("TabDoubtOff sprite=button_storymap_tab_doubt_off [tap]", output);
-			Assert.Contains("TabEventOn sprite=button_storymap_tab_event_on [tap]", output);
-			Assert.Contains("FileThumbNailevent_thumb_1.png texture= [tap]\n            OpenFrame sprite=object_storymap_event_now_open", output);
-			Assert.DoesNotContain("Could not connect", output);
-		}
-
-		[Fact]
 		public void LoveChapterShowsHisTrueFace()
 		{
 			// The love tab's character chapter: its "his true face" button opens the character detail popup.

@@ -30,14 +30,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AGoodAnswerFromAMotedoMissionShowsTheGoodResultAndTheMissionClearPopup()
+		public void AGoodAnswerFromAMotedoMissionClearsItAndItsStoryGoesOn()
 		{
 			// A love chapter's mission short of its hurdle links to appeal time; the second choice's end
-			// answer (appeal_time_end_api[choices_id=2]) is a good result that clears the hurdle.
+			// answer (appeal_time_end_api[choices_id=2]) is a good result that clears the hurdle. The clear popup's
+			// OK plays the clear effect and continues the mission's story (the answer names it, 1121), not my page.
 			string output = HostRun.Run(Boot +
 				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
-				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\ndump\n",
+				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\ndump\n" +
+				"tap OKButton\nwait 30\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("StoryText \"Kai: I will walk you home, Hana.\"", output);
+			Assert.DoesNotContain("NoticeLabel0", output);
 			Assert.Contains("ResultObjects sprite=object_appealtime_result_success", output);
 			Assert.Contains("Label \"He nodded politely.\"", output);
 			Assert.Contains("Title \"You have collected \\nenough Cool Points \\nto complete the mission!\"", output);
