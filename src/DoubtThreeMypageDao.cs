@@ -73,6 +73,7 @@ public class DoubtThreeMypageDao :
         // A missing event_id stores 0 in the session.
         SessionManager.Event.EventId =
             result.GetInt(JsonKey.event_id, 0);
+        SessionManager.Event.IsEventOpen = SessionManager.Event.EventId != 0;
         MyPageDto myPageDto =
             new MyPageDto();
         myPageDto.MyPagePopupList =

@@ -284,6 +284,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
 
         // ダブル中からイベントが流れてくるので、そこから復帰時に戻りタイトルを変更する為、EventIdを保存しておく
         SessionManager.Event.EventId = result.GetInt(JsonKey.event_id);
+        SessionManager.Event.IsEventOpen = SessionManager.Event.EventId != 0;
 
         // The popup list is created first because both the server popups and the popups added at
         // the end go into it.

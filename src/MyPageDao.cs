@@ -167,7 +167,7 @@ public class MyPageDao : AbstractVFHttpConnectDicDao<MyPageDto>
         SessionManager.MyPage.IsLeadPopupNeed = false;
         // Overwritten on every load; 0 when the response has no event_id.
         SessionManager.Event.EventId = result.GetInt(JsonKey.event_id, 0);
-        // Nothing else sets IsEventOpen: an event is open while the reply names one.
+        // An event is open while the reply names one (the season two and three my pages do the same).
         SessionManager.Event.IsEventOpen = SessionManager.Event.EventId != 0;
 
         var returnValue = new MyPageDto

@@ -67,6 +67,10 @@ namespace Tests
 			Assert.Contains("    ComebackPopup", output);
 			Assert.Contains("NoticeLabel0 \"Season 3: a new liar awaits.\"", output);
 			Assert.True(output.LastIndexOf("NoticeLabel0 \"New episodes are out now!\"") > output.LastIndexOf("Season 3: a new liar awaits."));
+			// Each my page's own answer opens or closes the event (event_id 0 in seasons two and three, 1 in season one).
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.DoesNotContain("EventMyPageButton", dumps[2]);
+			Assert.Contains("EventMyPageButton", dumps[dumps.Length - 1]);
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
 
