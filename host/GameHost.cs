@@ -1,6 +1,6 @@
 // The host example: does the Unity player's part for the game and no more. It loads the Startup
 // scene, gives each later scene and each prefab what its file would hold, runs frames and takes
-// typed commands (tap TEXT[#N], type NAME TEXT, dump, wait SECONDS, back, link URL, quit).
+// typed commands (tap TEXT[#N], type NAME TEXT, swipe left|right NAME[#N], dump, wait SECONDS, back, link URL, quit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,6 +95,10 @@ namespace Host
 				case "tap":
 					Tap(rest);
 					break;
+				case "swipe":
+					int gap = rest.IndexOf(' ');
+					Swipe(rest.Substring(0, gap), rest.Substring(gap + 1));
+					break;
 				case "type":
 					int split = rest.IndexOf(' ');
 					TypeText(split < 0 ? rest : rest.Substring(0, split), split < 0 ? "" : rest.Substring(split + 1));
@@ -125,6 +129,30 @@ namespace Host
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			// Longer than the game's button lock (VFButtonController.ButtonInhibitTime), as a finger would be.
 			Wait(0.3f);
+			return true;
+		}
+
+		/// <summary>A finger pressed on the named object and moved half the screen left or right
+		/// before it is lifted: NGUI sends OnPress(true), then OnPress(false).</summary>
+		public bool Swipe(string direction, string name)
+		{
+			Match nth = Regex.Match(name, @"^(.+)#(\d+)$");
+			int skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
+			name = nth.Success ? nth.Groups[1].Value : name;
+			GameObject target = WaitFor(() => Active().Where(o => o.name == name && o.GetComponent<VFFlickController>() != null).Skip(skip).FirstOrDefault());
+			if (target == null)
+			{
+				Output.WriteLine("swipe: nothing to swipe named \"" + name + "\"");
+				return false;
+			}
+			float y = Screen.height / 2f;
+			float from = Screen.width * (direction == "left" ? 0.75f : 0.25f);
+			EngineLoop.MovePointer(new Vector3(from, y, 0));
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			Wait(FrameTime * 2);
+			EngineLoop.MovePointer(new Vector3(Screen.width - from, y, 0));
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			Wait(0.5f);
 			return true;
 		}
 

@@ -340,7 +340,6 @@ public class StorySeekController : MonoBehaviour
             {
                 VFAtlasManager.Unload(dto.HomeAtlas);
             }
-            dto = null;
         };
 
         // 動的に必要なのでここで定義

@@ -7,7 +7,8 @@ namespace Tests
 	/// which reads its question and choices from the episode's SQLite file; OK sends the choice in the
 	/// next story-end request, whose answer names the story chat: its talk list, then a talk's posts.
 	/// The finished chat goes on through the search parts (SNS, evidence select, suspect selections,
-	/// group chats, room searches), each story-end answer naming the next (story ids 503, 2301-2313).
+	/// group chats, room searches), each story-end answer naming the next (story ids 503, 2301-2313); a
+	/// room of four angles (2314) is turned by swiping.
 	/// </summary>
 	public class Job5StoryInteractionTests
 	{
@@ -32,6 +33,31 @@ namespace Tests
 			Assert.Contains("Content \"Did you see who left the hall?\"", output);
 			Assert.DoesNotContain("ResourceNotFound", output);
 			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
+		public void SwipingARoomOfFourAnglesTurnsToTheNextAngleAndWrapsAround()
+		{
+			// reg_step 221: select_story_start_api[reg_step=221] starts the room search StorySeekOtakuRoom
+			// (front, right, back, left, looping). A view stands only beside the current angle; the one
+			// left two steps away goes, the new neighbour comes, and the left wall follows the back.
+			string output = HostRun.Run(
+				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 25\n" +
+				"tap StorySeekGuideDisplayMaskButton\nwait 2\ntap StorySeekGuideDisplayMaskButton\nwait 2\n" +
+				"swipe left BgRoomFront\nwait 2\ndump\ntap Pambhlet\nwait 3\ntap CommentButton\nwait 2\ntap CommentButton\nwait 2\n" +
+				"tap CommentButton\nwait 2\ntap CommentButton\nwait 8\nswipe left BgRoomRight\nwait 2\nswipe left BgRoomBack\nwait 2\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "221"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("BgRoomFront texture=", dumps[1]);
+			Assert.Contains("BgRoomBack texture=", dumps[1]);
+			Assert.DoesNotContain("BgRoomLeft", dumps[1]);
+			// The right wall's pamphlet gives the first of the room's six evidences.
+			Assert.Contains("Label \"1/6\"", dumps[2]);
+			Assert.Contains("BgRoomLeft texture=", dumps[2]);
+			Assert.DoesNotContain("BgRoomRight", dumps[2]);
+			Assert.DoesNotContain("Exception", output);
+			Assert.DoesNotContain("Acquiring game data", output);
 		}
 
 		[Fact]

@@ -78,6 +78,9 @@ namespace UnityEngine
 		/// <summary>Makes Input.GetKeyDown/GetKeyUp(key) true during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.queued.Add(key); }
 
+		/// <summary>Moves the pointer (Input.mousePosition, in screen pixels).</summary>
+		public static void MovePointer(Vector3 position) { Input.mousePosition = position; }
+
 		// Finds a method by name up the class chain, private ones included, as the engine's messages do.
 		internal static MethodInfo Find(Type type, string name)
 		{
@@ -245,7 +248,7 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	/// <summary>No touches or mouse: keys come only from EngineLoop.PressKey (Escape is the back key).</summary>
+	/// <summary>No touches: keys come only from EngineLoop.PressKey (Escape is the back key), the pointer from EngineLoop.MovePointer.</summary>
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>();
@@ -253,11 +256,11 @@ namespace UnityEngine
 
 		internal static void BeginFrame() { pressed.UnionWith(queued); queued.Clear(); }
 		internal static void EndFrame() { pressed.Clear(); }
-		internal static void Reset() { queued.Clear(); pressed.Clear(); }
+		internal static void Reset() { queued.Clear(); pressed.Clear(); mousePosition = Vector3.zero; }
 
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return pressed.Contains(key); }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 	}
