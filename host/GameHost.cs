@@ -136,9 +136,7 @@ namespace Host
 		/// before it is lifted: NGUI sends OnPress(true), then OnPress(false).</summary>
 		public bool Swipe(string direction, string name)
 		{
-			Match nth = Regex.Match(name, @"^(.+)#(\d+)$");
-			int skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
-			name = nth.Success ? nth.Groups[1].Value : name;
+			name = SplitNth(name, out int skip);
 			GameObject target = WaitFor(() => Active().Where(o => o.name == name && o.GetComponent<VFFlickController>() != null).Skip(skip).FirstOrDefault());
 			if (target == null)
 			{
@@ -213,12 +211,18 @@ namespace Host
 				.Where(o => o != null).Distinct();
 		}
 
-		/// <summary>"TEXT#N" takes the Nth of several objects that match alike (counted from 1).</summary>
-		private static GameObject FindClickable(string text)
+		/// <summary>"TEXT#N" takes the Nth of several objects that match alike (counted from 1): returns
+		/// TEXT, and N - 1 as the number to skip.</summary>
+		private static string SplitNth(string text, out int skip)
 		{
 			Match nth = Regex.Match(text, @"^(.+)#(\d+)$");
-			int skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
-			text = nth.Success ? nth.Groups[1].Value : text;
+			skip = nth.Success ? int.Parse(nth.Groups[2].Value) - 1 : 0;
+			return nth.Success ? nth.Groups[1].Value : text;
+		}
+
+		private static GameObject FindClickable(string text)
+		{
+			text = SplitNth(text, out int skip);
 			var clickable = Active().Where(IsClickable).ToList();
 			return LabelOwners(l => l == text).Skip(skip).FirstOrDefault()
 				?? clickable.Where(o => o.name == text).Skip(skip).FirstOrDefault()

@@ -12,6 +12,12 @@ namespace Tests
 	/// </summary>
 	public static class HostRun
 	{
+		/// <summary>A new user's first start: the policy read and agreed, the first download run.</summary>
+		public const string FirstStart = "wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n";
+
+		/// <summary>The first start, then the login bonus and the two opening popups closed: my page.</summary>
+		public const string ToMyPage = FirstStart + "tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
+
 		public static string NewDataDir()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "doubt-test-" + Guid.NewGuid().ToString("N"));

@@ -11,16 +11,12 @@ namespace Tests
 	/// </summary>
 	public class Job10MissionTests
 	{
-		private const string Boot =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-			"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
-
 		private const string Chapters = "tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n";
 
 		[Fact]
 		public void MissionShowsItsProgressAndItsClearContinuesTheStory()
 		{
-			string output = HostRun.Run(Boot + Chapters +
+			string output = HostRun.Run(HostRun.ToMyPage + Chapters +
 				"tap ChapterHeartButton#2\nwait 15\ndump\ntap MypageButton\nwait 3\ndump\ntap OKButton\nwait 30\ndump\n" + Chapters +
 				"tap ChapterHeartButton\nwait 15\ndump\ntap ChallengeButton\nwait 35\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -46,7 +42,7 @@ namespace Tests
 		[Fact]
 		public void SeasonThreeAndSeasonTwoMissionsShowTheirOwnScores()
 		{
-			string output = HostRun.Run(Boot + Chapters +
+			string output = HostRun.Run(HostRun.ToMyPage + Chapters +
 				"tap ChapterHeartButton\nwait 40\ndump\ntap MypageButton\nwait 3\ntap OKButton\nwait 30\n" + Chapters +
 				"tap ChapterHeartButton#2\nwait 15\ntap MotedoShopButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
@@ -64,7 +60,7 @@ namespace Tests
 		[Fact]
 		public void EventMissionShowsTheEventScoreAndItsShop()
 		{
-			string output = HostRun.Run(Boot + "tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
+			string output = HostRun.Run(HostRun.ToMyPage + "tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
 				"tap StoryReadButton\nwait 30\ndump\ntap EventMotedoShopButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
 			Assert.Contains("Background sprite=bg_event_motedomission_notclear", output);

@@ -9,12 +9,8 @@ namespace Tests
 	/// </summary>
 	public class Job11EventTests
 	{
-		internal const string Boot =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-			"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
-
 		// The entry, the download screen and the event my page with its popup take about 70 game seconds.
-		internal const string ToEventMyPage = Boot + "tap EventMyPageButton\nwait 90\n";
+		internal const string ToEventMyPage = HostRun.ToMyPage + "tap EventMyPageButton\nwait 90\n";
 
 		[Fact]
 		public void EventButtonEntersTheEventAndShowsTheEventMyPage()
@@ -91,7 +87,7 @@ namespace Tests
 		{
 			// reg_step 212 (mypage_api[reg_step=212]) adds a ticket campaign popup to my page, whose button opens
 			// item_use_campaign_detail.php (the event info page: Job14MovieTests).
-			string campaign = HostRun.Run("wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+			string campaign = HostRun.Run(HostRun.FirstStart +
 				"tap OKButton\nwait 5\ndump\ntap CheckButton\nwait 10\ndump\n", null, 120, ("DOUBT_SERVER_REG_STEP", "212"));
 			string[] dumps = campaign.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("Label \"Until  12/31 23:59\"", dumps[1]);
@@ -106,7 +102,7 @@ namespace Tests
 			// The story map's event tab (event_storymap_top_api): the open event's thumbnail enters it
 			// (event_entry_status_api, its download through InitDownload, the event my page); the event my page's
 			// story map button opens the detail popup, whose read button starts the event story.
-			string output = HostRun.Run("wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+			string output = HostRun.Run(HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabEventOff\nwait 15\ndump\n" +
 				"tap FileThumbNailevent_thumb_1.png\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));

@@ -14,7 +14,7 @@ namespace Tests
 	public class Job11SequelEventTests
 	{
 		private const string ToSequelTab =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+			HostRun.FirstStart +
 			"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\n";
 
 		[Fact]

@@ -13,8 +13,7 @@ namespace Tests
 		{
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Help\nwait 10\ntap Button#4\nwait 2\ndump\ntap SetButton#2\nwait 1\ndump\ntap CloseButton\ntap Button#2\nwait 3\ndump\n" +
 				"tap MailTransfer\nwait 5\ntype InputPassword abcd1234\ntype InputMailAddress user@example.com\ntap SendMailButton\nwait 5\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -31,8 +30,7 @@ namespace Tests
 		public void HelpRenamesThePlayer()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Help\nwait 10\ntap Button#3\nwait 3\ntype FirstNameInput Yui\ntap OKButton\nwait 5\ndump\ntap OKButton#2\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Label \" Yui Sato \"", output);
@@ -48,8 +46,7 @@ namespace Tests
 		public void HelpPagesOpenAndCloseAndFacebookTransferReportsTheFailedLogin()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Help\nwait 10\ntap Button#5\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Button#6\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
 				"tap Button#8\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\ntap Button#2\nwait 5\ntap FbTransfer\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -75,8 +72,7 @@ namespace Tests
 			string link = SiteSettings.UrlScheme + "://?ma=" + e("user@example.com") + "&pw=" + e("abcd1234") +
 				"&du=" + e("u00000001") + "&tm=" + e("20260101");
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\nlink " + link + "\nwait 30\ndump\n",
+				HostRun.ToMyPage + "link " + link + "\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Registration of\\ntransfer information complete.", output);
 		}

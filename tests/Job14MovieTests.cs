@@ -32,8 +32,7 @@ namespace Tests
 		public void EventInfoWebViewOpensAndCloses()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap EventInfo\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
@@ -49,7 +48,7 @@ namespace Tests
 		public void BargainAttentionWebViewOpensAndCloses()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap Button\nwait 10\ntap ButtonBargain\nwait 10\ntap ShopHeader\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n" +
 				"tap ActionButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "214"));

@@ -15,7 +15,7 @@ namespace Tests
 		{
 			// reg_step 211: the server answers story_start_api[reg_step=211].json (with the milume info).
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\ndump\n" +
 				"tap Button#2\nwait 30\ntap StoryText\nwait 1\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\n" +
@@ -39,7 +39,7 @@ namespace Tests
 			// reg_step 211; Change Liar Route, page 2: choose_play_season_api[season_id=5][reg_step=211] (new entry) -> DoubtTwoInitDownload ->
 			// StartStory -> story_start_api[season_id=5][reg_step=211] (story 261).
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 20\ndump\nwait 80\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
@@ -54,7 +54,7 @@ namespace Tests
 		{
 			// A season-one story from the save slot: doubt_end_info_api's release hurdles and early clear bonus.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\n" +
 				"tap EndInfoButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -70,7 +70,7 @@ namespace Tests
 		{
 			// reg_step 215: save_slot_api[reg_step=215] puts a love-part story (2151) in slot 1; love_end_info_api gives its image.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap StartButton\nwait 10\ntap StartButton#2\nwait 30\n" +
 				"tap EndInfoButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "215"));
@@ -86,7 +86,7 @@ namespace Tests
 			// reg_step 219; Change Liar Route, page 3: choose_play_season_api[season_id=9][reg_step=219] (new entry) ->
 			// DoubtThreeInitDownload (doubt3_common_download_api) -> StartStory -> story_start_api[season_id=9][reg_step=219].
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap NextButton\nwait 3\ntap StartButton\nwait 20\ndump\nwait 80\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "219"));
@@ -103,7 +103,7 @@ namespace Tests
 			// reg_step 220 (DOUBT_ONE_CLEAR): doubt_map_api[reg_step=220] ends with the full-clear marker; once its
 			// button has faded in, the go-to-DoubtTwo tutorial points at it, and the button opens Change Liar Route.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 15\ndump\ntap ReadEndButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "220"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");

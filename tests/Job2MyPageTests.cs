@@ -9,15 +9,11 @@ namespace Tests
 	/// </summary>
 	public class Job2MyPageTests
 	{
-		private const string Boot =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-			"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
-
 		[Fact]
 		public void MyPageShowsItsPopupsAndTheReceiveBoxReceivesAll()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"dump\ntap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
 				"tap Present Box(2)\nwait 20\ndump\ntap WholeReceiveButton\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -33,7 +29,7 @@ namespace Tests
 		[Fact]
 		public void StatusPopupBackKeyAndMenuAndFooterButtonsReachTheirScreens()
 		{
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap Status\nwait 10\ndump\ntap TabLoveOff\nwait 10\ndump\ntap CloseButton\nwait 3\nback\nwait 3\ndump\ntap NGButton\nwait 3\n" +
 				"tap News\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Liar Files\nwait 30\ndump\ntap HelpButton\nwait 30\ndump\n" +
 				"tap AppealTimeButton\nwait 30\ndump\ntap StoryMapButton\nwait 30\ndump\ntap OtokoZukan\nwait 10\ndump\n" +
@@ -55,7 +51,7 @@ namespace Tests
 		[Fact]
 		public void ChangeRouteSwitchesBetweenTheThreeSeasonsWithTheirPopups()
 		{
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap Change Liar Route\nwait 15\ndump\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\n" +
 				"tap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 20\ntap CheckButton\nwait 20\ndump\ntap OKButton\nwait 10\n" +
 				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\ntap CloseButton\nwait 5\n" +
@@ -82,7 +78,7 @@ namespace Tests
 		public void LeadCampaignComebackPopupsThenTheOfferExchangesAnEpisode()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"wait 60\ndump\ntap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 10\ntap CheckButton\nwait 10\ndump\ntap OKButton\nwait 10\n" +
 				"tap CloseButton\nwait 10\ntap CloseButton\nwait 60\ndump\ntap PopupButton\nwait 20\ndump\ntap Buy\nwait 5\ntap OKButton\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "216"));
@@ -99,7 +95,7 @@ namespace Tests
 		[Fact]
 		public void SeasonThreeStatusPopupListsItsDoubts()
 		{
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap NextButton\nwait 5\ntap StartButton\nwait 90\n" +
 				"tap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -112,7 +108,7 @@ namespace Tests
 		public void StoryMenuOpensTheCharacterProfilePage()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap MobileMenuButton\nwait 3\n" +
 				"tap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -133,7 +129,7 @@ namespace Tests
 		public void SeasonTwoProfilePageAndStatusPopupAfterItsStoryStarted()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 100\ntap MobileMenuButton\nwait 3\ntap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\n" +
 				"tap MypageButton\nwait 5\ntap OKButton\nwait 80\ntap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",

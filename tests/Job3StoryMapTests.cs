@@ -14,7 +14,7 @@ namespace Tests
 		public void StoryMapShowsItsPartsAndExchangesALoveEpisode()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ndump\ntap TabLoveOff\nwait 10\ndump\n" +
 				"tap ItemBackground\nwait 5\ntap StoryPurchaseButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -39,7 +39,7 @@ namespace Tests
 			// sequel_map_api: the tab switches once the episodes' ten piece and button images are downloaded.
 			// Reading an episode asks first, with the map's warning_message, whether to start it over.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\ndump\ntap ReadStoryButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("TabSequelOn sprite=button_storymap_tab_sequel_on", output);
@@ -51,7 +51,7 @@ namespace Tests
 		}
 
 		const string Boot218 =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+			HostRun.FirstStart +
 			"tap OKButton\nwait 2\ntap Story Map\nwait 5\n";
 
 		[Fact]
@@ -112,7 +112,7 @@ namespace Tests
 			// (doubt2_doubt_map_api[reg_step=218]: a prologue and a cleared doubt, then the other-doubt goal). One step down,
 			// the doubt's end list exchanges its True End; the complete popup's OK reloads the season-two map.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ndump\ntap DownArrow\nwait 5\n" +
 				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEnd\nwait 3\ntap OKButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
@@ -133,7 +133,7 @@ namespace Tests
 			// (doubt3_doubt_map_api[reg_step=218]); one step down, the cleared doubt's end set is bought with coins
 			// (epilogue_set_exchange_api) and the complete popup's OK reloads the season-three map.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap NextButton\nwait 3\ntap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
 				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEndSet\nwait 3\ntap OKButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",

@@ -15,7 +15,7 @@ namespace Tests
 		public void EpisodePlaysToItsEndAndTheNextChapterAfterATicket()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ndump\ntap StoryText\nwait 5\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 15\ndump\n" +
@@ -43,8 +43,7 @@ namespace Tests
 			// chat (the story chat's CloseButton is the third) goes back to the story at the last sheet passed,
 			// and its end (story_end_api[story_id=131]) leaves the player without tickets.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\ntap StartButton\nwait 10\ndump\n" +
+				HostRun.ToMyPage + "tap StartButton\nwait 10\ndump\n" +
 				"tap StartButton#2\nwait 15\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 5\n" +
 				"tap MobileMenuButton\nwait 3\ntap StoryChatIcon\nwait 20\ndump\ntap CloseButton#3\nwait 15\ndump\n" +
 				"tap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\ndump\ntap YesButton\nwait 5\ndump\ntap YesButton\nwait 15\ndump\n",
@@ -67,7 +66,7 @@ namespace Tests
 			// ends; the released True End (story 191) is confirmed, select_story_start_api[story_id=191] shows its end
 			// info (release_epilogue_hurdle) and its start button plays the epilogue, whose end returns to the map.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
@@ -90,7 +89,7 @@ namespace Tests
 			// The footer's OptionButton opens the story menu: its settings popup switches the BGM off, and auto
 			// forward then plays the scenario on (past the memo notice and the movie) with no taps.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap OptionButton\nwait 2\n" +
 				"tap SettingsButton\nwait 3\ntap BgmOffButton\nwait 2\ndump\ntap CloseButton#3\nwait 2\ntap AutoForwardButton\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -107,7 +106,7 @@ namespace Tests
 			// notes open memo_1 (init_common), the history goes back two pages and plays from there, and the auto-forward
 			// icon switches the text speed (low, normal, high) while the story forwards by itself.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\ntap Button\nwait 3\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap MobileMenuButton\nwait 3\ntap NotesIcon\nwait 5\ndump\n" +
 				"tap BackToStory\nwait 3\ntap OptionButton\nwait 2\ntap HistoryButton\nwait 3\ndump\n" +
@@ -136,7 +135,7 @@ namespace Tests
 			// (story_end_api[story_id=2212]) names DoubtTwoAchievement, whose EndSelectButton opens DoubtTwoEndSelect
 			// (epilogue_selection_api[episode_id=2222]); the True End (2214, epilogue_clear_flag) plays and returns to the map.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
 				"tap ReadDoubtButton\nwait 3\ntap OKButton\nwait 3\ntap OKButton\nwait 30\ndump\ntap StoryText\nwait 1\ntap StoryText\nwait 20\n" +

@@ -16,7 +16,7 @@ namespace Tests
 		public void SelectionSendsTheChoiceAndTheStoryChatOpensATalk()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Trust Kai\nwait 1\ntap StoryText\nwait 20\ndump\n" +
@@ -42,7 +42,7 @@ namespace Tests
 			// (front, right, back, left, looping). A view stands only beside the current angle; the one
 			// left two steps away goes, the new neighbour comes, and the left wall follows the back.
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 25\n" +
 				"tap StorySeekGuideDisplayMaskButton\nwait 2\ntap StorySeekGuideDisplayMaskButton\nwait 2\n" +
 				"swipe left BgRoomFront\nwait 2\ndump\ntap Pambhlet\nwait 3\ntap CommentButton\nwait 2\ntap CommentButton\nwait 2\n" +
@@ -68,7 +68,7 @@ namespace Tests
 			// list, a timeline, its profile and the comments page follow; the comment's effect set (a feeling,
 			// then evidence 2) fills the evidence bar, whose completion continues to the evidence select (2301).
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Trust Kai\nwait 1\ntap StoryText\nwait 20\n" +

@@ -9,14 +9,10 @@ namespace Tests
 	/// </summary>
 	public class Job6AppealTimeTests
 	{
-		private const string Boot =
-			"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-			"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n";
-
 		[Fact]
 		public void AppealTimeAsksAQuestionAndShowsTheResult()
 		{
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap AppealTimeButton\nwait 20\ndump\ntap Button#2\ntap You look tired.\ndump\nwait 13\ntap Button#2\nwait 13\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Button sprite=button_appealtime_start [tap]", output);
@@ -35,7 +31,7 @@ namespace Tests
 			// A love chapter's mission short of its hurdle links to appeal time; the second choice's end
 			// answer (appeal_time_end_api[choices_id=2]) is a good result that clears the hurdle. The clear popup's
 			// OK plays the clear effect and continues the mission's story (the answer names it, 1121), not my page.
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
 				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\ndump\n" +
 				"tap OKButton\nwait 30\ndump\n",
@@ -54,7 +50,7 @@ namespace Tests
 		public void EventAppealTimeAsksAFourChoiceQuestionWithItemsAndShowsTheResult()
 		{
 			// event_appeal_time_start_api: four choices, event_reg_step 10 (no tutorial), items by id and count.
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
 				"tap Button#2\nwait 5\ntap ItemDeleteChoice\nwait 8\ndump\ntap Flowers.\nwait 13\ntap Button#2\nwait 13\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -75,7 +71,7 @@ namespace Tests
 			// The season my pages' appeal time button has no name: its stamina badge label is tapped.
 			const string Switch = "tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ntap CloseButton\nwait 10\n";
 			const string Appeal = "tap MAX\nwait 20\ndump\ntap Button#2\ntap You look tired.\nwait 13\ntap Button#2\nwait 13\ndump\n";
-			string output = HostRun.Run(Boot + Switch + "tap CloseButton\nwait 10\n" + Appeal + "tap MypageButton\nwait 20\n" + Switch + Appeal,
+			string output = HostRun.Run(HostRun.ToMyPage + Switch + "tap CloseButton\nwait 10\n" + Appeal + "tap MypageButton\nwait 20\n" + Switch + Appeal,
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Button sprite=d2_button_appealtime_start_again_multi [tap]", output);
 			Assert.Contains("CommentObjects sprite=d3_object_appealtime_doubtyna_comment", output);
@@ -91,7 +87,7 @@ namespace Tests
 			// The third choice's end answer (appeal_time_end_api[choices_id=3]) leaves no stamina: start again
 			// shows the shortage popup (coins enough), its recover button exchanges coins (stamina_recover_api,
 			// exchange_status 1) into the recovered popup, and start again then asks the next question.
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap AppealTimeButton\nwait 20\ntap Button#2\ntap Let's go home.\nwait 13\ntap Button#2\nwait 13\n" +
 				"tap Button#2\nwait 5\ndump\ntap PositiveButton\nwait 8\ndump\ntap CloseButton\nwait 3\ntap Button#2\nwait 20\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -111,7 +107,7 @@ namespace Tests
 			// The event question has a 15 s timer (EventAppealTimeItemController) that presses the first
 			// choice at zero; it starts once the start animation ends. The time-stop item, used after that,
 			// freezes it (count 2 to 1, turned off): 20 s later all four choices are still there.
-			string output = HostRun.Run(Boot +
+			string output = HostRun.Run(HostRun.ToMyPage +
 				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
 				"tap Button#2\nwait 21\ntap ItemStopTimeLimit\nwait 20\ndump\ntap A cake.\nwait 13\ntap Button#2\nwait 13\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));

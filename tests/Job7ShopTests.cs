@@ -13,8 +13,7 @@ namespace Tests
 		public void CoinPurchaseCancelsAndTheExchangeCompletesOrSendsToTheCoinShop()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Button\nwait 10\ntap ButtonCoin\nwait 10\ntap Buy\nwait 10\ndump\ntap OKButton\nwait 3\n" +
 				"tap TabMotedo\nwait 10\ntap Buy#2\nwait 3\ndump\ntap OKButton\nwait 10\ndump\n" +
 				"tap TabMotedo\nwait 10\ntap Buy\nwait 3\ntap OKButton\nwait 10\ndump\n",
@@ -42,8 +41,7 @@ namespace Tests
 		public void BreakdownBargainTicketStaminaAndEventCharm()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Button\nwait 10\ntap ButtonBreakdownItemCoin\nwait 10\ndump\ntap CloseButton\nwait 3\n" +
 				"tap ButtonBargain\nwait 10\ntap Detail\nwait 5\ndump\ntap CloseButton\nwait 3\n" +
 				"tap TabTicket\nwait 10\ntap TicketExchange\nwait 10\ndump\ntap OKButton\nwait 3\n" +

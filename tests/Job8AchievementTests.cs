@@ -12,8 +12,7 @@ namespace Tests
 		public void ChallengeListShowsProgressDetailAndReceivesAReward()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Missions(1)\nwait 10\ntap RewardItemReceiveButton#2\nwait 10\ndump\ntap CloseButton#2\nwait 5\n" +
 				"tap RewardItemReceiveButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -35,7 +34,7 @@ namespace Tests
 		public void DoubtPartEndShowsTheAchievementResult()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
@@ -54,7 +53,7 @@ namespace Tests
 		public void AchievementTutorialLeadsToTheEndSelect()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
@@ -75,8 +74,7 @@ namespace Tests
 		public void EventAchievementShowsItsPointsBordersAndGoesOn()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 30\ndump\ntap EndDetailButton\nwait 5\ndump\ntap CloseButton\nwait 3\ntap NextButton\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "206"));

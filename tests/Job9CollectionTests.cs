@@ -14,8 +14,7 @@ namespace Tests
 		{
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ndump\n" +
 				"tap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StillButton\nwait 5\ntap SaveButton\nwait 40\ndump\n" +
 				"tap CloseButton\ntap CloseButton\ntap CloseButton\ntap OffZukanRankingTab\nwait 10\ndump\n",
@@ -36,7 +35,7 @@ namespace Tests
 		public void StoryMapAlbumOpensAStill()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\n" +
 				"tap StoryPurchaseButton\nwait 5\ntap OKButton\nwait 10\ntap CloseButton\nwait 10\ntap StoryGoAlbumButton\nwait 10\ndump\n" +
 				"tap Thumbnail\nwait 5\ndump\n",
@@ -53,7 +52,7 @@ namespace Tests
 		public void MyPageShowsTheLevelUpThenTheGainedFile()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
+				HostRun.FirstStart +
 				"dump\ntap OKButton\nwait 8\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "213"));
 			string[] dumps = output.Split("\nUIRoot\n");
@@ -70,8 +69,7 @@ namespace Tests
 		public void AFilesStoryPlaysAndReturnsToTheCatalogue()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Liar Files\nwait 15\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StoryButton\nwait 30\ndump\n" +
 				"tap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\ntap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -89,8 +87,7 @@ namespace Tests
 		public void CharaFileGainShowsTheGainedFilesAndTheLevelUp()
 		{
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
 				"tap ChapterHeartButton\nwait 15\ntap ChallengeButton\nwait 35\ndump\ntap NextButton\nwait 10\ndump\n" +
 				"tap OKButton\nwait 30\ntap NextButton\nwait 30\ndump\n",
@@ -112,8 +109,7 @@ namespace Tests
 		{
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
-				"wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
-				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
+				HostRun.ToMyPage +
 				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\n" +
 				"tap MyPageFileButton\nwait 3\ndump\ntap OKButton\nwait 15\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
