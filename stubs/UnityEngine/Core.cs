@@ -197,9 +197,10 @@ namespace UnityEngine
 		{
 			if (name.Contains("/"))
 			{
+				// "A/B" finds A anywhere in the hierarchy; "/A/B" only among the roots.
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 				foreach (GameObject root in EngineLoop.objects.ToArray())
-					if (root.Live && root.transform.parent == null && root.name == parts[0])
+					if (root.Live && (name[0] != '/' || root.transform.parent == null) && root.name == parts[0])
 					{
 						Transform t = root.transform.Find(parts[1]);
 						if (t != null && t.gameObject.Live) return t.gameObject;
