@@ -1,6 +1,7 @@
 // The host example: does the Unity player's part for the game and no more. It loads the Startup
 // scene, gives each later scene and each prefab what its file would hold, runs frames and takes
-// typed commands (tap TEXT[#N], type NAME TEXT, swipe left|right NAME[#N], dump, wait SECONDS, back, link URL, quit).
+// typed commands (tap TEXT[#N], type NAME TEXT, swipe left|right NAME[#N], dump, wait SECONDS, back, link URL,
+// send OBJECT METHOD TEXT, quit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,6 +89,9 @@ namespace Host
 					GameObject.Find("TransferObject").SendMessage("RegistTransferInfo", rest);
 					Wait(FrameTime * 2);
 					break;
+				case "send":
+					Send(rest.Split(' ', 3));
+					break;
 				case "back":
 					EngineLoop.PressKey(KeyCode.Escape);
 					Wait(FrameTime * 2);
@@ -110,8 +114,8 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>Sends OnClick to the active clickable object whose label text or name matches,
-		/// waiting for it to appear.</summary>
+		/// <summary>Sends OnClick to the active clickable object whose label text, name, or sprite or
+		/// texture name matches, waiting for it to appear.</summary>
 		public bool Tap(string text)
 		{
 			GameObject target = WaitFor(() => FindClickable(text));
@@ -129,6 +133,21 @@ namespace Host
 			target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			// Longer than the game's button lock (VFButtonController.ButtonInhibitTime), as a finger would be.
 			Wait(0.3f);
+			return true;
+		}
+
+		/// <summary>A text handed to a named object's method, as native code's UnitySendMessage does
+		/// (OBJECT METHOD [TEXT]).</summary>
+		public bool Send(string[] message)
+		{
+			GameObject target = WaitFor(() => GameObject.Find(message[0]));
+			if (target == null || message.Length < 2)
+			{
+				Output.WriteLine("send: no object named \"" + message[0] + "\" or no method");
+				return false;
+			}
+			target.SendMessage(message[1], message.Length > 2 ? message[2] : "");
+			Wait(FrameTime * 2);
 			return true;
 		}
 
@@ -226,7 +245,8 @@ namespace Host
 			var clickable = Active().Where(IsClickable).ToList();
 			return LabelOwners(l => l == text).Skip(skip).FirstOrDefault()
 				?? clickable.Where(o => o.name == text).Skip(skip).FirstOrDefault()
-				?? LabelOwners(l => l.Contains(text)).Skip(skip).FirstOrDefault();
+				?? LabelOwners(l => l.Contains(text)).Skip(skip).FirstOrDefault()
+				?? clickable.Where(o => o.GetComponent<UISprite>()?.spriteName == text || o.GetComponent<UITexture>()?.mainTexture?.name == text).Skip(skip).FirstOrDefault();
 		}
 
 		/// <summary>A label's text without NGUI markup.</summary>
