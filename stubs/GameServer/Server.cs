@@ -133,7 +133,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The answer for the last path segment (e.g. ap/top_api.php -> api/top_api.json, or .html for a web page).
-		/// In it "{base}" is this server's address and "{req:key|default}" a request parameter.
+		/// In it "{base}" is this server's address and "{req:key|default}" a request parameter
+		/// ("{req:key[start,length]|default}" a part of it, e.g. the year of a birthday 19900401).
 		/// An answer that depends on a request value stands in api/<name>[key=value].json, which wins
 		/// where the request has key=value; api/<name>[key=value][key2=value2].json wins over both where it has both.
 		/// The user's reg_step counts as a request value (e.g. story_start_api[reg_step=20].json, the tutorial).
@@ -156,9 +157,19 @@ namespace GameServer
 				Console.WriteLine("GameServer: error report: " + parameters["error_message"]);
 			}
 			string text = File.ReadAllText(file).Replace("{base}", BaseUrl);
-			text = Regex.Replace(text, @"\{req:(\w+)(?:\|([^}]*))?\}", m => {
+			text = Regex.Replace(text, @"\{req:(\w+)(?:\[(\d+),(\d+)\])?(?:\|([^}]*))?\}", m => {
 				string value;
-				return parameters.TryGetValue(m.Groups[1].Value, out value) && value.Length > 0 ? JsonEncodedText.Encode(value).ToString() : m.Groups[2].Value;
+				if (!parameters.TryGetValue(m.Groups[1].Value, out value) || value.Length == 0) {
+					return m.Groups[4].Value;
+				}
+				if (m.Groups[2].Success) {
+					int start = int.Parse(m.Groups[2].Value), length = int.Parse(m.Groups[3].Value);
+					if (value.Length < start + length) {
+						return m.Groups[4].Value;
+					}
+					value = value.Substring(start, length);
+				}
+				return JsonEncodedText.Encode(value).ToString();
 			});
 			if (file.EndsWith(".html")) {
 				return Encoding.UTF8.GetBytes(text);
