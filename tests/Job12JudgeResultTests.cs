@@ -82,14 +82,13 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// After the judge my page (its judge_status brings the judge's end date), the event's fifth banner
-		/// opens the judge finish screen with that date; its button returns to my page.
+		/// The event my page's answer brings the judge's status (its end date), so the event's fifth banner
+		/// opens the judge finish screen with that date before the judge my page was opened; its button returns to my page.
 		/// </summary>
 		[Fact]
 		public void JudgeFinishShowsTheEndDateAndReturnsToMyPage()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + ToJudgeMyPage +
-				"tap NormalMypageButton\nwait 30\ntap EventMyPageButton\nwait 60\ntap CloseButton\nwait 3\ntap Banner4\nwait 20\ndump\n" +
+			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner4\nwait 20\ndump\n" +
 				"tap Button\nwait 30\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");
