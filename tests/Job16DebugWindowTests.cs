@@ -42,16 +42,29 @@ namespace Tests
 			return host;
 		}
 
+		/// <summary>
+		/// After the first download, the portal's room search opens the room read from its own file
+		/// (story_seek_hotel_desk_room.seek in the common download); its my page entry moves to my page.
+		/// </summary>
 		[Fact]
 		public void DebugConfigOpensTheWindowAndItsPortalMovesToMyPage()
 		{
 			GameHost host = Start<DebugStartupController>();
-			// The boot settles on the start screen, which waits for the player.
+			// The boot settles on the start screen, which waits for the player; the first start runs the download.
 			host.Wait(40f);
+			foreach (string line in HostRun.FirstStart.Split('\n'))
+			{
+				host.Execute(line);
+			}
 			Assert.True(host.Tap("デバッグ\nボタン"), host.Dump());
 			Assert.True(host.Tap("シーンポータル"), host.Dump());
 			string portals = host.Dump();
 			Assert.True(portals.Contains("\"マイページ\""), portals);
+			Assert.True(host.Tap("部屋捜し\n外部化"));
+			host.Wait(20f);
+			string room = host.Dump();
+			Assert.IsType<StorySeekScene>(VFSceneManager.Scene);
+			Assert.True(room.Contains("Ledger texture=") && !room.Contains("Could not connect"), room);
 			Assert.True(host.Tap("マイページ"));
 			host.Wait(30f);
 			Assert.IsType<MyPageScene>(VFSceneManager.Scene);

@@ -1,0 +1,4 @@
+-- Evidence of the hotel desk's room search (EvidenceDao, StorySeekGetEvidenceDao)
+CREATE TABLE m_story_evidence (m_story_evidence_id INTEGER PRIMARY KEY, name TEXT, selectable_flag INTEGER, caption TEXT, image_file_name TEXT, evidence_bar_image_filename TEXT, small_icon_file_name TEXT, big_icon_file_name TEXT, expand_image TEXT, unreleased_icon_file_name TEXT, hint TEXT, sort_number INTEGER, del_flag INTEGER);
+INSERT INTO m_story_evidence VALUES (95, 'The signature', 1, 'Signed at midnight.', 'evidence_95.png', 'evidence_bar_95.png', 'evidence_small_95.png', 'evidence_big_95.png', '', 'evidence_small_unknown.png', 'The signature', 1, 0);
+INSERT INTO m_story_evidence VALUES (96, 'The room key', 1, 'The key to room 204.', 'evidence_96.png', 'evidence_bar_96.png', 'evidence_small_96.png', 'evidence_big_96.png', '', 'evidence_small_unknown.png', 'The room key', 2, 0);
