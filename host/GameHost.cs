@@ -1,6 +1,7 @@
 // The host example: does the Unity player's part for the game and no more. It loads the Startup
 // scene, gives each later scene and each prefab what its file would hold, runs frames and takes
-// typed commands (tap TEXT[#N], type NAME TEXT, swipe left|right NAME[#N], dump, wait SECONDS, back, link URL, quit).
+// typed commands (tap TEXT[#N], type NAME TEXT, swipe left|right NAME[#N], drag up|down|left|right NAME[#N], dump, wait SECONDS,
+// back, link URL, quit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -99,6 +100,10 @@ namespace Host
 					int gap = rest.IndexOf(' ');
 					Swipe(rest.Substring(0, gap), rest.Substring(gap + 1));
 					break;
+				case "drag":
+					int way = rest.IndexOf(' ');
+					Drag(rest.Substring(0, way), rest.Substring(way + 1));
+					break;
 				case "type":
 					int split = rest.IndexOf(' ');
 					TypeText(split < 0 ? rest : rest.Substring(0, split), split < 0 ? "" : rest.Substring(split + 1));
@@ -149,6 +154,38 @@ namespace Host
 			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 			Wait(FrameTime * 2);
 			EngineLoop.MovePointer(new Vector3(Screen.width - from, y, 0));
+			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			Wait(0.5f);
+			return true;
+		}
+
+		/// <summary>A finger pressed on the named object of a scroll view (one with a UIDragScrollView) and
+		/// moved a quarter of the view's visible length up, down, left or right over a few frames before
+		/// it is lifted: NGUI sends OnPress(true), OnDrag each frame, then OnPress(false).</summary>
+		public bool Drag(string direction, string name)
+		{
+			name = SplitNth(name, out int skip);
+			GameObject target = WaitFor(() => Active().Where(o => o.name == name && o.GetComponent<UIDragScrollView>() != null).Skip(skip).FirstOrDefault());
+			UIScrollView view = target == null ? null : target.GetComponentInParent<UIScrollView>();
+			if (view == null)
+			{
+				Output.WriteLine("drag: nothing to drag named \"" + name + "\"");
+				return false;
+			}
+			// The view's visible length in the root's units, then in screen pixels (the root fits manualHeight units to the screen's height).
+			bool across = direction == "left" || direction == "right";
+			float length = (across ? view.panel.baseClipRegion.z : view.panel.baseClipRegion.w) / 4f * Screen.height / target.GetComponentInParent<UIRoot>().manualHeight;
+			Vector3 step = new Vector3(across ? length / 4f : 0f, across ? 0f : length / 4f, 0f) * (direction == "left" || direction == "down" ? -1f : 1f);
+			Vector3 finger = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+			EngineLoop.MovePointer(finger);
+			target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			for (int i = 0; i < 4; i++)
+			{
+				Frame();
+				finger += step;
+				EngineLoop.MovePointer(finger);
+				target.SendMessage("OnDrag", (Vector2)step, SendMessageOptions.DontRequireReceiver);
+			}
 			target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			Wait(0.5f);
 			return true;

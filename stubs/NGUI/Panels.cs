@@ -1,4 +1,5 @@
-// Stand-in for NGUI: panels, root and camera, scroll views and scroll bars; they keep their settings and children, nothing is drawn or dragged.
+// Stand-in for NGUI: panels, root and camera, scroll views and scroll bars; they keep their settings and children, nothing is drawn;
+// a finger's press and drag (through a UIDragScrollView) move a scroll view, and a UICenterOnChild centres its nearest child.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,6 +64,9 @@ public class UIScrollView : MonoBehaviour
 	public UIProgressBar verticalScrollBar;
 
 	UIPanel mPanel;
+	bool mPressed;
+	Vector3 mLastPos;
+	Vector3 mMomentum;
 
 	public UIPanel panel { get { return mPanel; } }
 
@@ -73,6 +77,54 @@ public class UIScrollView : MonoBehaviour
 		if (mPanel == null) mPanel = gameObject.AddComponent<UIPanel>();
 	}
 
+	/// <summary>A finger down or up on the view. When it lifts, a UICenterOnChild at or below the
+	/// view centres the child nearest the view's centre.</summary>
+	public void Press(bool pressed)
+	{
+		if (!enabled || pressed == mPressed) return;
+		mPressed = pressed;
+		mLastPos = Input.mousePosition;
+		if (pressed) mMomentum = Vector3.zero;
+		else Recenter();
+	}
+
+	/// <summary>Moves the content as far as the pointer moved since the last press or drag, along
+	/// the view's movement: screen pixels become the root's units (manualHeight to the screen's height).</summary>
+	public void Drag()
+	{
+		if (!enabled || !mPressed) return;
+		UIRoot root = GetComponentInParent<UIRoot>();
+		Vector3 offset = (Input.mousePosition - mLastPos) * (root != null && root.manualHeight > 0 ? (float)root.manualHeight / Screen.height : 1f);
+		mLastPos = Input.mousePosition;
+		if (movement == Movement.Horizontal) offset.y = 0f;
+		if (movement == Movement.Vertical) offset.x = 0f;
+		if (offset == Vector3.zero) return;
+		if (dragEffect != DragEffect.None) mMomentum = offset;
+		MoveRelative(offset);
+	}
+
+	/// <summary>The content moves and the clip region stays where it is on screen.</summary>
+	public void MoveRelative(Vector3 relative)
+	{
+		transform.localPosition += relative;
+		mPanel.clipOffset -= (Vector2)relative;
+	}
+
+	/// <summary>The momentum a drag leaves is not played out: the spring to the centred child takes
+	/// it over, and the UICenterOnChild centres once more, as NGUI's momentum step has it do.</summary>
+	void LateUpdate()
+	{
+		if (mPressed || mMomentum == Vector3.zero) return;
+		mMomentum = Vector3.zero;
+		Recenter();
+	}
+
+	void Recenter()
+	{
+		UICenterOnChild center = GetComponentInChildren<UICenterOnChild>();
+		if (center != null && center.enabled) center.Recenter();
+	}
+
 	/// <summary>Content is not measured, so the view stays where it is and only the bar goes back to the start.</summary>
 	public void ResetPosition() { UpdateScrollbars(); }
 	public void UpdateScrollbars() { if (verticalScrollBar != null) verticalScrollBar.value = 0f; }
@@ -80,7 +132,21 @@ public class UIScrollView : MonoBehaviour
 	public void Scroll(float delta) { }
 }
 
-public class UIDragScrollView : MonoBehaviour { }
+/// <summary>Hands a finger's press and drag on its object to the scroll view above it.</summary>
+public class UIDragScrollView : MonoBehaviour
+{
+	void OnPress(bool pressed)
+	{
+		UIScrollView view = GetComponentInParent<UIScrollView>();
+		if (view != null) view.Press(pressed);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		UIScrollView view = GetComponentInParent<UIScrollView>();
+		if (view != null) view.Drag();
+	}
+}
 
 public class UICenterOnChild : MonoBehaviour
 {
@@ -91,11 +157,40 @@ public class UICenterOnChild : MonoBehaviour
 
 	public GameObject centeredObject { get; private set; }
 
-	/// <summary>Takes the target as the centred child and tells onCenter at once.</summary>
+	/// <summary>Centres the active child nearest the scroll view's centre.</summary>
+	public void Recenter()
+	{
+		UIScrollView view = GetComponentInParent<UIScrollView>();
+		if (view == null) return;
+		Vector3 center = Center(view);
+		Transform nearest = null;
+		foreach (Transform child in transform)
+		{
+			if (child.gameObject.activeInHierarchy && (nearest == null || (child.position - center).magnitude < (nearest.position - center).magnitude)) nearest = child;
+		}
+		if (nearest != null) CenterOn(nearest);
+	}
+
+	/// <summary>Moves the scroll view at once (the spring's end) so that the target stands at its
+	/// centre along its movement, takes it as the centred child and tells onCenter.</summary>
 	public void CenterOn(Transform target)
 	{
+		UIScrollView view = GetComponentInParent<UIScrollView>();
+		if (view != null)
+		{
+			Vector3 offset = target.position - Center(view);
+			if (view.movement == UIScrollView.Movement.Horizontal) offset.y = 0f;
+			if (view.movement == UIScrollView.Movement.Vertical) offset.x = 0f;
+			view.MoveRelative(new Vector3(-offset.x, -offset.y, 0f));
+		}
 		centeredObject = target.gameObject;
 		if (onCenter != null) onCenter(centeredObject);
+	}
+
+	static Vector3 Center(UIScrollView view)
+	{
+		Vector3[] corners = view.panel.worldCorners;
+		return (corners[0] + corners[2]) * 0.5f;
 	}
 }
 
