@@ -72,7 +72,9 @@ namespace Tests
 
 		/// <summary>
 		/// reg_step 216 (mypage_api[reg_step=216]): the lead banner, campaign and comeback popups follow each other,
-		/// then the offer slides in, its popup lists two love episodes and one is exchanged (offer_episode_exchange_history_api).
+		/// then the offer slides in, its popup lists two love episodes; the first one's confirm popup is closed (the
+		/// offer popup comes back) and the second one is exchanged (offer_episode_exchange_history_api). The complete
+		/// popup's go-chapter button opens that episode's chapters on the love map (love_map_api, episode type 2).
 		/// </summary>
 		[Fact]
 		public void LeadCampaignComebackPopupsThenTheOfferExchangesAnEpisode()
@@ -80,7 +82,8 @@ namespace Tests
 			string output = HostRun.Run(
 				HostRun.FirstStart +
 				"wait 60\ndump\ntap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 10\ntap CheckButton\nwait 10\ndump\ntap OKButton\nwait 10\n" +
-				"tap CloseButton\nwait 10\ntap CloseButton\nwait 60\ndump\ntap PopupButton\nwait 20\ndump\ntap Buy\nwait 5\ntap OKButton\nwait 20\ndump\n",
+				"tap CloseButton\nwait 10\ntap CloseButton\nwait 60\ndump\ntap PopupButton\nwait 20\ndump\ntap Buy\nwait 5\ntap CloseButton\nwait 5\n" +
+				"tap Buy#2\nwait 5\ndump\ntap OKButton\nwait 20\ndump\ntap OKButton\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "216"));
 			Assert.Contains("        Banner texture= [tap]", output);
 			Assert.Contains("CampaignBackground texture=", output);
@@ -88,6 +91,14 @@ namespace Tests
 			Assert.Contains("PopupButton sprite=button_checknow [tap]", output);
 			Assert.Contains("EpisodeName \"Love episode: Starlight\"", output);
 			Assert.Contains("Title \"Exchange Completed\"", output);
+			Assert.Contains("Label \"Love episode: Starlight\"", output);
+			// The love map's chapters of Starlight (its price, 50, on the offscreen purchase button), not its loading indicator.
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("ChapterHeartButton texture= [tap]", dumps[dumps.Length - 1]);
+			Assert.Contains("PurchaseButtonText \"50\"", dumps[dumps.Length - 1]);
+			Assert.DoesNotContain("LoadingIndicator", dumps[dumps.Length - 1]);
+			Assert.DoesNotContain("Exception", output);
+			Assert.DoesNotContain("nothing clickable", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
 
