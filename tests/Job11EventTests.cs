@@ -41,11 +41,13 @@ namespace Tests
 			// event_story_start_api: story 2001 (event 1, episode 2001) downloads its files (event_episode_download_api) and plays;
 			// each event_story_end_api[event_story_id=N] names the next step: a round request after a ticket
 			// (event_ticket_use_api), the character selection (its SQLite from the episode's data zip), the result judge,
-			// the doubt-part info, the end select (good end) and the last chapter, whose end goes back to the event my page.
+			// the doubt-part info, the end select (its coin button's event charm exchange, whose answer names the end select's
+			// story 2006 again; then the good end) and the last chapter, whose end goes back to the event my page.
 			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\ntap YesButton\nwait 30\ndump\ntap ProceedButton\nwait 30\n" +
 				"tap CharaIcon#2\nwait 5\ntap EnterBtn\nwait 5\ndump\ntap OKButton\nwait 30\ndump\ntap NextButton\nwait 30\ndump\n" +
-				"tap GoDoubtButton\nwait 30\ndump\ntap OffGoodTab\nwait 3\ntap ProceedButton\nwait 30\ndump\ntap StoryText\nwait 30\ndump\n",
+				"tap GoDoubtButton\nwait 30\ndump\ntap CoinButton\nwait 10\ntap Buy\nwait 3\ntap OKButton\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
+				"tap OffGoodTab\nwait 3\ntap ProceedButton\nwait 30\ndump\ntap StoryText\nwait 30\ndump\n",
 				null, 180, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("StoryText \"Narrator: The masked ball began at midnight.\"", output);
 			Assert.Contains("NextChapterNameLabel \"Chapter 2: The first round\"", output);
@@ -54,6 +56,7 @@ namespace Tests
 			Assert.Contains("MissCountLabel \"1\"", output);
 			Assert.Contains("AllowableMissCount \"3\"", output);
 			Assert.Contains("RequireMotedoLabel \"500\"", output);
+			Assert.Contains("Label \"Current Event \\nCool Points: 2,000 \\nCurrent Coins: 50\"", output);
 			int lastChapter = output.IndexOf("StoryText \"Guest: So you saw through my mask, Hana.\"");
 			Assert.True(lastChapter > 0 && output.IndexOf("StoryMapButton texture=", lastChapter) > lastChapter);
 			Assert.DoesNotContain("Acquiring game data", output);
