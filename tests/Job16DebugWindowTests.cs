@@ -44,7 +44,8 @@ namespace Tests
 
 		/// <summary>
 		/// After the first download, the portal's room search opens the room read from its own file
-		/// (story_seek_hotel_desk_room.seek in the common download); its my page entry moves to my page.
+		/// (story_seek_hotel_desk_room.seek in the common download), its event character selection the
+		/// selection read from its file; its my page entry moves to my page.
 		/// </summary>
 		[Fact]
 		public void DebugConfigOpensTheWindowAndItsPortalMovesToMyPage()
@@ -65,6 +66,11 @@ namespace Tests
 			string room = host.Dump();
 			Assert.IsType<StorySeekScene>(VFSceneManager.Scene);
 			Assert.True(room.Contains("Ledger texture=") && !room.Contains("Could not connect"), room);
+			// Its event character selection reads event_selection_chara_5112 from the common download too.
+			Assert.True(host.Tap("イベキャラ選択"));
+			host.Wait(20f);
+			Assert.IsType<EventStorySelectionCharaScene>(VFSceneManager.Scene);
+			Assert.True(host.Dump().Contains("EnterBtn texture= [tap]") && !host.Dump().Contains("Could not connect"), host.Dump());
 			Assert.True(host.Tap("マイページ"));
 			host.Wait(30f);
 			Assert.IsType<MyPageScene>(VFSceneManager.Scene);
