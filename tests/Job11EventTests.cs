@@ -57,6 +57,8 @@ namespace Tests
 			Assert.Contains("AllowableMissCount \"3\"", output);
 			Assert.Contains("RequireMotedoLabel \"500\"", output);
 			Assert.Contains("Label \"Current Event \\nCool Points: 2,000 \\nCurrent Coins: 50\"", output);
+			// The exchange's user status reaches the end select: its charm count, and with it the happy end.
+			Assert.Contains("CurrentMotedoLabel \"2,000\"", output);
 			int lastChapter = output.IndexOf("StoryText \"Guest: So you saw through my mask, Hana.\"");
 			Assert.True(lastChapter > 0 && output.IndexOf("StoryMapButton texture=", lastChapter) > lastChapter);
 			Assert.DoesNotContain("Acquiring game data", output);
