@@ -107,6 +107,7 @@ namespace Tests
 			UserPrefs.DlapUid = "u00000001";
 			System.Func<string, string> e = LANNEZO.Core.VFEncryptType.Cryption.Encrypt;
 			TransferInfoRegEndPopUpBuildHelper.TransferRegEndMassage = string.Empty;
+			SessionManager.UserStatus.TranferRegistMailAddress = null;
 
 			transfer.RegistTransferInfo(SiteSettings.UrlScheme + "://?ma=" + e("user@example.com") +
 				"&pw=" + e("abcd1234") + "&du=" + e("u00000002") + "&tm=" + e("20260101"));
