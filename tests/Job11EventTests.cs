@@ -17,7 +17,8 @@ namespace Tests
 		{
 			string output = HostRun.Run(ToEventMyPage + "dump\n", null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("NoticeLabel0 \"The event has started!\"", output);
-			Assert.Contains("Banner1 texture=", output);
+			// More than the first banner: the carousel turns every 6 seconds and shows only those beside the centred one.
+			Assert.Matches("Banner[1-4] texture=", output);
 			Assert.Contains("Label \"Double motedo until the end of the month\"", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
