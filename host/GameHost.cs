@@ -118,8 +118,8 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>Sends OnClick to the active clickable object whose label text, name, or sprite or
-		/// texture name matches, waiting for it to appear.</summary>
+		/// <summary>Sends OnClick to the active clickable object on screen whose label text, name, or sprite
+		/// or texture name matches, waiting for it to appear.</summary>
 		public bool Tap(string text)
 		{
 			GameObject target = WaitFor(() => FindClickable(text));
@@ -275,13 +275,29 @@ namespace Host
 			return nth.Success ? nth.Groups[1].Value : text;
 		}
 
+		/// <summary>Whether a finger can reach the object: its widget (else its centre) lies at least in part
+		/// within the screen, in the units of its UIRoot (manualHeight to the screen's height). A button the
+		/// game builds off screen (ScreenUtil.OffscreenPosition) until its animation brings it in is not.</summary>
+		private static bool OnScreen(GameObject o)
+		{
+			UIRoot root = o.GetComponentInParent<UIRoot>();
+			if (root == null || root.manualHeight <= 0)
+			{
+				return true;
+			}
+			Vector3 at = o.transform.position - root.transform.position;
+			Vector4 area = o.GetComponent<UIWidget>()?.drawingDimensions ?? default;
+			float halfHeight = root.manualHeight / 2f, halfWidth = halfHeight * Screen.width / Screen.height;
+			return at.x + area.x <= halfWidth && at.x + area.z >= -halfWidth && at.y + area.y <= halfHeight && at.y + area.w >= -halfHeight;
+		}
+
 		private static GameObject FindClickable(string text)
 		{
 			text = SplitNth(text, out int skip);
-			var clickable = Active().Where(IsClickable).ToList();
-			return LabelOwners(l => l == text).Skip(skip).FirstOrDefault()
+			var clickable = Active().Where(o => IsClickable(o) && OnScreen(o)).ToList();
+			return LabelOwners(l => l == text).Where(OnScreen).Skip(skip).FirstOrDefault()
 				?? clickable.Where(o => o.name == text).Skip(skip).FirstOrDefault()
-				?? LabelOwners(l => l.Contains(text)).Skip(skip).FirstOrDefault()
+				?? LabelOwners(l => l.Contains(text)).Where(OnScreen).Skip(skip).FirstOrDefault()
 				?? clickable.Where(o => o.GetComponent<UISprite>()?.spriteName == text || o.GetComponent<UITexture>()?.mainTexture?.name == text).Skip(skip).FirstOrDefault();
 		}
 

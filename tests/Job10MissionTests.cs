@@ -11,7 +11,7 @@ namespace Tests
 	/// </summary>
 	public class Job10MissionTests
 	{
-		private const string Chapters = "tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n";
+		private const string Chapters = "tap button_header_menu\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n";
 
 		[Fact]
 		public void MissionShowsItsProgressAndItsClearContinuesTheStory()

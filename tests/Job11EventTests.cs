@@ -109,7 +109,7 @@ namespace Tests
 			// (event_entry_status_api, its download through InitDownload, the event my page); the event my page's
 			// story map button opens the detail popup, whose read button starts the event story.
 			string output = HostRun.Run(HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabEventOff\nwait 15\ndump\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap TabEventOff\nwait 15\ndump\n" +
 				"tap FileThumbNailevent_thumb_1.png\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");

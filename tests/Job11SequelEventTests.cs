@@ -15,7 +15,7 @@ namespace Tests
 	{
 		private const string ToSequelTab =
 			HostRun.FirstStart +
-			"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\n";
+			"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\n";
 
 		[Fact]
 		public void EnteringASequelEventPlaysItsStoriesUpToItsAchievement()

@@ -14,7 +14,7 @@ namespace Tests
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Help\nwait 10\ntap Button#4\nwait 2\ndump\ntap SetButton#2\nwait 1\ndump\ntap CloseButton\ntap Button#2\nwait 3\ndump\n" +
+				"tap button_header_menu\ntap Help\nwait 10\ntap Button#4\nwait 2\ndump\ntap SetButton#2\nwait 1\ndump\ntap CloseButton\ntap Button#2\nwait 3\ndump\n" +
 				"tap MailTransfer\nwait 5\ntype InputPassword abcd1234\ntype InputMailAddress user@example.com\ntap SendMailButton\nwait 5\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("PopupBackground texture=bg_help_popup_bgmse", output);
@@ -31,7 +31,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Help\nwait 10\ntap Button#3\nwait 3\ntype FirstNameInput Yui\ntap OKButton\nwait 5\ndump\ntap OKButton#2\nwait 10\ndump\n",
+				"tap button_header_menu\ntap Help\nwait 10\ntap Button#3\nwait 3\ntype FirstNameInput Yui\ntap OKButton\nwait 5\ndump\ntap OKButton#2\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Label \" Yui Sato \"", output);
 			Assert.Contains("Label \"\\n\\nUpdate complete\"", output);
@@ -47,7 +47,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Help\nwait 10\ntap Button#5\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Button#6\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
+				"tap button_header_menu\ntap Help\nwait 10\ntap Button#5\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Button#6\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
 				"tap Button#8\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\ntap Button#2\nwait 5\ntap FbTransfer\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");

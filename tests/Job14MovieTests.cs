@@ -14,7 +14,7 @@ namespace Tests
 			string output = HostRun.Run(
 				"wait 14\ntap CheckBox\ndump\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\nwait 80\n" +
 				"tap OKButton\nwait 5\ntap CloseButton\nwait 5\ndump\ntap CloseButton\nwait 5\ndump\n" +
-				"tap Change Liar Route\nwait 10\ntap MovieButton\nwait 2\ndump\nwait 10\ndump\n",
+				"tap button_header_menu\ntap Change Liar Route\nwait 10\ntap MovieButton\nwait 2\ndump\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
 			Assert.Contains("PolicyDetailTitleLabel \"Terms of Use\"", dumps[1]);

@@ -40,7 +40,7 @@ namespace Tests
 			// StartStory -> story_start_api[season_id=5][reg_step=211] (story 261).
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 20\ndump\nwait 80\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
 			Assert.Contains("Background texture=d2_bg_initdownload_", output);
@@ -87,7 +87,7 @@ namespace Tests
 			// DoubtThreeInitDownload (doubt3_common_download_api) -> StartStory -> story_start_api[season_id=9][reg_step=219].
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap NextButton\nwait 3\ntap StartButton\nwait 20\ndump\nwait 80\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "219"));
 			Assert.Contains("Background texture=d3_bg_initdownload_", output);
@@ -104,7 +104,7 @@ namespace Tests
 			// button has faded in, the go-to-DoubtTwo tutorial points at it, and the button opens Change Liar Route.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 15\ndump\ntap ReadEndButton\nwait 10\ndump\n",
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 15\ndump\ntap ReadEndButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "220"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("ReadEndButton texture=button_storymap_go_doubt_other [tap]\n    TutorialMask", dumps[1]);

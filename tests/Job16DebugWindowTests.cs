@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Host;
 using LANNEZO.Core;
 using UnityEngine;
@@ -61,16 +62,23 @@ namespace Tests
 			Assert.True(host.Tap("シーンポータル"), host.Dump());
 			string portals = host.Dump();
 			Assert.True(portals.Contains("\"マイページ\""), portals);
+			// Its later entries lie below the screen until the list is dragged up to them.
+			Action scrollDown = () => { for (int i = 0; i < 4; i++) host.Execute("drag up VFScenePortalButton"); };
+			scrollDown();
 			Assert.True(host.Tap("部屋捜し\n外部化"));
 			host.Wait(20f);
 			string room = host.Dump();
 			Assert.IsType<StorySeekScene>(VFSceneManager.Scene);
 			Assert.True(room.Contains("Ledger texture=") && !room.Contains("Could not connect"), room);
 			// Its event character selection reads event_selection_chara_5112 from the common download too.
+			scrollDown();
 			Assert.True(host.Tap("イベキャラ選択"));
 			host.Wait(20f);
 			Assert.IsType<EventStorySelectionCharaScene>(VFSceneManager.Scene);
 			Assert.True(host.Dump().Contains("EnterBtn texture= [tap]") && !host.Dump().Contains("Could not connect"), host.Dump());
+			// Its two icons stand in their row (apart, at one height), not where each was built (-370, 0).
+			var row = UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.activeInHierarchy && o.name == "CharaIcon").Select(o => o.transform.localPosition).ToList();
+			Assert.True(row.Count == 2 && row[0].y == row[1].y && row[0].y != 0f && row[0].x != row[1].x, host.Dump());
 			Assert.True(host.Tap("マイページ"));
 			host.Wait(30f);
 			Assert.IsType<MyPageScene>(VFSceneManager.Scene);

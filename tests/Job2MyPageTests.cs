@@ -15,7 +15,7 @@ namespace Tests
 			string output = HostRun.Run(
 				HostRun.FirstStart +
 				"dump\ntap OKButton\nwait 5\ntap CloseButton\nwait 5\ntap CloseButton\nwait 5\n" +
-				"tap Present Box(2)\nwait 20\ndump\ntap WholeReceiveButton\nwait 20\ndump\n",
+				"tap button_header_menu\ntap Present Box(2)\nwait 20\ndump\ntap WholeReceiveButton\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("PlayerNameLabel \"Hana\"", output);
 			Assert.Contains("NoticeLabel1 \"Log in every day for bonus coins.\"", output);
@@ -30,8 +30,8 @@ namespace Tests
 		public void StatusPopupBackKeyAndMenuAndFooterButtonsReachTheirScreens()
 		{
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap Status\nwait 10\ndump\ntap TabLoveOff\nwait 10\ndump\ntap CloseButton\nwait 3\nback\nwait 3\ndump\ntap NGButton\nwait 3\n" +
-				"tap News\nwait 10\ndump\ntap CloseButton\nwait 5\ntap Liar Files\nwait 30\ndump\ntap HelpButton\nwait 30\ndump\n" +
+				"tap button_header_menu\ntap Status\nwait 10\ndump\ntap TabLoveOff\nwait 10\ndump\ntap CloseButton\nwait 3\nback\nwait 3\ndump\ntap NGButton\nwait 3\n" +
+				"tap button_header_menu\ntap News\nwait 10\ndump\ntap CloseButton\nwait 5\ntap button_header_menu\ntap Liar Files\nwait 30\ndump\ntap HelpButton\nwait 30\ndump\n" +
 				"tap AppealTimeButton\nwait 30\ndump\ntap StoryMapButton\nwait 30\ndump\ntap OtokoZukan\nwait 10\ndump\n" +
 				"tap CloseButton\nwait 5\ntap MypageButton\nwait 60\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -52,10 +52,10 @@ namespace Tests
 		public void ChangeRouteSwitchesBetweenTheThreeSeasonsWithTheirPopups()
 		{
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap Change Liar Route\nwait 15\ndump\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\n" +
+				"tap button_header_menu\ntap Change Liar Route\nwait 15\ndump\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\n" +
 				"tap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 20\ntap CheckButton\nwait 20\ndump\ntap OKButton\nwait 10\n" +
-				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\ntap CloseButton\nwait 5\n" +
-				"tap Change Liar Route\nwait 15\ntap BackButton\nwait 5\ntap BackButton\nwait 5\ntap StartButton\nwait 90\ndump\n",
+				"tap button_header_menu\ntap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ndump\ntap CloseButton\nwait 5\n" +
+				"tap button_header_menu\ntap Change Liar Route\nwait 15\ntap BackButton\nwait 5\ntap BackButton\nwait 5\ntap StartButton\nwait 90\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("CurrentPlayDoubtImage", output);
 			Assert.Contains("NoticeLabel0 \"Season 2: a new liar awaits.\"", output);
@@ -107,8 +107,8 @@ namespace Tests
 		public void SeasonThreeStatusPopupListsItsDoubts()
 		{
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap NextButton\nwait 5\ntap StartButton\nwait 90\n" +
-				"tap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",
+				"tap button_header_menu\ntap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap NextButton\nwait 5\ntap StartButton\nwait 90\n" +
+				"tap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap button_header_menu\ntap Status\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Subject texture=d3_object_status_popup_doubt_part_subject", output);
 			Assert.Contains("DoubtIcon sprite=object_status_popup_doubt_part_2nd", output);
@@ -120,7 +120,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap MobileMenuButton\nwait 3\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap MobileMenuButton\nwait 3\n" +
 				"tap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
@@ -141,9 +141,9 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
 				"tap StartButton\nwait 100\ntap MobileMenuButton\nwait 3\ntap CharaProfileIcon\nwait 10\ndump\ntap CloseButton#3\nwait 5\n" +
-				"tap MypageButton\nwait 5\ntap OKButton\nwait 80\ntap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap Status\nwait 10\ndump\n",
+				"tap MypageButton\nwait 5\ntap OKButton\nwait 80\ntap CloseButton\nwait 10\ntap CloseButton\nwait 10\ntap button_header_menu\ntap Status\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
 			Assert.Equal(3, dumps.Length);

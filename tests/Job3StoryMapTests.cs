@@ -15,8 +15,8 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ndump\ntap TabLoveOff\nwait 10\ndump\n" +
-				"tap ItemBackground\nwait 5\ntap StoryPurchaseButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ndump\ntap TabLoveOff\nwait 10\ndump\n" +
+				"tap ItemBackground\nwait 5\ndrag left ItemBackground\nwait 3\ntap StoryPurchaseButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("TabDoubtOn sprite=button_storymap_tab_doubt_on", output);
 			Assert.Contains("DoubtPiece2", output);
@@ -24,9 +24,9 @@ namespace Tests
 			Assert.Contains("EarlyClearBonusLabel \"100\"", output);
 			Assert.Contains("TabLoveOn sprite=button_storymap_tab_love_on", output);
 			Assert.Contains("WhatsLovePartButton", output);
-			// A love episode exchanged for coins through its confirm popup and episode_exchange_api.
+			// A love episode not yet bought (the strip's second, dragged to) exchanged for coins through its confirm popup and episode_exchange_api.
 			Assert.Contains("Title \"Exchange Coins \\nfor Story?\\n\"", output);
-			Assert.Contains("Label \"Kai: First Date\"", output);
+			Assert.Contains("Label \"Kai: The Promise\"", output);
 			Assert.Contains("Title \"Exchange Completed\"", output);
 			Assert.Contains("Label \"Current Coins: 50\"", output);
 			Assert.DoesNotContain("Acquiring game data", output);
@@ -40,7 +40,7 @@ namespace Tests
 			// Reading an episode asks first, with the map's warning_message, whether to start it over.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\ndump\ntap ReadStoryButton\nwait 10\ndump\n",
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap TabSequelOff\nwait 90\ndump\ntap ReadStoryButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("TabSequelOn sprite=button_storymap_tab_sequel_on", output);
 			Assert.Contains("ReadStoryButton", output);
@@ -52,7 +52,7 @@ namespace Tests
 
 		const string Boot218 =
 			HostRun.FirstStart +
-			"tap OKButton\nwait 2\ntap Story Map\nwait 5\n";
+			"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\n";
 
 		[Fact]
 		public void ClearedDoubtSellsItsEndsOneByOneAndAsASet()
@@ -61,7 +61,7 @@ namespace Tests
 			// the True End through epilogue_exchange_api, then the end set through epilogue_set_exchange_api.
 			string output = HostRun.Run(Boot218 +
 				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEnd\nwait 3\ndump\ntap OKButton\nwait 5\ndump\n" +
-				"tap OKButton\nwait 10\ntap ButtonEndSet\nwait 3\ntap OKButton\nwait 5\ndump\n",
+				"tap OKButton\nwait 10\ntap ButtonEndSetLink\ntap ButtonEndSet\nwait 3\ntap OKButton\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
 			Assert.Contains("LabelEndSetButton \"End Set 500 Coins\"", output);
 			Assert.Contains("LabelEndButton \"True End 300 Coins\"", output);
@@ -95,7 +95,7 @@ namespace Tests
 			// an end is exchanged (epilogue_exchange_api) and the complete popup leads to the story map.
 			string output = HostRun.Run(Boot218 +
 				"tap Button\nwait 5\ntap ButtonStoryExchange\nwait 10\ndump\ntap OKButton#2\nwait 10\ndump\n" +
-				"tap Buy\nwait 3\ntap OKButton#3\nwait 10\ndump\ntap OKButton#3\nwait 10\ndump\n",
+				"tap Buy\nwait 3\ntap OKButton#2\nwait 10\ndump\ntap OKButton#2\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
 			Assert.Contains("Kai: Love Episodes \"Kai: Love Episodes\"", output);
 			Assert.Contains("CoinNumber \"End Set One\"\n              Text \"500 Coins: every end of the first doubt.\"", output);
@@ -113,8 +113,8 @@ namespace Tests
 			// the doubt's end list exchanges its True End; the complete popup's OK reloads the season-two map.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
-				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ndump\ntap DownArrow\nwait 5\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap button_header_menu\ntap Story Map\nwait 15\ndump\ntap DownArrow\nwait 5\n" +
 				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEnd\nwait 3\ntap OKButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
 			Assert.Contains("ReadEndButton texture=button_storymap_go_doubt_other [tap]", output);
@@ -134,9 +134,9 @@ namespace Tests
 			// (epilogue_set_exchange_api) and the complete popup's OK reloads the season-three map.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
-				"tap NextButton\nwait 3\ntap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
-				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEndSet\nwait 3\ntap OKButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap NextButton\nwait 3\ntap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap button_header_menu\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
+				"tap ReadEndButton\nwait 10\ndump\ntap ButtonEndSetLink\ntap ButtonEndSet\nwait 3\ntap OKButton\nwait 5\ndump\ntap OKButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
 			Assert.Contains("LabelEndSetButton \"End Set 500 Coins\"", output);
 			Assert.Contains("LabelEndButton \"Read the Secret End\"", output);

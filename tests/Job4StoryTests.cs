@@ -16,7 +16,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ndump\ntap StoryText\nwait 5\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 15\ndump\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ndump\ntap Doubt Kai\nwait 1\ndump\n",
@@ -67,7 +67,7 @@ namespace Tests
 			// info (release_epilogue_hurdle) and its start button plays the epilogue, whose end returns to the map.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
 				"tap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\ntap Button#2\nwait 15\ndump\n" +
@@ -90,7 +90,7 @@ namespace Tests
 			// forward then plays the scenario on (past the memo notice and the movie) with no taps.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap OptionButton\nwait 2\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ntap OptionButton\nwait 2\n" +
 				"tap SettingsButton\nwait 3\ntap BgmOffButton\nwait 2\ndump\ntap CloseButton#3\nwait 2\ntap AutoForwardButton\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("BgmOnButton sprite=button_story_setting_valid_off [tap]", output);
@@ -107,7 +107,7 @@ namespace Tests
 			// icon switches the text speed (low, normal, high) while the story forwards by itself.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\ntap Button\nwait 3\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\ndump\ntap Button\nwait 3\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap MobileMenuButton\nwait 3\ntap NotesIcon\nwait 5\ndump\n" +
 				"tap BackToStory\nwait 3\ntap OptionButton\nwait 2\ntap HistoryButton\nwait 3\ndump\n" +
 				"tap BackButton\nwait 1\ntap BackButton\nwait 1\ndump\ntap PlayFromHereButton\nwait 5\ndump\n" +
@@ -136,8 +136,8 @@ namespace Tests
 			// (epilogue_selection_api[episode_id=2222]); the True End (2214, epilogue_clear_flag) plays and returns to the map.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
-				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 100\ntap CloseButton\nwait 3\ntap button_header_menu\ntap Story Map\nwait 15\ntap DownArrow\nwait 5\n" +
 				"tap ReadDoubtButton\nwait 3\ntap OKButton\nwait 3\ntap OKButton\nwait 30\ndump\ntap StoryText\nwait 1\ntap StoryText\nwait 20\n" +
 				"dump\ntap EndSelectButton\nwait 15\ntap Button\nwait 2\ndump\ntap OKButton\nwait 20\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\n",

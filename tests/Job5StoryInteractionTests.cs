@@ -17,7 +17,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Trust Kai\nwait 1\ntap StoryText\nwait 20\ndump\n" +
 				"tap OKButton\nwait 25\ndump\ntap FriendBack\nwait 15\ndump\n",
@@ -43,7 +43,7 @@ namespace Tests
 			// left two steps away goes, the new neighbour comes, and the left wall follows the back.
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 25\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 25\n" +
 				"tap StorySeekGuideDisplayMaskButton\nwait 2\ntap StorySeekGuideDisplayMaskButton\nwait 2\n" +
 				"swipe left BgRoomFront\nwait 2\ndump\ntap Pambhlet\nwait 3\ntap CommentButton\nwait 2\ntap CommentButton\nwait 2\n" +
 				"tap CommentButton\nwait 2\ntap CommentButton\nwait 8\nswipe left BgRoomRight\nwait 2\nswipe left BgRoomBack\nwait 2\ndump\n",
@@ -69,7 +69,7 @@ namespace Tests
 			// then evidence 2) fills the evidence bar, whose completion continues to the evidence select (2301).
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Trust Kai\nwait 1\ntap StoryText\nwait 20\n" +
 				"tap OKButton\nwait 25\ntap FriendBack\nwait 25\ntap SubmitButton\nwait 40\n" +

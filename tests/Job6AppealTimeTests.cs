@@ -32,7 +32,7 @@ namespace Tests
 			// answer (appeal_time_end_api[choices_id=2]) is a good result that clears the hurdle. The clear popup's
 			// OK plays the clear effect and continues the mission's story (the answer names it, 1121), not my page.
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
+				"tap button_header_menu\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
 				"tap ChapterHeartButton#2\nwait 15\ntap AppealTimeButton\nwait 20\ntap Button#2\ntap Nice tie!\nwait 13\ntap Button#2\nwait 13\ndump\n" +
 				"tap OKButton\nwait 30\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -69,7 +69,7 @@ namespace Tests
 		public void TheSeasonTwoAndThreeMyPagesOpenTheirOwnAppealTime()
 		{
 			// The season my pages' appeal time button has no name: its stamina badge label is tapped.
-			const string Switch = "tap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ntap CloseButton\nwait 10\n";
+			const string Switch = "tap button_header_menu\ntap Change Liar Route\nwait 15\ntap NextButton\nwait 5\ntap StartButton\nwait 90\ntap CloseButton\nwait 10\n";
 			const string Appeal = "tap MAX\nwait 20\ndump\ntap Button#2\ntap You look tired.\nwait 13\ntap Button#2\nwait 13\ndump\n";
 			string output = HostRun.Run(HostRun.ToMyPage + Switch + "tap CloseButton\nwait 10\n" + Appeal + "tap MypageButton\nwait 20\n" + Switch + Appeal,
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));

@@ -13,7 +13,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Missions(1)\nwait 10\ntap RewardItemReceiveButton#2\nwait 10\ndump\ntap CloseButton#2\nwait 5\n" +
+				"tap button_header_menu\ntap Missions(1)\nwait 10\ntap RewardItemReceiveButton#2\nwait 10\ndump\ntap CloseButton#2\nwait 5\n" +
 				"tap RewardItemReceiveButton\nwait 10\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");
@@ -35,7 +35,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
 				"tap EndDetailButton\nwait 5\ndump\n",
@@ -54,7 +54,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap ReadDoubtButton\nwait 15\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 1\ntap StoryText\nwait 5\ntap StoryText\nwait 1\ntap StoryText\nwait 15\n" +
 				"tap YesButton\nwait 15\ntap StoryText\nwait 1\ntap Button\nwait 1\ntap StoryText\nwait 1\ntap Doubt Kai\nwait 1\ntap StoryText\nwait 20\n" +
 				"dump\ntap OKButton\nwait 3\ndump\ntap OKButton\nwait 3\ndump\ntap EndSelectButton\nwait 20\ndump\n",

@@ -15,7 +15,7 @@ namespace Tests
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ndump\n" +
+				"tap button_header_menu\ntap Liar Files\nwait 15\ntap CloseButton\nwait 2\ndump\n" +
 				"tap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StillButton\nwait 5\ntap SaveButton\nwait 40\ndump\n" +
 				"tap CloseButton\ntap CloseButton\ntap CloseButton\ntap OffZukanRankingTab\nwait 10\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -36,7 +36,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.FirstStart +
-				"tap OKButton\nwait 2\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\n" +
+				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\n" +
 				"tap StoryPurchaseButton\nwait 5\ntap OKButton\nwait 10\ntap CloseButton\nwait 10\ntap StoryGoAlbumButton\nwait 10\ndump\n" +
 				"tap Thumbnail\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -70,7 +70,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Liar Files\nwait 15\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StoryButton\nwait 30\ndump\n" +
+				"tap button_header_menu\ntap Liar Files\nwait 15\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StoryButton\nwait 30\ndump\n" +
 				"tap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\ntap StoryText\nwait 2\ntap StoryText\nwait 20\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");
@@ -88,7 +88,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
+				"tap button_header_menu\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n" +
 				"tap ChapterHeartButton\nwait 15\ntap ChallengeButton\nwait 35\ndump\ntap NextButton\nwait 10\ndump\n" +
 				"tap OKButton\nwait 30\ntap NextButton\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "206"));
@@ -110,7 +110,7 @@ namespace Tests
 			string dataDir = HostRun.NewDataDir();
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap Liar Files\nwait 15\ntap CloseButton\nwait 2\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\n" +
+				"tap button_header_menu\ntap Liar Files\nwait 15\ntap CloseButton\nwait 2\ntap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\n" +
 				"tap MyPageFileButton\nwait 3\ndump\ntap OKButton\nwait 15\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Label \"Set Kaito on my page?\"", output);

@@ -128,8 +128,21 @@ public class UIScrollView : MonoBehaviour
 	/// <summary>Content is not measured, so the view stays where it is and only the bar goes back to the start.</summary>
 	public void ResetPosition() { UpdateScrollbars(); }
 	public void UpdateScrollbars() { if (verticalScrollBar != null) verticalScrollBar.value = 0f; }
-	/// <summary>Wheel scrolling; there is no wheel here, so the view stays.</summary>
-	public void Scroll(float delta) { }
+	/// <summary>A wheel turned delta notches (below zero: towards the content's end). A notch moves the
+	/// content a tenth of the visible height, up or down, no further than its widgets reach.</summary>
+	public void Scroll(float delta)
+	{
+		if (!enabled || movement == Movement.Horizontal) return;
+		float bottom = mPanel.baseClipRegion.y + mPanel.clipOffset.y - mPanel.baseClipRegion.w * 0.5f, top = bottom + mPanel.baseClipRegion.w;
+		float low = bottom, high = top;
+		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>())
+		{
+			float y = widget.transform.position.y - transform.position.y;
+			low = System.Math.Min(low, y + widget.drawingDimensions.y);
+			high = System.Math.Max(high, y + widget.drawingDimensions.w);
+		}
+		MoveRelative(new Vector3(0f, Mathf.Clamp(-delta * mPanel.baseClipRegion.w / 10f, top - high, bottom - low), 0f));
+	}
 }
 
 /// <summary>Hands a finger's press and drag on its object to the scroll view above it.</summary>
