@@ -60,7 +60,7 @@ namespace Tests
 		[Fact]
 		public void EventMissionShowsTheEventScoreAndItsShop()
 		{
-			string output = HostRun.Run(HostRun.ToMyPage + "tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
+			string output = HostRun.Run(HostRun.ToMyPage + "tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
 				"tap StoryReadButton\nwait 30\ndump\ntap EventMotedoShopButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
 			Assert.Contains("Background sprite=bg_event_motedomission_notclear", output);

@@ -10,7 +10,7 @@ namespace Tests
 	public class Job11EventTests
 	{
 		// The entry, the download screen and the event my page with its popup take about 70 game seconds.
-		internal const string ToEventMyPage = HostRun.ToMyPage + "tap EventMyPageButton\nwait 90\n";
+		internal const string ToEventMyPage = HostRun.ToMyPage + "tap EventMyPageButton\nwait 150\n";
 
 		[Fact]
 		public void EventButtonEntersTheEventAndShowsTheEventMyPage()

@@ -33,7 +33,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap EventInfo\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n",
+				"tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 5\ntap EventInfo\nwait 10\ndump\ntap CloseButton\nwait 5\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
 			Assert.Equal(3, dumps.Length);

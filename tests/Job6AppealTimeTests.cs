@@ -51,7 +51,7 @@ namespace Tests
 		{
 			// event_appeal_time_start_api: four choices, event_reg_step 10 (no tutorial), items by id and count.
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
+				"tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
 				"tap Button#2\nwait 5\ntap ItemDeleteChoice\nwait 8\ndump\ntap Flowers.\nwait 13\ntap Button#2\nwait 13\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Label \"What will you bring him?\"", output);
@@ -108,7 +108,7 @@ namespace Tests
 			// choice at zero; it starts once the start animation ends. The time-stop item, used after that,
 			// freezes it (count 2 to 1, turned off): 20 s later all four choices are still there.
 			string output = HostRun.Run(HostRun.ToMyPage +
-				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
+				"tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 10\ntap AppealTimeButton\nwait 20\n" +
 				"tap Button#2\nwait 21\ntap ItemStopTimeLimit\nwait 20\ndump\ntap A cake.\nwait 13\ntap Button#2\nwait 13\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("ItemStopTimeLimit sprite=button_event_appealtime_item_time_off", output);

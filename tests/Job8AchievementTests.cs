@@ -75,7 +75,7 @@ namespace Tests
 		{
 			string output = HostRun.Run(
 				HostRun.ToMyPage +
-				"tap EventMyPageButton\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\n" +
+				"tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 30\ndump\ntap EndDetailButton\nwait 5\ndump\ntap CloseButton\nwait 3\ntap NextButton\nwait 30\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "206"));
 			string[] dumps = output.Split("\nUIRoot\n");
