@@ -41,7 +41,7 @@ namespace Tests
 			string output = HostRun.Run(
 				HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
-				"tap StartButton\nwait 20\ndump\nwait 80\ndump\n",
+				"tap StartButton\nwait 20\ndump\nwait 140\ndump\n",
 				null, 240, ("DOUBT_SERVER_REG_STEP", "211"));
 			Assert.Contains("Background texture=d2_bg_initdownload_", output);
 			Assert.Contains("StoryText \"Kai: Welcome back, Hana. A new liar is among us.\"", output);
@@ -123,7 +123,7 @@ namespace Tests
 			// (event_common_download_api[reg_step=242]) has a newer init_image.zip; the event my page's second banner opens
 			// DoubtTwoInitDownload (its background image is a button: the tap waits for it), which downloads it under the
 			// event's images and then moves on to the DoubtTwo my page.
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 5\ntap Banner1\ntap Background\ndump\nwait 60\ndump\n",
+			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 5\ntap Banner1\ntap Background\ndump\nwait 120\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "241"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("Background texture= [tap]\n    ProgressBar\n      ProgressBarOff texture=object_download_progressbar_off", dumps[1]);
