@@ -57,10 +57,25 @@ namespace Host
 			}
 		}
 
+		/// <summary>Real milliseconds a frame takes at the least. The game's downloads and tasks hand
+		/// over between worker threads, which poll every 50 to 100 real milliseconds, and the frames,
+		/// so a download's length in game seconds grows with the frames' speed. At this pace game time
+		/// runs no faster than 1/30 second per 2 real milliseconds on any machine, and the scripts'
+		/// waits hold.</summary>
+		public const double FrameMilliseconds = 2;
+
+		private static readonly System.Diagnostics.Stopwatch RealTime = System.Diagnostics.Stopwatch.StartNew();
+
+		/// <summary>Real time, in milliseconds, by which the frames run so far may have ended.</summary>
+		private static double paced;
+
 		private static void Frame()
 		{
 			EngineLoop.Frame(FrameTime);
-			Thread.Sleep(1);
+			// Sleeps whole milliseconds while the frames are ahead of their pace; a slow stretch gives no credit to run faster after it.
+			double now = RealTime.Elapsed.TotalMilliseconds;
+			paced = Math.Max(paced, now - FrameMilliseconds) + FrameMilliseconds;
+			Thread.Sleep(Math.Max(1, (int)(paced - now)));
 		}
 
 		/// <summary>Runs one command line; returns false on quit.</summary>

@@ -61,7 +61,7 @@ namespace Tests
 		public void EventMissionShowsTheEventScoreAndItsShop()
 		{
 			string output = HostRun.Run(HostRun.ToMyPage + "tap EventMyPageButton\nwait 150\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\n" +
-				"tap StoryReadButton\nwait 30\ndump\ntap EventMotedoShopButton\nwait 10\ndump\n",
+				"tap StoryReadButton\nwait 45\ndump\ntap EventMotedoShopButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "205"));
 			Assert.Contains("Background sprite=bg_event_motedomission_notclear", output);
 			Assert.Contains("RequiredEventMotedoScoreLabel \"3,000\"", output);

@@ -44,7 +44,7 @@ namespace Tests
 			// (event_ticket_use_api), the character selection (its SQLite from the episode's data zip), the result judge,
 			// the doubt-part info, the end select (its coin button's event charm exchange, whose answer names the end select's
 			// story 2006 again; then the good end) and the last chapter, whose end goes back to the event my page.
-			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\ndump\n" +
+			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 45\ndump\n" +
 				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ndump\ntap YesButton\nwait 30\ndump\ntap ProceedButton\nwait 30\n" +
 				"tap CharaIcon#2\nwait 5\ntap EnterBtn\nwait 5\ndump\ntap OKButton\nwait 30\ndump\ntap NextButton\nwait 30\ndump\n" +
 				"tap GoDoubtButton\nwait 30\ndump\ntap CoinButton\nwait 10\ntap Buy\nwait 3\ntap OKButton\nwait 10\ndump\ntap CloseButton\nwait 5\n" +
@@ -110,7 +110,7 @@ namespace Tests
 			// story map button opens the detail popup, whose read button starts the event story.
 			string output = HostRun.Run(HostRun.FirstStart +
 				"tap OKButton\nwait 2\ntap button_header_menu\ntap Story Map\nwait 5\ntap TabEventOff\nwait 15\ndump\n" +
-				"tap FileThumbNailevent_thumb_1.png\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 30\ndump\n",
+				"tap FileThumbNailevent_thumb_1.png\nwait 90\ntap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 45\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("TabEventOn sprite=button_storymap_tab_event_on", dumps[1]);
