@@ -262,7 +262,7 @@ public class AchievementScene : AbstractVFScene
     {
         return new VFGameObjectBuilder
         {
-            NameAndDepth = Depth.Background,
+            NameAndDepth = Depth.Frame,
             Texture = AchievementTexture.Frame,
             Position = OutOfDisplayPos,
         };
