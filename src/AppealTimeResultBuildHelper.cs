@@ -255,7 +255,7 @@ public class AppealTimeResultBuildHelper {
             // Takes only the part that regular stamina cannot cover. With Stamina 2 and
             // UseStaminaMultiple 5, FreeStamina drops by 3. This handler checks nothing itself and
             // relies on the enabled state set in Update below.
-            SessionManager.UserStatus.FreeStamina -= Math.Abs(SessionManager.UserStatus.Stamina - AppealTimeHelper.UseStaminaMultiple);
+            SessionManager.UserStatus.FreeStamina -= Math.Max(0, AppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
         };
 
         if (SessionManager.AppealTime.FeverStartFlag)
