@@ -341,6 +341,12 @@ public class AppealTimeTopBuildHelper
                 AppealTimeAtlas.FeverIconMulti));
         }
 
+        var isMultipleEnabled = true;
+        multipleStartButton.IsEnabled += delegate
+        {
+            return isMultipleEnabled;
+        };
+
         multipleStartButton.Update += delegate
         {
             // Checked every frame: the button is disabled during tutorial TD12 or when stamina
@@ -349,17 +355,11 @@ public class AppealTimeTopBuildHelper
                 SessionManager.UserStatus.Stamina +
                 SessionManager.UserStatus.FreeStamina < AppealTimeHelper.UseStaminaMultiple)
             {
-                multipleStartButton.IsEnabled += delegate
-                {
-                    return false;
-                };
+                isMultipleEnabled = false;
             }
             else
             {
-                multipleStartButton.IsEnabled += delegate
-                {
-                    return true;
-                };
+                isMultipleEnabled = true;
             }
         };
 
