@@ -36,8 +36,12 @@ public static class BargainAttentionWebViewBuildHelper
 	private static IVFPanelBuilder CreateAttentionPanel()
 	{
 		bool isDestroy = false;
-		// Close only sets a flag, and the panel polls it through IsDestroy.
-		Action close = () => isDestroy = true;
+		// Close sets a flag, which the panel polls through IsDestroy, and turns the back key back on.
+		Action close = () =>
+		{
+			isDestroy = true;
+			VFSceneManager.IsBackKeyEnabled = true;
+		};
 		return new VFPanelBuilder()
 		{
 			NameAndDepth = PanelDepth.AttentionWebView,
