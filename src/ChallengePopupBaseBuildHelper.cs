@@ -58,8 +58,8 @@ public static class ChallengePopupBaseBuildHelper
         VFPanelBuilder builder = new VFPanelBuilder();
 
         builder.Name = "ChallengePopupMask";
-        // Same depth as the base panel.
-        builder.Depth = 72;
+        // One below the base panel, so the mask stays behind the popup.
+        builder.Depth = 71;
         builder.Children.Add(CreateMaskBuilder());
         builder.IsDestroy += () => IsDestroy;
 
