@@ -202,9 +202,9 @@ public class CharaFileGainScene : AbstractVFScene
         // under the same parent, therefore shows the next file.
         builder.AfterDestroy += () =>
         {
-            CurrentStatus = Status.PopupAppear;
             VFSceneManager.SceneController.StartCoroutine(WaitNextAction(0.1f, () =>
             {
+                CurrentStatus = Status.PopupAppear;
                 CreateFrameBuilder().Create(builder.Parent);
             }));
         };
@@ -393,6 +393,10 @@ public class CharaFileGainScene : AbstractVFScene
         nextButton.SE = ResourceSE.SE_01;
         nextButton.OnClick += () =>
                       {
+                          if (CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy)
+                          {
+                              return;
+                          }
                           // On the last file, Next ends the scene. Otherwise it advances the index
                           // and starts the disappear turn.
                           if (CurrentIndex >= OtokoFileList.Count - 1)
@@ -439,12 +443,16 @@ public class CharaFileGainScene : AbstractVFScene
     /// </summary>
     private IEnumerator ShowLevelUpEffectAfterDoutyna(Animation anim)
     {
+        var index = CurrentIndex;
         while (anim.isPlaying)
         {
             yield return null;
         }
         yield return new WaitForSeconds(.2f);
-        ShowZukanLevelUpEffect();
+        if (index == CurrentIndex)
+        {
+            ShowZukanLevelUpEffect();
+        }
     }
 
     private IEnumerator ShowLevelUpEffectAfterComplete()
@@ -470,6 +478,11 @@ public class CharaFileGainScene : AbstractVFScene
         var destination = new Vector4(0, 0, 560, 103);
         builder.Update += () =>
         {
+            if(CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy)
+            {
+                GameObject.Destroy(uiPanel.gameObject);
+                return;
+            }
             if(isStop)
             {
                 // After 1.5 s the final region is re-applied every frame.
