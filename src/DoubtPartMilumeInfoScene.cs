@@ -200,6 +200,7 @@ public class DoubtPartMilumeInfoScene : AbstractVFScene
         VFGameObjectBuilder builder = new VFGameObjectBuilder();
         builder.NameAndDepth = Depth.Background;
         builder.Texture = DoubtPartMilumeInfoTexture.FirstPlayBackground;
+        builder.Height = FirstPlayBackgroundImageHeight;
         // builder.Height is read here, when the object is set up, not when the builder is made.
         builder.AddSetting += delegate (GameObject gameObject)
         {
