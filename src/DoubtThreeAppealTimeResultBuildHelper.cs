@@ -316,13 +316,19 @@ public class DoubtThreeAppealTimeResultBuildHelper
             // When Stamina is below UseStaminaMultiple, this takes the shortfall from free
             // stamina. For example, Stamina 1 with a cost of 3 takes 2. The stamina itself is not
             // changed here.
-            SessionManager.UserStatus.FreeStamina -= Math.Abs(SessionManager.UserStatus.Stamina - DoubtThreeAppealTimeHelper.UseStaminaMultiple);
+            SessionManager.UserStatus.FreeStamina -= Math.Max(0, DoubtThreeAppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
         };
 
         if (SessionManager.DoubtThreeAppealTime.FeverStartFlag)
         {
             appealAgainMultipleButtonBuilder.Children.Add(DoubtThreeAppealTimeHelper.CreateFeverIcon(Depth.FeverIconBadgeOn, new VFPosition(-85, 39), AppealTimeAtlas.FeverIconMulti));
         }
+
+        var isMultipleEnabled = SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina >= DoubtThreeAppealTimeHelper.UseStaminaMultiple;
+        appealAgainMultipleButtonBuilder.IsEnabled += () =>
+        {
+            return isMultipleEnabled;
+        };
 
         appealAgainMultipleButtonBuilder.Update += () =>
         {
@@ -331,17 +337,11 @@ public class DoubtThreeAppealTimeResultBuildHelper
             // changes while the screen is open.
             if (SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina < DoubtThreeAppealTimeHelper.UseStaminaMultiple)
             {
-                appealAgainMultipleButtonBuilder.IsEnabled += () =>
-                {
-                    return false;
-                };
+                isMultipleEnabled = false;
             }
             else
             {
-                appealAgainMultipleButtonBuilder.IsEnabled += () =>
-                {
-                    return true;
-                };
+                isMultipleEnabled = true;
             }
         };
         return appealAgainMultipleButtonBuilder;
