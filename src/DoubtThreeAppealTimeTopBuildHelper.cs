@@ -346,8 +346,8 @@ public class DoubtThreeAppealTimeTopBuildHelper
                 // スタミナアイコンの縮小を開始する
                 IsShrink = true;
 
-                // 必要数に対するスタミナの過不足分をフリースタミナから減らす
-                SessionManager.UserStatus.FreeStamina = SessionManager.UserStatus.FreeStamina - System.Math.Abs(SessionManager.UserStatus.Stamina - DoubtThreeAppealTimeHelper.UseStaminaMultiple);
+                // 必要数に対するスタミナの不足分をフリースタミナから減らす
+                SessionManager.UserStatus.FreeStamina = SessionManager.UserStatus.FreeStamina - System.Math.Max(0, DoubtThreeAppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
             };
         // FEVER時広告の表示
         if (SessionManager.DoubtThreeAppealTime.FeverStartFlag)
