@@ -765,6 +765,7 @@ public class DoubtThreeMypageDao :
                     System.Collections.Generic.List<DlTexture>
                         limitedLoginBonusStampBoardStampList =
                             new System.Collections.Generic.List<DlTexture>();
+                    if (limitedLoginBonusStampJsonDic != null)
                     foreach (string num in limitedLoginBonusStampJsonDic.Keys) {
                         var singleStampJsonDic = limitedLoginBonusStampJsonDic.GetJsonDic(num);
                         limitedLoginBonusStampPositionList.Add(new LANNEZO.Core.VFPosition(
