@@ -638,6 +638,7 @@ public static class DoubtThreeStoryMapDoubtPartBuildHelper
                     // dragPositionList is set only after a sample has been added, so the list is
                     // not empty here.
                     var average = sum / inertiaList.Count;
+                    inertiaList.Clear();
 
                     // Projects 0.2 s of the average speed. For example, at 2.5 episodes/s from 3.2
                     // the position becomes 3.7, which rounds to target 4.
