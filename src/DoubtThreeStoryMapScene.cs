@@ -85,10 +85,14 @@ public class DoubtThreeStoryMapScene
 
             switch (seasonId)
             {
-                // The Event season gets no Dao here.
+                // The Event season loads this screen's common data; its event data comes from the StoryMap session.
                 case SeasonId.Event:
-                    SessionManager.StoryMap.Tab = StoryMapTab.Event;
-                    return null;
+                    SessionManager.DoubtThreeStoryMap.Tab = StoryMapTab.Event;
+                    return new DoubtThreeStoryMapDoubtDao(result =>
+                    {
+                        SessionManager.DoubtThreeStoryMap.CommonDto = result.CommonDto;
+                        SessionManager.DoubtThreeStoryMap.DoubtDtoList = result.TabDataContainer;
+                    });
                 case SeasonId.DoubtThree:
                     SessionManager.DoubtThreeStoryMap.Tab = StoryMapTab.DoubtPart;
                     return new DoubtThreeStoryMapDoubtDao(result =>
