@@ -67,7 +67,10 @@ public class DoubtThreeTimeLimitController : MonoBehaviour
         else
         {
             // ポーズしていた時間を引く
-            TimeLimit -= Time.realtimeSinceStartup - PausedTime;
+            if (PausedTime > 0f)
+            {
+                TimeLimit -= Time.realtimeSinceStartup - PausedTime;
+            }
             PausedTime = 0f;
         }
     }
