@@ -379,11 +379,11 @@ public class DoubtTwoAppealTimeTopBuildHelper
             if (SessionManager.UserStatus.RegStep == UStatusRegStep.TUTORIAL_TD12 ||
                 SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina < AppealTimeHelper.UseStaminaMultiple)
             {
-                builder.IsEnabled += () => false;
+                builder.IsEnabled = () => false;
             }
             else
             {
-                builder.IsEnabled += () => true;
+                builder.IsEnabled = () => true;
             }
         };
 
