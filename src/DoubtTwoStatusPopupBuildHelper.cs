@@ -234,6 +234,7 @@ public static class DoubtTwoStatusPopupBuildHelper
     {
         VFPanelBuilder builder = new VFPanelBuilder();
         builder.NameAndDepth = PanelDepth.StatusPopupUpdateParts;
+        builder.Children.Add(CreateTabPanelBuilder());
 
         if (IsDoubtOnePlaying)
         {
