@@ -33,10 +33,14 @@ public class DoubtTwoStoryMapScene : AbstractVFScene
             SessionManager.DoubtTwoStoryMap.SeasonId = null;
             switch (seasonId)
             {
-                // Event entry returns no DAO, so nothing is loaded here for the event tab.
+                // Event entry loads this screen's common data; its event data comes from the StoryMap session.
                 case SeasonId.Event:
-                    SessionManager.StoryMap.Tab = StoryMapTab.Event;
-                    return null;
+                    SessionManager.DoubtTwoStoryMap.Tab = StoryMapTab.Event;
+                    return new DoubtTwoStoryMapDoubtDao(result =>
+                    {
+                        SessionManager.DoubtTwoStoryMap.CommonDto = result.CommonDto;
+                        SessionManager.DoubtTwoStoryMap.DoubtDtoList = result.TabDataContainer;
+                    });
                 case SeasonId.DoubtTwo:
                     SessionManager.DoubtTwoStoryMap.Tab = StoryMapTab.DoubtPart;
                     return new DoubtTwoStoryMapDoubtDao(result =>
