@@ -249,20 +249,18 @@ public static class DownloadHelper
     }
 
 	/// <summary>
-	/// Failed deletions do not advance ReadSize. When ReadSize reaches FileSize, the delete step
-	/// counts as one progress step.
+	/// Every finished deletion advances ReadSize; only successes clear the episode. When ReadSize
+	/// reaches FileSize, the delete step counts as one progress step.
 	/// </summary>
 	static void FinishDelete(DeleteResource resource, bool result)
 	{
 
-		if (!result)
-		{
-            return;
-		}
-
 		ProgressDto.ReadSize++;
 
-		DownloadPrefs.ClearDownloadedEpisode(resource.EpisodeId);
+		if (result)
+		{
+			DownloadPrefs.ClearDownloadedEpisode(resource.EpisodeId);
+		}
 
 
         //削除する資源毎に完了確認
