@@ -39,6 +39,9 @@ public class EpisodeDownloadListDao : AbstractVFHttpConnectDicDao<IList<Download
 		catch {
 			return null;
 		}
+		if (dic == null) {
+			return null;
+		}
 
 		// Iterates Keys, not SortedKeys, so files come in the order the dictionary gives them.
 		// Entries that are not objects are skipped.
