@@ -382,7 +382,9 @@ public class EventAchievementScene : AbstractVFScene
                 {
                     VFSceneManager.SceneController.StartCoroutine(WaitNextAction(param.NextWaitTime, () =>
                     {
-                        RankAnimationStart();
+                        var start = RankAnimationStart;
+                        RankAnimationStart = null;
+                        if (start != null) start();
                     }));
                 }
 
