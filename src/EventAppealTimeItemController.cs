@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using LANNEZO.Core;
 
@@ -182,7 +183,7 @@ public class EventAppealTimeItemController : MonoBehaviour
         InitTime = TimeLimitController.TimeLimit;
 
         // ラベル初期化（残り時間0の場合は小数部0入力）
-        string[] numbers = InitTime.ToString("00.00").Split('.');
+        string[] numbers = InitTime.ToString("00.00", CultureInfo.InvariantCulture).Split('.');
         TimerLabelInteger.text = numbers[0] + ".";
         TimerLabelDecimal.text = numbers[1];
 
@@ -320,7 +321,7 @@ public class EventAppealTimeItemController : MonoBehaviour
         }
 
         // ラベルタイマー更新
-        string[] numbers = TimeLimitController.TimeLimit.ToString("00.00").Split('.');
+        string[] numbers = TimeLimitController.TimeLimit.ToString("00.00", CultureInfo.InvariantCulture).Split('.');
         TimerLabelInteger.text = numbers[0] + ".";
         TimerLabelDecimal.text = numbers[1];
 
