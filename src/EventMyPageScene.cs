@@ -69,6 +69,10 @@ public class EventMyPageScene : AbstractVFScene
                             }
                         });
                     }
+                    else if (MyPageDto.MyPagePopupList != null && MyPageDto.MyPagePopupList.Count != 0)
+                    {
+                        ShowPopupInOrder();
+                    }
                 }
                 else {
                     // Without entry, the id is still recorded. That stops the entry popup
