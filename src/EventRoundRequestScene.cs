@@ -79,6 +79,10 @@ public class EventRoundRequestScene : AbstractVFScene
     {
         VFPanelBuilder panelBuilder = new VFPanelBuilder();
         panelBuilder.NameAndDepth = PanelDepth.Base;
+        if (Dto == null)
+        {
+            return panelBuilder;
+        }
         panelBuilder.Children.Add(CreateBackgroundBuilder());
         panelBuilder.Children.Add(CreateBodyBuilder());
         panelBuilder.Children.Add(CreateProceedButtonBuilder());
