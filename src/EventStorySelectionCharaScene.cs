@@ -250,6 +250,11 @@ public class EventStorySelectionCharaScene : AbstractVFScene
                             };
         button.OnClick += () =>
                           {
+                              if (!IsOKButtonActive)
+                              {
+                                  return;
+                              }
+
                               // イベントストーリーの詳細がコミングスーンなら何もしない
                               if (CharaInfoDtoList[CharaIndex].ComingSoonFlag)
                               {
