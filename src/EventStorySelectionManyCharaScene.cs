@@ -346,8 +346,11 @@ public class EventStorySelectionManyCharaScene : AbstractVFScene
         builder.OnClick += delegate()
         {
             // Every branch reads CharaIndex, which is set only when an icon is clicked. The button
-            // stays at alpha 0 until a click, and before any click CharaIndex is still 0, so the
-            // first entry is used.
+            // stays at alpha 0 until a click, and clicks are ignored while it is not shown.
+            if (Button.GetComponent<UITexture>().alpha == 0f)
+            {
+                return;
+            }
             if (EventStorySelectionManyCharaScene.CharaInfoDtoList[EventStorySelectionManyCharaScene.CharaIndex].ComingSoonFlag)
             {
                 PopupBuildHelper.CreateCommonClosePopup(EventStorySelectionManyCharaScene.CreatePopupLabelBuilderList(EventStorySelectionManyCharaScene.CharaInfoDtoList[EventStorySelectionManyCharaScene.CharaIndex].ComingSoonTitle, EventStorySelectionManyCharaScene.CharaInfoDtoList[EventStorySelectionManyCharaScene.CharaIndex].ComingSoonBody), null, PopUpAtlas.CommonMaskBackground);
