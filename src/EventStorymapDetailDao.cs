@@ -198,6 +198,7 @@ public class EventStorymapDetailDao : AbstractVFHttpConnectDicDao<EventStorymapD
         // make Add throw.
         dto.RankHurdle = new Dictionary<AchievementRank, int>();
         // Ranks are inserted in SortedKeys order.
+        if (rankHurdle != null)
         foreach (string rankIndex in rankHurdle.SortedKeys)
         {
             dto.RankHurdle.Add((AchievementRank)int.Parse(rankIndex), rankHurdle.GetInt(rankIndex, 0));
