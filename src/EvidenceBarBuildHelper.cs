@@ -348,7 +348,7 @@ public static class EvidenceBarBuildHelper
 
 		//破棄時に最初から表示するフラグが立っていたら証拠バーの初期化をする
 		if (EvidenceBarPrefs.CompleteFlag) {
-			finish();
+			EvidenceBarPrefs.ResetPrefs();
 		}
 
 		return builder;
