@@ -113,11 +113,6 @@ public static class EvidenceBoxBuildHelper
     {
         IsDisplay = true;
         EvidenceList = evidenceList;
-        // With an empty list, the previous selection and destroy state are left as they are.
-        if (0 == EvidenceList.Count)
-        {
-            return;
-        }
         // Rebuilt on each open, and filled in EvidenceList order while the icon builders are
         // created. EvidenceIdList[i] therefore matches EvidenceList[i].
         EvidenceIdList = new List<int>();
@@ -129,6 +124,10 @@ public static class EvidenceBoxBuildHelper
     private static void DaoCallback(IList<EvidenceDto> evidenceList)
     {
         Init(evidenceList);
+        if (0 == EvidenceList.Count)
+        {
+            return;
+        }
         CreateEvidenceBoxPanel().Create(null);
         // ScrollObject is assigned in the scroll view's AddSetting during Create. Disabling it
         // here must therefore come after Create.
@@ -141,6 +140,10 @@ public static class EvidenceBoxBuildHelper
     private static void SelectSceneDaoCallback2(IList<EvidenceDto> evidenceList)
     {
         Init(evidenceList);
+        if (0 == EvidenceList.Count)
+        {
+            return;
+        }
         CreateEvidenceSelectPanel().Create(null);
         ScrollObject.GetComponent<UIScrollView>().enabled = false;
     }
