@@ -54,6 +54,7 @@ public static class EvidenceDetailBuildHelper
 	public static void EvidenceDetailCreate(IVFTexture image, bool IsSearch)
 	{
 		Status = EvidenceDetailSceneStatus.Apparent;
+		EvidenceDetailBuildHelper.IsSearch = IsSearch;
 		_image = image;
 		Debug.Log("拡大画像ファイル名:" + _image.FileName);
 		CreateEvidenceDetailPanel().Create();
@@ -195,7 +196,7 @@ public static class EvidenceDetailBuildHelper
 
                 // Once wider than the base width, the image's edges are pushed out to the screen
                 // edges so no gap shows; otherwise it stays centred.
-                if (builder.Width * scale > VFSettingManager.Config.BaseWidth)
+                if (textureWight * scale > VFSettingManager.Config.BaseWidth)
                 {
                     //X軸
                     if (position.X + RateWight < ScreenUtil.DisplayRight)
@@ -212,7 +213,7 @@ public static class EvidenceDetailBuildHelper
                     position.X = 0;
                 }
 
-                if (builder.Height * scale > VFSettingManager.Config.BaseHeight)
+                if (textureHeight * scale > VFSettingManager.Config.BaseHeight)
                 {
                     //Y軸
                     if (position.Y + RateHeight < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
