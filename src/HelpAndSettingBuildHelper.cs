@@ -50,11 +50,11 @@ public static class HelpAndSettingBuildHelper
 
     public static void CreateFaqWebViewPopup()
     {
-        // The back key is turned off before the web-view popup opens. This class never sets it
-        // back to true.
+        // The back key is turned off before the web-view popup opens. The popup's close button
+        // sets it back to true.
         VFSceneManager.IsBackKeyEnabled = false;
 
-        var closeButton = CreateCloseButton();
+        var closeButton = CreateCloseButton(action: () => VFSceneManager.IsBackKeyEnabled = true);
 
         var created = CreatePanel(CreateFaqWebViewBackgroundBuilder(), closeButton: closeButton);
         created.Create();
@@ -64,7 +64,7 @@ public static class HelpAndSettingBuildHelper
     {
         VFSceneManager.IsBackKeyEnabled = false;
 
-        var closeButton = CreateCloseButton();
+        var closeButton = CreateCloseButton(action: () => VFSceneManager.IsBackKeyEnabled = true);
 
         var created = CreatePanel(CreateHowToPlayWebViewBackgroundBuilder(), closeButton: closeButton);
         created.Create();
@@ -74,7 +74,7 @@ public static class HelpAndSettingBuildHelper
     {
         VFSceneManager.IsBackKeyEnabled = false;
 
-        var closeButton = CreateCloseButton();
+        var closeButton = CreateCloseButton(action: () => VFSceneManager.IsBackKeyEnabled = true);
 
         var created = CreatePanel(CreateInquiryWebViewBackgroundBuilder(), closeButton: closeButton);
         created.Create();
