@@ -110,6 +110,7 @@ public class HowToPlayBuildHelper
                               // The panel's IsDestroy poll picks this up, and AfterDestroy clears
                               // it again.
                               IsDestroy = true;
+                              VFSceneManager.IsBackKeyEnabled = true;
                               FooterBuildHelper.RevertFooterButtonsState();
                           };
         return builder;
