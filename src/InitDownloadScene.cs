@@ -223,7 +223,7 @@ public class InitDownloadScene : AbstractVFScene
         {
             SessionManager.Download.DownloadType = InitDownloadScene.DownloadTypeEventDl;
             SessionManager.Download.DownloadEventId = SessionManager.Event.EventId;
-            textureList = SessionManager.Event.TextureList;
+            textureList = SessionManager.Event.TextureList ?? new List<IVFTexture>();
             // Event images switch every 5 seconds instead of 10.
             waitTime = 5.0f;
         }
@@ -277,7 +277,7 @@ public class InitDownloadScene : AbstractVFScene
             texture = gameObject.GetComponent<UITexture>();
         });
         builder.NameAndDepth = Depth.Background;
-        builder.Texture = textureList[listIndex];
+        if (textureList.Count > 0) builder.Texture = textureList[listIndex];
         builder.Height = (int)ScreenUtil.DisplayHeight;
         builder.Width = (int)ScreenUtil.DisplayWidth;
         builder.Normal = Color.white; 
