@@ -156,7 +156,7 @@ public class JudgeEntryPopup : IMyPagePopup
 		Action callback = () =>
 		{
 			count++;
-			if (count == SessionManager.Judge.TextureList.Count)
+			if (count >= SessionManager.Judge.TextureList.Count)
 			{
 				SessionManager.Judge.IsJudgeSceneDisplay = true;
 				StorySnsPrefs.ResetPrefs();
@@ -183,6 +183,10 @@ public class JudgeEntryPopup : IMyPagePopup
 		SessionManager.Judge.EntryExecuteFlag = true;
 		new JudgeEntryDao(delegate(bool result)
 		{
+			if (SessionManager.Judge.TextureList.Count == 0)
+			{
+				callback();
+			}
 			foreach (IVFTexture texture in SessionManager.Judge.TextureList)
 			{
 				if (!texture.IsExist)
