@@ -375,6 +375,7 @@ public static class JudgeResultDetailPopupBuildHelper
             {
                 builder.Children.Add(CreateApproachBarBuilder(JudgeStatusTexture.ApproachD, DrawPositionY));
                 builder.Children.Add(CreateCommentBgBuilder(Dto.CommentList.CommentD, DrawPositionY));
+                DrawPositionY -= 145;
             }
         }else
         {
