@@ -543,7 +543,7 @@ public static class JudgeSettingProfilePopUpBuildHelper
                 }
 
                 //職業情報のバリデーション
-                List<string> errorList = ValidateJobInfo(Profile.JobDetail);
+                List<string> errorList = ValidateJobInfo(Profile.JobDetail ?? string.Empty);
                 // Only the first error is shown, and the popup stays open while any error exists.
                 if (errorList.Count == 0)
                 {
