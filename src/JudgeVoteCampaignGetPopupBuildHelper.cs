@@ -45,6 +45,7 @@ public class JudgeVoteCampaignGetPopupBuildHelper {
 	private Status AnimeStatus = Status.Idle;
 	private bool TalkBalloon1Destroy = false;
 	private bool TalkBalloon3Destroy = false;
+	private IEnumerator AnimationRoutine;
 	
 	/// <summary>
 	/// Dto must be set first, because the builders read it while they are being built. The
@@ -53,7 +54,8 @@ public class JudgeVoteCampaignGetPopupBuildHelper {
 	public void Create(JudgeVoteCampaignDto dto, Action afterClosePopup) {
 		Dto = dto;
 		CreatePanelBuilder(afterClosePopup).Create(null);
-		VFSceneManager.SceneController.StartCoroutine(AnimationCoroutine());
+		AnimationRoutine = AnimationCoroutine();
+		VFSceneManager.SceneController.StartCoroutine(AnimationRoutine);
 	}
 	
 	private IEnumerator AnimationCoroutine() {
@@ -104,6 +106,10 @@ public class JudgeVoteCampaignGetPopupBuildHelper {
 		panel.Children.Add(CreateCloseButton(close));
 		panel.IsDestroy += () => !isExist;
 		panel.AfterDestroy += () => {
+			if (AnimationRoutine != null) {
+				VFSceneManager.SceneController.StopCoroutine(AnimationRoutine);
+				AnimationRoutine = null;
+			}
 			afterClosePopup();
 		};
 		
