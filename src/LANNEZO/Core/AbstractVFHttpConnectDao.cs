@@ -112,7 +112,7 @@ namespace LANNEZO.Core
             if (Cgi.IsPost)
             {
                 Url = Cgi.Url;
-                ParamJson = Cgi.Params.Json;
+                ParamJson = Cgi.Params != null ? Cgi.Params.Json : new VFJsonDictionary().Json;
                 if (Cgi.Params != null && Cgi.Params.Count > 0)
                 {
                     JsonDisplay.DisplayJson(Cgi.Url, Cgi.Params.Json, Color.yellow);
