@@ -33,6 +33,8 @@ namespace LANNEZO.Core
             var gameObject = GameObject.Find(type.FullName);
             if (gameObject == null) return false;
 
+            DontDestroyOnLoad(gameObject);
+
             // If the found object has no T component, null is cached and later returned.
             InstanceDic[type] = gameObject.GetComponent<T>();
             return true;
