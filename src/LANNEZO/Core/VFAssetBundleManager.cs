@@ -58,6 +58,7 @@ namespace LANNEZO.Core
                             Debug.Log("www.error : " + www.error);
                             throw new VFResourceNotFoundException(assetBundle);
                         }
+                        if (!www.isDone) continue;
                         if (count > 1000)
                         {
                             throw new VFResourceNotFoundException(assetBundle);
