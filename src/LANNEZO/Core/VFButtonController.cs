@@ -216,9 +216,9 @@ namespace LANNEZO.Core
 		/// <returns>IEnumerator</returns>
 		IEnumerator EnableEvent()
 		{
-			// WaitForSeconds counts scaled time, so the 0.2 s lock lasts as long as Time.timeScale
-			// stays at 0.
-			yield return new WaitForSeconds(VFButtonController.ButtonInhibitTime);
+			// Unscaled time is counted, so the 0.2 s lock also ends while Time.timeScale is 0.
+			var endTime = Time.realtimeSinceStartup + VFButtonController.ButtonInhibitTime;
+			while (Time.realtimeSinceStartup < endTime) yield return null;
 			VFButtonController.IsInhibit = false;
 		}
 	}
