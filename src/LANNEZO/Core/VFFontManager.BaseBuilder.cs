@@ -79,6 +79,7 @@ namespace LANNEZO.Core
                 return;
             }
             Unload(FontDic[font.Path]);
+            FontDic.Remove(font.Path);
         }
 
         public static void Unload(GameObject font)
