@@ -115,13 +115,13 @@ namespace LANNEZO.Core
                 {
                     try
                     {
-                        string result = null;
+                        string result = www.text;
                         if (encryptType != null)
                         {
                             result = encryptType.Decrypt(www.text);
-                            callback(result);
-                            isSuccess(true);
                         }
+                        callback(result);
+                        isSuccess(true);
                         Debug.Log("Result : " + result);
                     }
                     catch (Exception e)
