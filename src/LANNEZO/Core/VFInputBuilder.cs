@@ -154,6 +154,11 @@ namespace LANNEZO.Core
         /// <value>The on change.</value>
         public Action<IVFMessage> OnChange { get; set; }
 
+        // Values as set before the last build, and as that build left them.
+        private bool _restorePending;
+        private int _baseWidth, _baseHeight, _builtWidth, _builtHeight;
+        private Vector3 _baseScale, _builtScale;
+
 
 
 
@@ -165,8 +170,17 @@ namespace LANNEZO.Core
         {
             // 表示サイズを倍率で上げる
             int mag = VFSettingManager.Config.LabelMagnification;//label倍率
-            // These scale the builder's own properties, so each Create multiplies them again: with
-            // mag 2, Width 100 becomes 200, then 400 on a second call.
+            if (_restorePending)
+            {
+                if (Width == _builtWidth) Width = _baseWidth;
+                if (Height == _builtHeight) Height = _baseHeight;
+                if (LocalScale == _builtScale) LocalScale = _baseScale;
+            }
+            _baseWidth = Width;
+            _baseHeight = Height;
+            _baseScale = LocalScale;
+            // These scale the builder's own properties; the next Create first restores the values
+            // set before this one, so with mag 2, Width 100 becomes 200 on every call.
             Height *= mag;
             Width *= mag;
 
@@ -231,6 +245,10 @@ namespace LANNEZO.Core
                 Height = FontSize;
 
             VFBuildHelper.AddBoxCollider(gameObject, Width, Height);
+            _builtWidth = Width;
+            _builtHeight = Height;
+            _builtScale = LocalScale;
+            _restorePending = true;
         }
         private void InputSetting(GameObject gameObject)
         {
