@@ -146,8 +146,15 @@ namespace LANNEZO.Core
         {
             // 表示サイズを倍率で上げる
             int mag = VFSettingManager.Config.LabelMagnification;//label倍率
-            // Mutates the builder's own size, so each Create multiplies it again, e.g. 100 becomes
-            // 200 then 400 at mag 2.
+            if (_restorePending)
+            {
+                if (Width == _builtWidth) Width = _baseWidth;
+                if (Height == _builtHeight) Height = _baseHeight;
+            }
+            _baseWidth = Width;
+            _baseHeight = Height;
+            // Mutates the builder's own size for this build (AddSetting reads it so); the next
+            // Create first restores the size set before this one.
             Height *= mag;
             Width *= mag;
 
@@ -220,7 +227,14 @@ namespace LANNEZO.Core
             if (LocalPosition != null) LocalPosition.CalcPosition(Height / mag, Width / mag);
             // Sizes are divided by mag again so positions use the on-screen size.
             if (Position != null) Position.CalcPosition(Height / mag, Width / mag);
+            _builtWidth = Width;
+            _builtHeight = Height;
+            _restorePending = true;
         }
+
+        // Size as set before the last build, and as that build left it.
+        private bool _restorePending;
+        private int _baseWidth, _baseHeight, _builtWidth, _builtHeight;
 
         /// <summary>
         /// Runs on the label's own component, so Unity stops it if that object is destroyed or
