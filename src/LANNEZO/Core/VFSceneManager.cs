@@ -228,7 +228,10 @@ namespace LANNEZO.Core
 			if (DaoIndex < DaoList.Count)
 			{
 				// A false result ends the chain, and the move does not start.
-				DaoList[DaoIndex].Execute(result =>
+				IVFDao dao = DaoList[DaoIndex];
+				// インデックスを増やす
+				DaoIndex++;
+				dao.Execute(result =>
 				{
 					// 処理が正常に終了したら次に進む
 					if (result)
@@ -242,9 +245,6 @@ namespace LANNEZO.Core
 				// Reached once every Dao has succeeded, or at once when the scene has none.
 				MoveScene();
 			}
-
-			// インデックスを増やす
-			DaoIndex++;
 		}
 
 		private void DetectBackKeyEvent()
