@@ -133,13 +133,13 @@ namespace LANNEZO.Core
             {
                 try
                 {
-                    string result = null;
+                    string result = request.downloadHandler.text;
                     if (encryptType != null)
                     {
-                        result = encryptType.Decrypt(request.downloadHandler.text);
-                        callback(result);
-                        isSuccess(true);
+                        result = encryptType.Decrypt(result);
                     }
+                    callback(result);
+                    isSuccess(true);
                     Debug.Log("Result : " + result);
                 }
                 catch (Exception e)
