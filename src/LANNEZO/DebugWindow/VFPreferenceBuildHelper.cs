@@ -134,9 +134,9 @@ namespace LANNEZO.DebugWindow
 
                     case Status.Destroy:
                         // 破壊し終わるまで待機
-                        if (PrefsCacheArray.Length > 0 && ChildrenCount <= 0)
+                        if (ChildrenCount <= 0)
                         {
-                            // Needs both a non-empty array and every row's AfterDestroy to have
+                            // Needs every row's AfterDestroy to have
                             // run.
                             CurrentStatus = Status.ReCreate;
                         }
@@ -276,7 +276,7 @@ namespace LANNEZO.DebugWindow
             builder.Overflow = UILabel.Overflow.ClampContent;
             builder.Update += delegate()
             {
-                if (this.PrefsCacheArray == null)
+                if (this.PrefsCacheArray == null || index >= this.PrefsCacheArray.Length)
                     return;
 
                 // cacheValue starts null, so the first update with a non-null value rewrites the
