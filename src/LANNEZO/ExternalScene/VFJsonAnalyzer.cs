@@ -827,14 +827,14 @@ namespace LANNEZO.ExternalScene
                      var json = jsonDic.GetJsonArray(VFExternalProcessKey.process);
                     if (json != null)
                     {
-                        // The branch shares dto, so a control_return inside the branch replaces
-                        // the outer ReturnValue, but only when that branch actually runs.
-                        var dtoChild = ConvertDelegate(json, dto);
+                        // The branch shares dto's Args, and a control_return inside the branch
+                        // replaces the outer ReturnValue, but only when that branch actually runs.
+                        var dtoChild = ConvertDelegate(json, new VFExternalProcessDto { Args = dto != null ? dto.Args : null });
                         if (dtoChild.Process != null)
                         {
                             dtoChild.Process();
                         }
-                        if (dto != null)
+                        if (dto != null && dtoChild.ReturnValue != null)
                         {
                             dto.ReturnValue = dtoChild.ReturnValue;
                         }
@@ -845,12 +845,12 @@ namespace LANNEZO.ExternalScene
                     var json = jsonDic.GetJsonArray(VFExternalProcessKey.else_process);
                     if (json != null)
                     {
-                        var dtoChild = ConvertDelegate(json, dto);
+                        var dtoChild = ConvertDelegate(json, new VFExternalProcessDto { Args = dto != null ? dto.Args : null });
                         if (dtoChild.Process != null)
                         {
                             dtoChild.Process();
                         }
-                        if (dto != null)
+                        if (dto != null && dtoChild.ReturnValue != null)
                         {
                             dto.ReturnValue = dtoChild.ReturnValue;
                         }
