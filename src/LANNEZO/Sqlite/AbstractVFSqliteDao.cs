@@ -55,6 +55,7 @@ namespace LANNEZO.Sqlite
         if (ErrorDelegate != null)
         {
           ErrorDelegate(new VFResourceNotFoundException(DBFile));
+          return;
         }
         else
         {
@@ -66,7 +67,7 @@ namespace LANNEZO.Sqlite
 
     protected sealed override void DoInBackground()
     {
-      if (DBFile == null)
+      if (DBFile == null || SqliteDb == null)
       {
         return;
       }
@@ -101,6 +102,10 @@ namespace LANNEZO.Sqlite
       if (DBFile == null)
       {
         CallbackMethod(GetResult(null));
+        return false;
+      }
+      if (SqliteDb == null)
+      {
         return false;
       }
       if (CaughtException != null)
