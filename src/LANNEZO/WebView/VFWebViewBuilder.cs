@@ -200,6 +200,11 @@ namespace LANNEZO.WebView
                 Url = url;
             }
 
+            if (uniWebView != null)
+            {
+                UnityEngine.Object.Destroy(uniWebView.gameObject);
+            }
+
             CreateWebView();
             IsRetry = false;
         }
