@@ -444,7 +444,7 @@ public static class Message
 
 	//本編(ストーリマップ)
 	public static readonly LANNEZO.Core.IVFMessage StorySave = new LANNEZO.Core.VFMessage("※ストーリーはセーブされます", "*Story saved");
-	public static readonly LANNEZO.Core.IVFMessage StoryNotSave = new LANNEZO.Core.VFMessage("※ストーリーはセーブされます", "*Story not saved");
+	public static readonly LANNEZO.Core.IVFMessage StoryNotSave = new LANNEZO.Core.VFMessage("※ストーリーはセーブされません", "*Story not saved");
 
 	// オトコ部屋調査パート
 	public static readonly LANNEZO.Core.IVFMessage SeekRoomClose = new LANNEZO.Core.VFMessage("部屋調査を中断しますか？\n※ストーリーはセーブされます", "Quit Room Investigation? \n*Story will automatically save.");
