@@ -465,7 +465,7 @@ public static class MyPageMenuBuildHelper
                 Status = MyPageMenuStatus.SlideOut;
             }
         };
-        builder.FlickType = VFFlickType.TopBottom;
+        builder.FlickType = VFFlickType.LeftRight;
         builder.FlickThreshold = 20;
         return builder;
     }
