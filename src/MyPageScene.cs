@@ -547,11 +547,11 @@ public class MyPageScene : AbstractVFScene
     {
         int count = 0;
         // The scene moves only after every texture in TextureList has been counted. With an empty
-        // list the callback never runs and no scene change follows.
+        // list the callback is run once directly so the scene change still follows.
         Action callback = () =>
         {
             count++;
-            if(count == SessionManager.Event.TextureList.Count)
+            if(count >= SessionManager.Event.TextureList.Count)
             {
                 SessionManager.Event.IsEventSceneDisplay = true;
                 StorySnsPrefs.ResetPrefs();
@@ -606,6 +606,10 @@ public class MyPageScene : AbstractVFScene
                     {
                         callback.Invoke();
                     }
+                }
+                if (SessionManager.Event.TextureList.Count == 0)
+                {
+                    callback.Invoke();
                 }
             }
             else
