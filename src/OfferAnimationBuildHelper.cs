@@ -213,6 +213,10 @@ public class OfferAnimationBuildHelper
                             {
                                 DoubtTwoMyPageScene.IsSlideEffectStart = true;
                             }
+                            else if (SessionManager.Story.SeasonId == SeasonId.DoubtThree)
+                            {
+                                DoubtThreeMyPageScene.IsSlideEffectStart = true;
+                            }
                             break;
                         // 話読み終了時
                         case (int)OfferTimingType.ReadEnd:
@@ -250,8 +254,7 @@ public class OfferAnimationBuildHelper
     private static void CheckTextureImage()
     {
         // Counts every image, whether downloaded or already present. The panel is built when the
-        // count equals the list size. With an empty list the callback never runs, so no panel
-        // appears and the indicator stays shown.
+        // count reaches the list size. With an empty list the callback runs once after the loop.
         int count = 0;
         VFLoadingIndicator.Show();
 
@@ -260,7 +263,7 @@ public class OfferAnimationBuildHelper
             // 全ての画像DLを待ち合わせる。
             count++;
             // Every completed download counts towards the total, whatever its result.
-            if (count == OfferDto.OfferAnimationImageList.Count)
+            if (count >= OfferDto.OfferAnimationImageList.Count)
             {
                 // 素材のDLが終了すればポップアップを作成する
                 VFLoadingIndicator.Hide();
@@ -308,6 +311,10 @@ public class OfferAnimationBuildHelper
             {
                 callback();
             }
+        }
+        if (OfferDto.OfferAnimationImageList.Count == 0)
+        {
+            callback();
         }
     }
 }
