@@ -430,13 +430,13 @@ public class OtokoFileGainScene : AbstractVFScene
 
         builder.OnClick += () =>
         {
-            // On the last file Next leaves the scene. Otherwise the index moves on before the card
-            // flips out, and the next frame built picks it up.
+            // On the last file Next leaves the scene. Otherwise, once the card has settled, the
+            // index moves on before the card flips out, and the next frame built picks it up.
             if (CurrentIndex >= OtokoFileList.Count - 1)
             {
                 StoryManager.ContinueStory();
             }
-            else
+            else if (CurrentStatus == Status.Complete || CurrentStatus == Status.Doutyna)
             {
                 CurrentIndex++;
                 CurrentStatus = Status.PopupDisappear;
@@ -510,6 +510,7 @@ public class OtokoFileGainScene : AbstractVFScene
         builder.SoftnessX = 40F;
         builder.Position = new VFPosition(-84F, -148);
         builder.Children.Add(CreateCompleteBuilder());
+        builder.IsDestroy += () => CurrentStatus == Status.PopupDisappear;
 
         bool isStop = false;
         float timer = 0F;
