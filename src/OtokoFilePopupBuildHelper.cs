@@ -483,8 +483,8 @@ public static class OtokoFilePopupBuildHelper
             OnClick = () =>
             {
                 // AddSetting creates audioSource, so clicks before it runs do nothing. A click
-                // while the clip is still loading plays no clip.
-                if (audioSource != null)
+                // while the clip is still loading also does nothing.
+                if (audioSource != null && audioSource.clip != null)
                 {
                     // Reset before each new mask panel, so a true left over from the last playback
                     // does not destroy it at once.
