@@ -204,9 +204,9 @@ public static class PolicyPopupBuildHeler {
 
             if (count > 0) {
               // All values are ints, so each halving truncates. For example, with a previous
-              // height of 100 and a current height of 60, the offset is 50 + (30 - 50) / 2 = 40,
-              // so the label sits 40 below the previous one.
-              var result = history / 2 + (policyDetailLabelBuilder.Height / 2 - history / 2) / 2;
+              // height of 100 and a current height of 60, the offset is 50 + 30 = 80,
+              // so the label sits 80 below the previous one.
+              var result = history / 2 + policyDetailLabelBuilder.Height / 2;
               currentLabelObj.transform.localPosition = new Vector3(0, position.y - result);
             }
             // The height and position are kept for the next label's offset.
@@ -369,8 +369,8 @@ public static class PolicyPopupBuildHeler {
 
             if (count > 0) {
               // Same truncating integer offset as the policy list. For example, previous 40 and
-              // current 80 give 20 + (40 - 20) / 2 = 30.
-              var result = history / 2 + (policyDetailLabelBuilder.Height / 2 - history / 2) / 2;
+              // current 80 give 20 + 40 = 60.
+              var result = history / 2 + policyDetailLabelBuilder.Height / 2;
               currentLabelObj.transform.localPosition = new Vector3(0, position.y - result);
             }
             history = policyDetailLabelBuilder.Height;
