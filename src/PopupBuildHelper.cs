@@ -81,7 +81,7 @@ public static class PopupBuildHelper
 		// The middle background is centred at y 26, so the button sits lower and the charm higher
 		// than in the small layout.
 		var builder = CreatePanel (CreateCommonMask (mask), CreateMiddleBackground (),null,null
-				,okButton, null, null, callback, null, null, knightBuilder
+				,okButton, null, null, null, null, null, knightBuilder
 				,builderList);
 		
 		builder.Create ();
