@@ -34,6 +34,9 @@ public class SequelEventEndStatusPopupDao : AbstractVFHttpConnectDicDao<IList<Se
 		SequelEventEndStatusPopupBuildHelper.EventEndStatusLogoFileName = result.GetString(JsonKey.logo_file_name, string.Empty);
 		IList<SequelEventEndStatusPopupDto> endStatusListDtoList = new List<SequelEventEndStatusPopupDto>();
 		VFJsonDictionary endStatusList = result.GetJsonDic(JsonKey.end_status_list);
+		if (endStatusList == null) {
+			return endStatusListDtoList;
+		}
 		// SortedKeys keeps the popup entries in a stable order across replies.
 		foreach (string key in endStatusList.SortedKeys) {
 			VFJsonDictionary endStatusListDic = endStatusList.GetJsonDic(key);
