@@ -42,7 +42,7 @@ public class SettingProfileDao : AbstractVFHttpConnectDicDao<SettingProfileDto>
 		dto.JobDetail = result.GetString(JsonKey.job_detail, string.Empty);
 		dto.JobList = this.GetJobList(result.GetJsonDic(JsonKey.job_list));
 		// If several jobs are flagged as selected, the last one in key order becomes SelectJob.
-		foreach(JobListDto joblist in dto.JobList) {
+		foreach(JobListDto joblist in dto.JobList ?? new List<JobListDto>()) {
 			if (joblist.IsSelect){
 				dto.SelectJob = joblist;
 			}
