@@ -941,6 +941,7 @@ public class ShopBuildHelper
 			// Unlike CreateBirgainCorner, the list is assigned without a check. A null list leaves
 			// the scroll view empty, because CreateScrollViewBuilder skips rows when it is null.
 			IncentiveList = dataList;
+			CurrentPositionFrameBargain = StartPositionBargain;
 			IVFGameObjectBuilder builder = CreateScrollViewBuilder(ShopTabTypes.TabType.Bargain);
 			builder.Create (BargainCornerGameObject);
             ShopScrollViewBuildHelper.CreateScrollBarPrefabBuilder(new VFPosition(195, -28, 0)).Create(BargainCornerGameObject);
@@ -2701,6 +2702,7 @@ public class ShopBuildHelper
 			IDataDao detail_dao = new StoryEpisodeDetailListDao(dataList =>
 			{
 				StoryDetailList = dataList;
+				CurrentPositionFrame = StartPosition;
 				IVFGameObjectBuilder scrollViewBuilder = CreateScrollViewBuilder(ShopTabTypes.TabType.Story);
 				scrollViewBuilder.Create (StoryShopGameObject);
 
