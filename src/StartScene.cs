@@ -66,6 +66,7 @@ public class StartScene : AbstractVFScene
                             Crashlytics.SetUserIdentifier (UserPrefs.DlapUid + "_" + SiteSettings.SiteEnvironment ());
                             ScriptDelete();
                             EventFileDelete.DeleteFinishedEvent();
+                            this.IsUnsupported = isUnsupported;
                             //空き容量に不足が無いかチェックする
                             CheckDeviceShortage();
                         },
