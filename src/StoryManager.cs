@@ -291,6 +291,15 @@ public class StoryManager : AbstractVFPermanent
     /// </summary>
     private static void CreateReleaseHurdlePopup(bool result)
     {
+        if (!result)
+        {
+            PopupBuildHelper.CreateCommonOKPopup(Message.ConnectErrorAndBackToTop, null, () =>
+            {
+                // スタートに戻る
+                Scene.Start.Move();
+            }, PopUpAtlas.CommonMaskBackground);
+            return;
+        }
         // All three conditions are needed for the popup. Otherwise flow falls through to milume
         // info and then the story-info step.
         if (SessionManager.Story.ReleaseEpilogueHurdle != null && SessionManager.Story.IsFirstChapter && SessionManager.Story.IsEndInfoEnabled)
@@ -659,6 +668,11 @@ public class StoryManager : AbstractVFPermanent
             // engine.
             Action<IVFResource, bool> action = (resorce, ret) =>
             {
+                // A false ret comes only after the error popup has already moved the scene.
+                if (!ret)
+                {
+                    return;
+                }
                 NoBackUpHelper.SetBackupAttribute(SaveLocalPath.Path);
                 Callback();
             };
