@@ -699,6 +699,7 @@ public static class StoryMapDoubtPartBuildHelper
                     var inertia = 0f;
                     foreach (var inertiaMove in inertiaList) { inertia += inertiaMove; }
                     var inertiaAverage = inertia / inertiaList.Count;
+                    inertiaList.Clear();
 
                     // 慣性移動が機能するように減算.
                     var roundedInertiaAverage = inertiaAverage * 0.2f;
