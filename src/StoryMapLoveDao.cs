@@ -68,11 +68,15 @@ public class StoryMapLoveDao : AbstractStoryMapDao<IList<StoryMapLoveEpisodeType
 					loveEpisodeDtoList.Add(loveEpisodeDto);//EpisodeListのDtoへ入れる
 
 					//イメージデータ情報取得
-					imageList.Add(new VFTexture(loveEpisodeDto.HeaderFileName.FileName, VFDownloadDirectory.Persistent, SrcServer.Image));
-					// This requires header_file_name and image_file_name to be present for every
-					// episode. When either is empty, CreateStoryMapLoveEpisodeDto leaves that
+					if (loveEpisodeDto.HeaderFileName != null) {
+						imageList.Add(new VFTexture(loveEpisodeDto.HeaderFileName.FileName, VFDownloadDirectory.Persistent, SrcServer.Image));
+					}
+					// Each image is added only when its header_file_name or image_file_name is
+					// present. When either is empty, CreateStoryMapLoveEpisodeDto leaves that
 					// DlTexture unassigned.
-					imageList.Add(new VFTexture(loveEpisodeDto.ImageFileName.FileName, VFDownloadDirectory.Persistent, SrcServer.Image));
+					if (loveEpisodeDto.ImageFileName != null) {
+						imageList.Add(new VFTexture(loveEpisodeDto.ImageFileName.FileName, VFDownloadDirectory.Persistent, SrcServer.Image));
+					}
 					//EpisodeTypeDtoにイメージ情報をいれる
 					loveEpisodeTypeDto.DlTextureImageList[loveEpisodeTypeDto.EpisodeTypeId] = imageList;
 
