@@ -829,10 +829,11 @@ public static class StoryMapSequelPartBuildHelper
         builder.AddSetting += gameObject => ButtonUtility.PressedScaleUpEffect(gameObject);
 
         // Scans all events so that a sequel already in play elsewhere triggers the restart
-        // confirmation before entering another. The flag is static and is only ever set to true
-        // here.
+        // confirmation before entering another. The flag is static and is recomputed on each
+        // click.
         builder.OnClick += () =>
         {
+            PlayingSequelFlag = false;
             foreach (var dto in SequelDtoList)
             {
                 if (dto.IsPlaying)
