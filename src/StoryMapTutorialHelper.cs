@@ -47,6 +47,10 @@ public static class StoryMapTutorialHelper
                 TutorialDic = CreateTutorialDicTL00();
                 CurrentTutorialNumber = (TutorialMap)TutorialDic[TutorialMap.TL00WaitTutorialStart].TutorialNumber;
                 break;
+            case UStatusRegStep.TUTORIAL_TL01:
+                TutorialDic = CreateTutorialDicTL01();
+                CurrentTutorialNumber = (TutorialMap)TutorialDic[TutorialMap.TL01WaitTutorialStart].TutorialNumber;
+                break;
         }
     }
 
