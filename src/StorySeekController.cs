@@ -328,9 +328,8 @@ public class StorySeekController : MonoBehaviour
         // 2部屋以上離れると、破棄
         builder.IsDestroy += delegate
         {
-            // A view is destroyed when it is exactly two steps away in either direction.
-            return DifferentialIndex(CurrentIndex, createIndex) == 2
-                || DifferentialIndex(CurrentIndex, createIndex, false) == 2;
+            // A view is destroyed once it has slid two display widths away from the center.
+            return Mathf.Abs(localX) >= 2 * ScreenUtil.DisplayWidth;
         };
 
         builder.AfterDestroy += delegate
