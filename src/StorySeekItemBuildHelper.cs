@@ -8,8 +8,8 @@ using LANNEZO.Core;
 public static class StorySeekItemBuildHelper
 {
     /// <summary>
-    /// Set to each item's game object as it is built, so it holds the most recently built one.
-    /// OtherAction creates ChildrenOthers under it.
+    /// Set to each item's game object as it is built, and to the clicked item's game object
+    /// before OtherAction runs. OtherAction creates ChildrenOthers under it.
     /// </summary>
     public static GameObject ItemGameobject; 
 
@@ -39,6 +39,7 @@ public static class StorySeekItemBuildHelper
     {
         var isSetRotation = false;
         var isDestroy = false;
+        GameObject itemGameObject = null;
 
         var builder = new VFButtonBuilder();
         if (dto.Name != null)
@@ -71,6 +72,7 @@ public static class StorySeekItemBuildHelper
             {
                 // スキップ時にゲームオブジェクト取得できるように
                 ItemGameobject = gameObject;
+                itemGameObject = gameObject;
 
                 // 証拠を取りだし済みか
                 if (EvidenceBarPrefs.IsGain(dto.EvidenceId) && dto.IsTakeOut)
@@ -121,6 +123,7 @@ public static class StorySeekItemBuildHelper
                         // Runs after all search effects finish. When ChildrenOthers or a next
                         // background is opened, the item is neither removed nor given the evidence
                         // notice.
+                        ItemGameobject = itemGameObject;
                         if (OtherAction(dto))
                         {
                             return;
