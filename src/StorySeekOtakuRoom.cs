@@ -36,11 +36,14 @@ public static class StorySeekOtakuRoom
         EvidenceIdList = new List<int>();
         IsWardrobeOpen = false;
         // The cuffs-button flag is reset only while evidence 28 has not been gained. Once it has
-        // been gained, the flag keeps whatever value the collecting click left, so the collected
-        // button stays hidden.
+        // been gained, the flag is set, so the collected button stays hidden.
         if (!EvidenceBarPrefs.IsGain(EvidenceIdCuufsButton))
         {
             IsCuffsButtonDestroy = false;
+        }
+        else
+        {
+            IsCuffsButtonDestroy = true;
         }
         StorySeekRoomDto dto = new StorySeekRoomDto();
         dto.HomeDtoList = CreateAngleDtoList();
