@@ -213,7 +213,7 @@ public class StorySeekScene : AbstractVFScene
         // アニメーションを再生して吸い込むなどのタップイベントを無くす
         // 演出開始の後に女将暗号開始演出を入れる
         builder.IsRepeat = false;
-        builder.Children.Add(CreateDisplayMaskButtonBuilder());
+        builder.Children.Add(CreateDisplayMaskBuilder());
         builder.Callback += delegate
         {
             // 全画面ボタン破棄
