@@ -60,7 +60,7 @@ public static class StorySeekShizuoRoom
 		storySeekRoom.IsLoop = false;
 
 		// スタート番号
-		storySeekRoom.StartIndex = 1;
+		storySeekRoom.StartIndex = 0;
 
 		// 証拠バー生成
 		EvidenceBarBuildHelper.InitStorySeekEvidenceIdList(EvidenceIdList);
