@@ -36,7 +36,7 @@ public static class StorySnsMoveHelper
             BeforeMove();
             scene.Move();
         }
-        if (SessionManager.StorySns.BackScene != null)
+        else if (SessionManager.StorySns.BackScene != null)
         {
             SessionManager.StorySns.ClearSceneHistory();
             BeforeMove();
