@@ -276,6 +276,7 @@ public class StorySnsProfileBuildHelper
                         // is still playing.
                         status = Status.Disable;
                     } else {
+                        StorySnsScrollBuildHelper.Start();
                         status = Status.Disable;
                     }
                     break;
