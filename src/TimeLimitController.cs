@@ -41,7 +41,10 @@ public class TimeLimitController : MonoBehaviour
         else
         {
             //Resume
-            TimeLimit -= (Time.realtimeSinceStartup - PausedTime);
+            if (IsTimerOn && PausedTime > 0f)
+            {
+                TimeLimit -= (Time.realtimeSinceStartup - PausedTime);
+            }
 
             PausedTime = 0f;
         }
