@@ -76,7 +76,7 @@ public static class TutorialPopupBuildHelper
 				CreateMask(PopUpAtlas.BgTutorialMask),
 				CreateBackground (new LANNEZO.Core.VFPosition (0, backGroundPositionY + adjustHeight, 0), backGroundHeight, 400),
 				null, // title
-				CreateLabel (new LANNEZO.Core.VFPosition (0, messagePositionY + adjustHeight, 0), backGroundHeight, message, 20),
+				CreateLabel (new LANNEZO.Core.VFPosition (0, messagePositionY + adjustHeight, 0), backGroundHeight, message, fontSize),
 				CreateOKButton (new LANNEZO.Core.VFPosition (0, okPositionY + adjustHeight, 0), null, callback, 130, 52))
 				.Create ();
 		} else {
@@ -84,7 +84,7 @@ public static class TutorialPopupBuildHelper
 				CreateTextureMask(popupMaskTexture),
 				CreateBackground (new LANNEZO.Core.VFPosition (0, backGroundPositionY + adjustHeight, 0), backGroundHeight, 400),
 				null, // title
-				CreateLabel (new LANNEZO.Core.VFPosition (0, messagePositionY + adjustHeight, 0), backGroundHeight, message, 20),
+				CreateLabel (new LANNEZO.Core.VFPosition (0, messagePositionY + adjustHeight, 0), backGroundHeight, message, fontSize),
 				CreateOKButton (new LANNEZO.Core.VFPosition (0, okPositionY + adjustHeight, 0), null, callback, 130, 52))
 				.Create ();
 		}
@@ -113,7 +113,9 @@ public static class TutorialPopupBuildHelper
 			null,
 			CreateBackground (position, height, 400),
 			null, // title
-			CreateLabel (position, height, message, 20)
+			CreateLabel (position, height, message, 20),
+			null, // okButton
+			callback
 		)
 		.Create ();
 	}
