@@ -67,7 +67,7 @@ public static class VoteRankingBorderPopupBuildHelper  {
 
 		// Up to three borders use the middle texture. Larger counts use the large texture, which
 		// moves the close button and charm positions.
-		if (dic.Count <= 3) {
+		if (dic == null || dic.Count <= 3) {
 
 			builder.Texture = VoteRankingTexture.BorderCheckPopupMiddle;
 			builder.Children.Add (CreateCloseButton (close, -287));
