@@ -270,7 +270,7 @@ public class WebViewBuilder : VFPanelBuilder
                 if (ConnectionUtil.GetConnectionType() != NetworkReachability.NotReachable)
                 {
                     // Two candidates: the escaped key value and the raw remainder of the message
-                    // after the scheme prefix. Each is checked and opened on its own.
+                    // after the scheme prefix. Only the first that passes the check is opened.
                     string url1 = Uri.EscapeUriString(dic["external_link_url"]);
                     string url2 = message.Replace(SiteSettings.UrlScheme + "://?external_link_url=", string.Empty);
 
@@ -280,8 +280,7 @@ public class WebViewBuilder : VFPanelBuilder
                     {
                         VLinkPlugin.OpenStoreLink(url1, "25", SiteSettings.ContentsId, UserPrefs.DlapUid);
                     }
-
-                    if(!url2.Contains("%"))
+                    else if(!url2.Contains("%"))
                     {
                         VLinkPlugin.OpenStoreLink(url2, "25", SiteSettings.ContentsId, UserPrefs.DlapUid);
                     }
