@@ -290,7 +290,7 @@ public static class ZoomImageBuildHelper
 
             // When the image is wider than the base width, its edges are kept outside the display
             // edges; otherwise it is centred.
-            if (builder.Width * scale > VFSettingManager.Config.BaseWidth)
+            if (textureWight * scale > VFSettingManager.Config.BaseWidth)
             {
                 if (position.X + uc < ScreenUtil.DisplayRight)
                 {
@@ -308,7 +308,7 @@ public static class ZoomImageBuildHelper
 
             // Vertical bounds leave out the header and footer heights; an image shorter than the
             // base height is centred.
-            if (builder.Height * scale > VFSettingManager.Config.BaseHeight)
+            if (textureHeight * scale > VFSettingManager.Config.BaseHeight)
             {
                 if (position.Y + up < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
                 {
