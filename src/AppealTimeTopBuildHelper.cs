@@ -330,7 +330,7 @@ public class AppealTimeTopBuildHelper
             // Free stamina covers what regular stamina lacks for a multiple run, e.g. a cost of 5
             // with stamina 2 takes 3 free stamina.
             SessionManager.UserStatus.FreeStamina -=
-                Math.Abs(SessionManager.UserStatus.Stamina - AppealTimeHelper.UseStaminaMultiple);
+                Math.Max(0, AppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
         };
 
         if (SessionManager.AppealTime.FeverStartFlag)

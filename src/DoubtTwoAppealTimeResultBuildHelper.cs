@@ -301,7 +301,7 @@ public class DoubtTwoAppealTimeResultBuildHelper
             // Whatever the multi play needs beyond regular stamina is taken from free stamina.
             // Example: Stamina 2 and UseStaminaMultiple 5 take 3 from FreeStamina.
             SessionManager.UserStatus.FreeStamina = SessionManager.UserStatus.FreeStamina
-                - Math.Abs(SessionManager.UserStatus.Stamina - AppealTimeHelper.UseStaminaMultiple);
+                - Math.Max(0, AppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
         };
 
         // FEVER開始演出がある場合

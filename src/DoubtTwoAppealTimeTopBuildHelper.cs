@@ -361,7 +361,7 @@ public class DoubtTwoAppealTimeTopBuildHelper
             SessionManager.DoubtTwoAppealTime.MultiMode = true;
             IsShrink = true;
             // マルチモードの場合は不足分をフリースタミナから消費する
-            SessionManager.UserStatus.FreeStamina = SessionManager.UserStatus.FreeStamina - Math.Abs(SessionManager.UserStatus.Stamina - AppealTimeHelper.UseStaminaMultiple);
+            SessionManager.UserStatus.FreeStamina = SessionManager.UserStatus.FreeStamina - Math.Max(0, AppealTimeHelper.UseStaminaMultiple - SessionManager.UserStatus.Stamina);
         }; 
         
         // フィーバーが始まっている期間は限定アイコンを表示
