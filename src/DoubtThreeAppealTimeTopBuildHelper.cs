@@ -365,16 +365,14 @@ public class DoubtThreeAppealTimeTopBuildHelper
                               if (SessionManager.UserStatus.RegStep == UStatusRegStep.TUTORIAL_TD12
                                   || SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina < DoubtThreeAppealTimeHelper.UseStaminaMultiple)
                               {
-                                  // Each Update adds another handler to IsEnabled instead of
-                                  // replacing one, so the handler list grows every frame.
-                                  builder.IsEnabled += () =>
+                                  builder.IsEnabled = () =>
                                                        {
                                                            return false;
                                                        };
                               }
                               else
                               {
-                                  builder.IsEnabled += () =>
+                                  builder.IsEnabled = () =>
                                                        {
                                                            return true;
                                                        };
