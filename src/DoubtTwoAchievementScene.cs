@@ -140,7 +140,7 @@ public class DoubtTwoAchievementScene : LANNEZO.Core.AbstractVFScene {
     }
     
     private LANNEZO.Core.IVFGameObjectBuilder CreateFrameBuilder() {
-        return new LANNEZO.Core.VFGameObjectBuilder(null){NameAndDepth = DoubtTwoAchievementScene.Depth.Background, Texture = AchievementTexture.Frame, Position = OutOfDisplayPos};
+        return new LANNEZO.Core.VFGameObjectBuilder(null){NameAndDepth = DoubtTwoAchievementScene.Depth.Frame, Texture = AchievementTexture.Frame, Position = OutOfDisplayPos};
     }
     
     private LANNEZO.Core.IVFGameObjectBuilder CreateDoubtNumberBuilder() {
