@@ -482,12 +482,16 @@ public class OtokoFileGainScene : AbstractVFScene
     /// </summary>
     private System.Collections.IEnumerator ShowLevelUpEffectAfterDoutyna(Animation anim)
     {
+        var index = CurrentIndex;
         while (anim.isPlaying)
         {
             yield return null;
         }
         yield return new WaitForSeconds(0.2F);
-        ShowZukanLevelUpEffect();
+        if (index == CurrentIndex)
+        {
+            ShowZukanLevelUpEffect();
+        }
     }
 
     private System.Collections.IEnumerator ShowLevelUpEffectAfterComplete()
