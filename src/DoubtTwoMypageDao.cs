@@ -789,10 +789,11 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
                         : popupItem.GetJsonDic(key).GetString(JsonKey.stampboard_file_name) + ".png";
                     dto.CommentSubject = popupItem.GetJsonDic(key).GetString(JsonKey.subject);
                     // Unlike the regular login bonus, stamp_list is read here with no ContainsKey
-                    // check.
+                    // check; a missing or null stamp_list leaves both lists empty.
                     var stampList = popupItem.GetJsonDic(key).GetJsonDic(JsonKey.stamp_list);
                     var tempStampPositionList = new List<VFPosition>();
                     var tempStampList = new List<DlTexture>();
+                    if (stampList != null)
                     foreach (var num in stampList.Keys)
                     {
                         var getStampList = stampList.GetJsonDic(num);
