@@ -801,10 +801,9 @@ public static class DoubtTwoStoryMapDoubtPartBuildHelper
 
 					// This is the average speed in chapters per second over the newest samples,
 					// scaled by 0.2 and rounded to a whole chapter. Example: an average of 2.0 at
-					// CurrentPosition 3.3 gives 3.3 + 0.4 = 3.7, so the target is 4. inertiaList
-					// is not cleared between drags, so samples from an earlier drag stay in the
-					// average until pushed out.
+					// CurrentPosition 3.3 gives 3.3 + 0.4 = 3.7, so the target is 4.
 					var inertia = num / inertiaList.Count;
+                    inertiaList.Clear();
                     var inertiaPosition = inertia * 0.2f;
                     TargetPosition = Mathf.RoundToInt(ClampPosition(CurrentPosition + inertiaPosition));
                 }

@@ -523,9 +523,9 @@ public static class StoryMapSequelPartBuildHelper
 
                     // This is the mean of the recent speed samples, in positions per second. The
                     // list always holds at least one entry here, because a sample is added
-                    // whenever dragPositionList is set. It is not cleared on release, so older
-                    // samples can count toward the next average.
+                    // whenever dragPositionList is set.
                     var inertiaSpeed = sum / inertiaList.Count;
+                    inertiaList.Clear();
                     // 自然に停止するまでに計算する
                     // 自然に停止すまでの移動 = inertiaSpeed * 0.2f
                     var inertiaSpeedAfterStop = inertiaSpeed * 0.2f;
