@@ -283,6 +283,10 @@ public class EventStorySelectionCharaWebScene : AbstractVFScene
 
         builder.OnClick += () =>
         {
+            if (Button.GetComponent<UITexture>().alpha == 0f)
+            {
+                return;
+            }
             // There are three outcomes. A coming soon route only shows a popup. A cleared route
             // asks before a replay. Any other route shows the not-cleared notice.
             if (CharaInfoDtoList[CharaIndex].ComingSoonFlag)

@@ -219,6 +219,10 @@ public class EventStorySelectionManyCharaWebScene : AbstractVFScene
         // and any other route shows the not-cleared attention before continuing.
         builder.OnClick += () =>
         {
+            if (Button.GetComponent<UITexture>().alpha == 0f)
+            {
+                return;
+            }
             if (CharaInfoDtoList[CharaIndex].ComingSoonFlag)
             {
                 PopupBuildHelper.CreateCommonClosePopup(
