@@ -33,6 +33,9 @@ public class EventEndStatusPopupDao : AbstractVFHttpConnectDicDao<IList<EventEnd
 
 		// エンドの取得
 		VFJsonDictionary endStatusList = result.GetJsonDic( JsonKey.end_status_list );
+		if (endStatusList == null) {
+			return eventEndStatusPopupList;
+		}
 
 		foreach (string key in endStatusList.SortedKeys) {
 			VFJsonDictionary endStatusListDic = endStatusList.GetJsonDic( key );

@@ -68,6 +68,10 @@ public class InitDownloadListDao : AbstractVFHttpConnectDicDao<IList<DownloadRes
 			//すでに前のResultから取得したDicが取得できるので、falseを判定
 			return null;
 		}
+		if (downloadFile == null)
+		{
+			return null;
+		}
 
 		// Entries that are not objects are skipped; the result follows Keys order.
 		foreach (string key in downloadFile.Keys)

@@ -38,6 +38,9 @@ public class SequelDownloadListDao : AbstractVFHttpConnectDicDao<IList<DownloadR
 		} catch {
 			return null;
 		}
+		if (fileList == null) {
+			return null;
+		}
 
 		foreach (string key in fileList.Keys) {
 			VFJsonDictionary json = fileList.GetJsonDic (key);

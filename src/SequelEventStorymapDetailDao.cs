@@ -65,6 +65,7 @@ public class SequelEventStorymapDetailDao : AbstractVFHttpConnectDicDao<SequelEv
 		// Two keys that parse to the same number, such as "1" and "01", make Add throw.
 		VFJsonDictionary rankHurdle = result.GetJsonDic(JsonKey.sequel_event_rank_hurdle_list);
 		dto.RankHurdle = new Dictionary<AchievementRank, int>();
+		if (rankHurdle != null)
 		foreach (string key in rankHurdle.SortedKeys)
 		{
 			dto.RankHurdle.Add(((AchievementRank)(int.Parse(key))), rankHurdle.GetInt(key, 0));
