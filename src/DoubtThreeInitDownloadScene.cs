@@ -144,8 +144,8 @@ public class DoubtThreeInitDownloadScene : AbstractVFScene
         {
             SessionManager.Download.DownloadType = DownloadTypeEventDl;
             SessionManager.Download.DownloadEventId = SessionManager.Event.EventId;
-            // Must be non-null and non-empty, because index 0 is read below.
-            textureList = SessionManager.Event.TextureList;
+            // A missing list counts as empty: the background then starts blank and does not rotate.
+            textureList = SessionManager.Event.TextureList ?? new List<IVFTexture>();
             waitTime = 5;
         }
         else
@@ -164,14 +164,14 @@ public class DoubtThreeInitDownloadScene : AbstractVFScene
             timer = 0;
             // Wraps to the first texture. With two textures the index goes 0, 1, 0.
             listIndex = ((listIndex + 1) < (textureList.Count)) ? (listIndex + 1) : 0;
-            texture.mainTexture = textureList[listIndex].GetTexture();
+            if (textureList.Count > 0) texture.mainTexture = textureList[listIndex].GetTexture();
         };
 
         // The callback captures the UITexture that nextTexture writes to.
         return new VFButtonBuilder(gameObject => texture = gameObject.GetComponent<UITexture>())
         {
             NameAndDepth = Depth.Background,
-            Texture = textureList[listIndex],
+            Texture = textureList.Count > 0 ? textureList[listIndex] : null,
             Height = (int)ScreenUtil.DisplayHeight,
             Width = (int)ScreenUtil.DisplayWidth,
             Normal = Color.white,

@@ -210,8 +210,8 @@ public class DoubtTwoInitDownloadScene : LANNEZO.Core.AbstractVFScene
         {
             SessionManager.Download.DownloadType = DownloadTypeEventDl;
             SessionManager.Download.DownloadEventId = SessionManager.Event.EventId;
-            // Must hold at least one texture, because element 0 is read when the builder is made.
-            textureList = SessionManager.Event.TextureList;
+            // A missing list counts as empty: the background then starts blank and does not rotate.
+            textureList = SessionManager.Event.TextureList ?? new List<IVFTexture>();
             waitTime = 5;
         } else {
             SessionManager.Download.DownloadType = DownloadTypeDoubt2InitDl;
@@ -242,7 +242,7 @@ public class DoubtTwoInitDownloadScene : LANNEZO.Core.AbstractVFScene
             }
             // texture is assigned in the creation callback below, which must run before the first
             // advance.
-            texture.mainTexture = textureList[listIndex].GetTexture();
+            if (textureList.Count > 0) texture.mainTexture = textureList[listIndex].GetTexture();
         };
 
         // A button, so a tap advances the image. All four state colours are white so tapping does
@@ -255,7 +255,7 @@ public class DoubtTwoInitDownloadScene : LANNEZO.Core.AbstractVFScene
 
             NameAndDepth = Depth.Background,
 
-            Texture = textureList[listIndex],
+            Texture = textureList.Count > 0 ? textureList[listIndex] : null,
 
             Height = (int)ScreenUtil.DisplayHeight,
 
