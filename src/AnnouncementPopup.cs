@@ -28,7 +28,7 @@ public class AnnouncementPopup : IMyPagePopup
 				break;
 		}
 
-		// The back key is disabled while the popup is up. Nothing in this class enables it again.
+		// The back key is disabled while the popup is up. The close button enables it again.
 		VFSceneManager.IsBackKeyEnabled = false;
 
 		CreatePanel(afterClosePopup).Create();
@@ -37,11 +37,12 @@ public class AnnouncementPopup : IMyPagePopup
 	private IVFGameObjectBuilder CreatePanel(Action afterClosePopup)
 	{
 		var isExist = true;
-		// Only clears the flag. The panel is removed when IsDestroy next polls it, and then
-		// afterClosePopup runs.
+		// Clears the flag and turns the back key back on. The panel is removed when IsDestroy
+		// next polls it, and then afterClosePopup runs.
 		Action close = () =>
 		{
 			isExist = false;
+			VFSceneManager.IsBackKeyEnabled = true;
 		};
 
 		var builder = new VFPanelBuilder();
