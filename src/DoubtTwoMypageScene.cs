@@ -380,14 +380,14 @@ public class DoubtTwoMyPageScene : AbstractVFScene {
   /// <summary>
   /// Enters the event. Once every event texture has been handled, this goes through the download
   /// scene if event data was never fetched (0) or is older than LastUpdate, and straight to the
-  /// event page otherwise. With an empty TextureList, callback never runs and no scene change
-  /// happens.
+  /// event page otherwise. With an empty TextureList, callback is run once directly so the scene
+  /// change still happens.
   /// </summary>
   private void ExecutEntry() {
     int count = 0;
     Action callback = () => {
       count++;
-      if (count == SessionManager.Event.TextureList.Count) {
+      if (count >= SessionManager.Event.TextureList.Count) {
         SessionManager.Event.IsEventSceneDisplay = true;
         StorySnsPrefs.ResetPrefs();
         EvidenceBarPrefs.ResetPrefs();
@@ -426,6 +426,9 @@ public class DoubtTwoMyPageScene : AbstractVFScene {
           else {
             callback();
           }
+        }
+        if (SessionManager.Event.TextureList.Count == 0) {
+          callback();
         }
       }
       else {

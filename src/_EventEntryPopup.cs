@@ -156,9 +156,9 @@ public class EventEntryPopup : IMyPagePopup
         Action callback = () =>
         {
             count++;
-            // An empty TextureList never reaches this, so no scene move happens; a download whose
-            // callback never fires also blocks it.
-            if (count == SessionManager.Event.TextureList.Count)
+            // An empty TextureList gets one direct call below, so the scene still moves; a download
+            // whose callback never fires blocks it.
+            if (count >= SessionManager.Event.TextureList.Count)
             {
                 SessionManager.Event.IsEventSceneDisplay = true;
                 StorySnsPrefs.ResetPrefs();
@@ -200,6 +200,10 @@ public class EventEntryPopup : IMyPagePopup
                     dao.Execute();
                     continue;
                 }
+                callback();
+            }
+            if (SessionManager.Event.TextureList.Count == 0)
+            {
                 callback();
             }
         });
