@@ -333,8 +333,8 @@ public class StorySnsCommentBuildHelper
                     break;
                 case Status.Execute:
                     // The effect runs only in search mode and only once per EffectSetId. Its
-                    // callback records it and restarts the scroll. In every other case the block
-                    // goes to Disable.
+                    // callback records it and restarts the scroll. Otherwise the scroll restarts at
+                    // once. Either way the block goes to Disable.
                     if (SessionManager.StorySns.IsSearch && !StorySnsPrefs.IsSaved(commentDto.EffectSetId))
                     {
                         if (commentDto.EffectSetId != 0)
@@ -355,6 +355,7 @@ public class StorySnsCommentBuildHelper
                     }
                     else
                     {
+                        StorySnsScrollBuildHelper.Start();
                         status = Status.Disable;
                     }
                     break;

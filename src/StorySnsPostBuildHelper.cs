@@ -419,9 +419,10 @@ public class StorySnsPostBuildHelper
                     //演出実行
                     case Status.Execute:
                         // Each effect set plays only once: a saved id, or being outside search
-                        // mode, ends this post's checks.
+                        // mode, restarts the scroll and ends this post's checks.
                         if (!SessionManager.StorySns.IsSearch || StorySnsPrefs.IsSaved(postDto.EffectSetId))
                         {
+                            StorySnsScrollBuildHelper.Start();
                             status = Status.Disable;
                             return;
                         }
