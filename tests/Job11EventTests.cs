@@ -154,5 +154,20 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void TheEnterButtonDoesNothingBeforeACharacterIsChosen()
+		{
+			// The character selection's enter button stays hidden until a character is tapped; a tap on it
+			// before that opens no replay popup.
+			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StoryMapButton\nwait 15\ntap StoryReadButton\nwait 45\n" +
+				"tap StoryText\nwait 1\ntap StoryText\nwait 20\ntap YesButton\nwait 30\ntap ProceedButton\nwait 30\n" +
+				"tap EnterBtn\nwait 5\ndump\n",
+				null, 180, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("EnterBtn texture= [tap]", output);
+			Assert.Contains("BackToPrologueButton texture= [tap]", output);
+			Assert.DoesNotContain("NGButton sprite=button_popup_no", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
 	}
 }

@@ -61,5 +61,21 @@ namespace Tests
 			// The install campaign's button is registered first (incentive_campaign_activation_api), then asks before leaving for the store.
 			Assert.Contains("Label \"Open up website?\"", dumps[3]);
 		}
+
+		/// <summary>The bargain notes popup closed while it still animates in (its web view not yet built):
+		/// the back key is turned on again, so back then asks to quit the app.</summary>
+		[Fact]
+		public void ClosingTheBargainAttentionBeforeItsPageLoadsLeavesTheBackKeyWorking()
+		{
+			string output = HostRun.Run(
+				HostRun.FirstStart +
+				"tap Button\nwait 10\ntap ButtonBargain\nwait 10\ntap ShopHeader\nwait 0.3\ntap CloseButton\nwait 5\ndump\n" +
+				"back\nwait 5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "214"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager");
+			Assert.Equal(3, dumps.Length);
+			Assert.DoesNotContain("AttentionWebView", dumps[1]);
+			Assert.Contains("Label \"Are you sure \\nyou want to quit the app?\"", dumps[2]);
+		}
 	}
 }

@@ -132,5 +132,22 @@ namespace Tests
 			Assert.DoesNotContain("NullReferenceException", output);
 			Assert.DoesNotContain("Acquiring game data failed", output);
 		}
+
+		[Fact]
+		public void SeasonTwoStatusPopupShowsItsTabsAndSwitchesToThePlayDoubtSelectTab()
+		{
+			// reg_step 211: the new season-two entry plays story 261; its footer's my page button leads to the
+			// season-two my page, whose menu opens the season-two status popup with its two tabs.
+			string output = HostRun.Run(
+				HostRun.FirstStart +
+				"tap OKButton\nwait 2\ntap CloseButton\ntap CloseButton\nwait 2\ntap button_header_menu\ntap MenuBase#5\nwait 10\ntap NextButton\nwait 3\n" +
+				"tap StartButton\nwait 160\ntap MypageButton\nwait 2\ntap OKButton\nwait 30\n" +
+				"tap button_header_menu\ntap Status\nwait 10\ndump\ntap TabPlayDoubtSelectOff\nwait 5\ndump\n",
+				null, 300, ("DOUBT_SERVER_REG_STEP", "211"));
+			Assert.Contains("TabPlayDoubtSelectOff texture= [tap]\n              TabDoubtOn texture= [tap]", output);
+			Assert.Contains("TabPlayDoubtSelectOn texture= [tap]\n              TabDoubtOff texture= [tap]", output);
+			Assert.Contains("PlaySelectDoubtButton texture= [tap]", output);
+			Assert.DoesNotContain("Acquiring game data failed", output);
+		}
 	}
 }

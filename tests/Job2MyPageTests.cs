@@ -153,5 +153,19 @@ namespace Tests
 			Assert.Contains("Subject texture=d2_object_status_popup_doubt_part_subject", dumps[2]);
 			Assert.Contains("LoveEndLamp sprite=object_status_popup_doubt_part_love_on", dumps[2]);
 		}
+
+		/// <summary>A left flick on the open menu's mask closes the menu, as a tap on the mask does: the mask
+		/// (enabled only while the menu is open) stops taking taps.</summary>
+		[Fact]
+		public void LeftFlickOnTheOpenMenuClosesIt()
+		{
+			string output = HostRun.Run(HostRun.ToMyPage +
+				"tap button_header_menu\nwait 3\ndump\nswipe left Mask\nwait 3\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Equal(3, dumps.Length);
+			Assert.Contains("      Mask sprite= [tap]\n", dumps[1]);
+			Assert.Contains("      Mask sprite=\n", dumps[2]);
+		}
 	}
 }

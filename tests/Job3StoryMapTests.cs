@@ -156,5 +156,19 @@ namespace Tests
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Could not connect", output);
 		}
+
+		[Fact]
+		public void StoryShopChosenTwiceListsItsEndsFromTheTop()
+		{
+			// Choosing a story a second time rebuilds the shop's list; its rows start again at the top, so the
+			// third row's Buy is on screen and opens the coin exchange.
+			string output = HostRun.Run(Boot218 +
+				"tap Button\nwait 5\ntap ButtonStoryExchange\nwait 10\ntap OKButton#2\nwait 10\n" +
+				"tap OKButton\nwait 5\ntap OKButton#2\nwait 10\ntap Buy#3\nwait 3\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "218"));
+			Assert.DoesNotContain("nothing clickable matches \"Buy#3\"", output);
+			Assert.Contains("Title \"Exchange Coins \\nfor Story?\\n\"\n        Label \"Coins needed: 500 \\nCurrent Coins: 1,000\"", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
 	}
 }
