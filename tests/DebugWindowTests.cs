@@ -9,11 +9,11 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 16: the debug window and the game's scene portal list, registered by the startup
+	/// The debug window and the game's scene portal list, registered by the startup
 	/// controller and opened only where the config's IsDebug says so.
 	/// </summary>
 	[Collection("InProcess")]
-	public class Job16DebugWindowTests
+	public class DebugWindowTests
 	{
 		private class DebugConfig : DoubtConfig
 		{
@@ -26,7 +26,7 @@ namespace Tests
 			protected override IVFSiteConfig Config { get { return new DebugConfig(); } }
 		}
 
-		static Job16DebugWindowTests()
+		static DebugWindowTests()
 		{
 			InProcessCollection.Start();
 		}
@@ -35,6 +35,11 @@ namespace Tests
 		private static GameHost Start<T>() where T : DoubtStartupController
 		{
 			EngineLoop.Reset();
+			// A new process has no permanent objects cached and no task running; the reset destroyed
+			// those of an earlier start in this process.
+			var statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+			((System.Collections.IDictionary)typeof(AbstractVFPermanent).GetField("InstanceDic", statics).GetValue(null)).Clear();
+			typeof(VFAsyncTaskManager).GetField("RunningTask", statics).SetValue(null, null);
 			SceneManager.SceneBuilder = name => new GameObject("SceneController").AddComponent<VFSceneController>();
 			Resources.PrefabBuilder = Prefabs.Fill;
 			new GameObject("Startup").AddComponent<T>();

@@ -3,16 +3,16 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 12: the judge feature: the event my page's first flick banner opens the judge my page with
+	/// The judge feature: the event my page's first flick banner opens the judge my page with
 	/// its vote and forecast buttons and their deadlines; its vote button opens the vote screen, whose
 	/// early bonus tab lists the vote counts per approach and the four early bonuses.
 	/// </summary>
-	public class Job12JudgeTests
+	public class JudgeTests
 	{
 		[Fact]
 		public void EventBannerOpensTheJudgeMyPageWithItsDeadlines()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\ndump\n" +
+			string output = HostRun.Run(EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\ndump\n" +
 				"tap CloseButton\nwait 3\ntap VoteButton\nwait 20\ntap EarlyBonusTabOff\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("VoteLimitLabel \"12/31\"", output);
@@ -29,7 +29,7 @@ namespace Tests
 		[Fact]
 		public void AVoteAtTheHappyHourRateShowsItsResultAndReturnsToTheVoteScreen()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\n" +
+			string output = HostRun.Run(EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\n" +
 				"tap CloseButton\nwait 3\ntap VoteButton\nwait 20\ntap ApproachButton\nwait 10\ntap VoteButton\nwait 5\ndump\n" +
 				"tap OKButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\ntap CloseButton\nwait 10\ndump\ntap CloseButton\nwait 20\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -44,7 +44,7 @@ namespace Tests
 		}
 
 		// The judge my page as the tests above reach it.
-		private const string ToJudgeMyPage = Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\ntap CloseButton\nwait 3\n";
+		private const string ToJudgeMyPage = EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner0\nwait 30\ntap CloseButton\nwait 3\n";
 
 		// The comment screen's send popup: header shop, profile and send buttons come first, then plan B and the good icon.
 		private const string ToCommentPopup = ToJudgeMyPage + "tap MenuButton\nwait 5\ntap CommentButton\nwait 20\ntap Button#3\nwait 8\ntap Button#5\ntap Button#8\n";

@@ -3,10 +3,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 12, second half: the judge my page's menu popup (news, matching), the matching screen with its
+	/// The judge my page's menu popup (news, matching), the matching screen with its
 	/// selects, grade lists and judge result map, and the result side (result my page, result effect).
 	/// </summary>
-	public class Job12JudgeResultTests
+	public class JudgeResultTests
 	{
 		private const string ToJudgeMyPage = "tap CloseButton\nwait 3\ntap Banner0\nwait 30\ntap CloseButton\nwait 3\n";
 
@@ -18,7 +18,7 @@ namespace Tests
 		[Fact]
 		public void MenuOpensTheNewsAndTheMatchingWithItsSelectsGradesAndResultMap()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + ToJudgeMyPage +
+			string output = HostRun.Run(EventTests.ToEventMyPage + ToJudgeMyPage +
 				"tap MenuButton\nwait 5\ntap JudgeInfo\nwait 10\ndump\ntap CloseButton#2\nwait 3\n" +
 				"tap MatchingButton\nwait 20\ntap PullDown\nwait 5\ntap PullDownHighLight#2\nwait 10\n" +
 				"tap PullDown#2\nwait 5\ntap CharaNameplate#2\nwait 10\ndump\n" +
@@ -48,7 +48,7 @@ namespace Tests
 		[Fact]
 		public void ResultMyPageReplaysTheResultEffectAndOpensTheMatching()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner2\nwait 30\n" +
+			string output = HostRun.Run(EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner2\nwait 30\n" +
 				"tap EffectReplayButton\nwait 10\ndump\ntap Next\nwait 10\ntap Next\nwait 10\ntap Next\nwait 10\ntap Next\nwait 10\ndump\n" +
 				"tap OK\nwait 20\ndump\ntap TapButton\nwait 20\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
@@ -70,7 +70,7 @@ namespace Tests
 		[Fact]
 		public void StartButtonOpensTheApproachSelectionWithItsEffectThenWithout()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + ToJudgeMyPage +
+			string output = HostRun.Run(EventTests.ToEventMyPage + ToJudgeMyPage +
 				"tap StartButton\ntap OptionButton\ndump\nwait 10\ntap CloseButton\nwait 2\ntap BackToPrologueButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");
@@ -88,7 +88,7 @@ namespace Tests
 		[Fact]
 		public void JudgeFinishShowsTheEndDateAndReturnsToMyPage()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner4\nwait 20\ndump\n" +
+			string output = HostRun.Run(EventTests.ToEventMyPage + "tap CloseButton\nwait 3\ntap Banner4\nwait 20\ndump\n" +
 				"tap Button\nwait 30\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");
@@ -104,7 +104,7 @@ namespace Tests
 		[Fact]
 		public void ProfilePopupSavesTheProfileAndShowsItsFinishPopup()
 		{
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + ToJudgeMyPage +
+			string output = HostRun.Run(EventTests.ToEventMyPage + ToJudgeMyPage +
 				"tap MenuButton\nwait 5\ntap CommentButton\nwait 20\ntap Button#2\nwait 10\ndump\ntap OKButton\nwait 10\ndump\n",
 				null, 120, ("DOUBT_SERVER_REG_STEP", "210"));
 			string[] dumps = output.Split("\nUIRoot\n");

@@ -4,10 +4,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 7: the shop from my page's header: the coin tab's items, a purchase the store cancels, and
+	/// The shop from my page's header: the coin tab's items, a purchase the store cancels, and
 	/// the charm exchange with too few coins (to the coin shop) and with enough (its complete popup).
 	/// </summary>
-	public class Job7ShopTests
+	public class ShopTests
 	{
 		[Fact]
 		public void CoinPurchaseCancelsAndTheExchangeCompletesOrSendsToTheCoinShop()

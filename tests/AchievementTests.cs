@@ -3,10 +3,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 8: the challenge list from my page's Missions entry: its tabs and progress, a challenge's
+	/// The challenge list from my page's Missions entry: its tabs and progress, a challenge's
 	/// detail popup, and receiving a cleared challenge's reward (its chara file popup).
 	/// </summary>
-	public class Job8AchievementTests
+	public class AchievementTests
 	{
 		[Fact]
 		public void ChallengeListShowsProgressDetailAndReceivesAReward()

@@ -3,14 +3,14 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 5: chapter 2's first choice ends the story; the story-end answer names the selection scene,
+	/// Chapter 2's first choice ends the story; the story-end answer names the selection scene,
 	/// which reads its question and choices from the episode's SQLite file; OK sends the choice in the
 	/// next story-end request, whose answer names the story chat: its talk list, then a talk's posts.
 	/// The finished chat goes on through the search parts (SNS, evidence select, suspect selections,
 	/// group chats, room searches), each story-end answer naming the next (story ids 503, 2301-2313); a
 	/// room of four angles (2314) is turned by swiping.
 	/// </summary>
-	public class Job5StoryInteractionTests
+	public class StoryInteractionTests
 	{
 		[Fact]
 		public void SelectionSendsTheChoiceAndTheStoryChatOpensATalk()

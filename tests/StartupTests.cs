@@ -3,10 +3,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 1: the start. Logo -> Init -> Movie -> Start (terms) -> InitDownload -> MyPage, the name
+	/// The start. Logo -> Init -> Movie -> Start (terms) -> InitDownload -> MyPage, the name
 	/// setting of a new user and its tutorial story, the second start, and the server's maintenance and update codes.
 	/// </summary>
-	public class Job1StartupTests
+	public class StartupTests
 	{
 		/// <summary>Agrees to the terms, taps the title and accepts the download popup.</summary>
 		private const string Boot = "wait 14\ntap CheckBox\ntap CheckBox#2\ntap PolicyDetailButton\nwait 6\ntap Background\ntap OKButton\n";

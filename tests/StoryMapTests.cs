@@ -3,12 +3,12 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 3: the story map from my page: the doubt part with its episodes from doubt_map_api, and the
+	/// The story map from my page: the doubt part with its episodes from doubt_map_api, and the
 	/// love part tab with its characters from love_map_api, where an episode is exchanged for coins; a cleared
 	/// doubt's ends (one by one and as a set, seasons one to three), its achievement and replay popups, the shop's
 	/// story exchange and the event tab.
 	/// </summary>
-	public class Job3StoryMapTests
+	public class StoryMapTests
 	{
 		[Fact]
 		public void StoryMapShowsItsPartsAndExchangesALoveEpisode()

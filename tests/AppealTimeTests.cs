@@ -3,11 +3,11 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 6: appeal time from my page: the start API fills the top screen, the start button plays the
+	/// Appeal time from my page: the start API fills the top screen, the start button plays the
 	/// start animation into the question with its three choices, a choice goes to the end API and
 	/// the result screen shows the server's excellent result with its comment and motedo.
 	/// </summary>
-	public class Job6AppealTimeTests
+	public class AppealTimeTests
 	{
 		[Fact]
 		public void AppealTimeAsksAQuestionAndShowsTheResult()

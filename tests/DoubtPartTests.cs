@@ -3,12 +3,12 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 15: a story start whose answer carries doubt_part_milume_info shows the doubt-part info screen
+	/// A story start whose answer carries doubt_part_milume_info shows the doubt-part info screen
 	/// (its hurdle and miss-count labels, its downloaded images) before the story; its start button plays it.
 	/// That story's end answer (story_end_api[story_id=151]) carries doubt_part_motedo_info: EndInfoMotedo shows
 	/// the score and rank thresholds, and its start button plays the next story (152).
 	/// </summary>
-	public class Job15DoubtPartTests
+	public class DoubtPartTests
 	{
 		[Fact]
 		public void MilumeInfoShowsBeforeTheStoryAndMotedoInfoAfterIt()
@@ -123,7 +123,7 @@ namespace Tests
 			// (event_common_download_api[reg_step=242]) has a newer init_image.zip; the event my page's second banner opens
 			// DoubtTwoInitDownload (its background image is a button: the tap waits for it), which downloads it under the
 			// event's images and then moves on to the DoubtTwo my page.
-			string output = HostRun.Run(Job11EventTests.ToEventMyPage + "tap CloseButton\nwait 5\ntap Banner1\ntap Background\ndump\nwait 120\ndump\n",
+			string output = HostRun.Run(EventTests.ToEventMyPage + "tap CloseButton\nwait 5\ntap Banner1\ntap Background\ndump\nwait 120\ndump\n",
 				null, 150, ("DOUBT_SERVER_REG_STEP", "241"));
 			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
 			Assert.Contains("Background texture= [tap]\n    ProgressBar\n      ProgressBarOff texture=object_download_progressbar_off", dumps[1]);

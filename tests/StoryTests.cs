@@ -3,13 +3,13 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 4: an episode started from the story map downloads its files and plays its scenario through
+	/// An episode started from the story map downloads its files and plays its scenario through
 	/// the scenario engine stand-in one tap a line (name filled in, memo notice, movie); at its end the
 	/// story-end API names the next chapter, which needs a ticket: AskUsingTicket asks, the ticket is
 	/// used and the next chapter plays with its choice.
 	/// The story's love meter, memo, history and text speed; season two's end select.
 	/// </summary>
-	public class Job4StoryTests
+	public class StoryTests
 	{
 		[Fact]
 		public void EpisodePlaysToItsEndAndTheNextChapterAfterATicket()

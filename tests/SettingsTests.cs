@@ -3,10 +3,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 13: help and settings from my page's menu: the sound switches stored in the user prefs,
+	/// Help and settings from my page's menu: the sound switches stored in the user prefs,
 	/// and the transfer popup with its Facebook and mail choices, the mail one sending its mail.
 	/// </summary>
-	public class Job13SettingsTests
+	public class SettingsTests
 	{
 		[Fact]
 		public void HelpSwitchesSoundOffAndOpensTheTransferChoice()
@@ -82,14 +82,14 @@ namespace Tests
 namespace Tests
 {
 	/// <summary>
-	/// Job 13: the transfer link the device passes to TransferObject (native code calls it by
+	/// The transfer link the device passes to TransferObject (native code calls it by
 	/// SendMessage; the host's link command does the same): a link made for another user id is
 	/// refused at once, without asking the server, and the result scene shows the failure.
 	/// </summary>
 	[Collection("InProcess")]
-	public class Job13TransferLinkTests
+	public class TransferLinkTests
 	{
-		static Job13TransferLinkTests()
+		static TransferLinkTests()
 		{
 			InProcessCollection.Start();
 		}

@@ -3,13 +3,13 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 10: motedo missions, reached from a love chapter whose story start answer names the
+	/// Motedo missions, reached from a love chapter whose story start answer names the
 	/// MotedoMission scene with a motedo hurdle: short of the hurdle the mission shows the user's
 	/// score, the hurdle and the gap with the appeal-time and shop links, and the footer's my page
 	/// button asks before leaving; at the hurdle it shows the challenge button, whose clear effect
 	/// continues the story (story_end_api) into the chapter's scenario.
 	/// </summary>
-	public class Job10MissionTests
+	public class MissionTests
 	{
 		private const string Chapters = "tap button_header_menu\ntap Story Map\nwait 5\ntap TabLoveOff\nwait 10\ntap ItemBackground\nwait 5\ntap StoryGoChapterButton\nwait 5\n";
 

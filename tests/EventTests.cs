@@ -3,11 +3,11 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 11: events: my page's event button enters the event (entry, event master download through
+	/// Events: my page's event button enters the event (entry, event master download through
 	/// InitDownload) and opens the event my page with its notice bar, flick banners and the entry fever popup;
 	/// the event's story (ids 2001-2009) from its story map, the ranking, the story map's event tab and the web pages.
 	/// </summary>
-	public class Job11EventTests
+	public class EventTests
 	{
 		// The entry, the download screen and the event my page with its popup take about 70 game seconds.
 		internal const string ToEventMyPage = HostRun.ToMyPage + "tap EventMyPageButton\nwait 150\n";
@@ -92,7 +92,7 @@ namespace Tests
 		public void TheTicketCampaignOpensItsWebPage()
 		{
 			// reg_step 212 (mypage_api[reg_step=212]) adds a ticket campaign popup to my page, whose button opens
-			// item_use_campaign_detail.php (the event info page: Job14MovieTests).
+			// item_use_campaign_detail.php (the event info page: MovieTests).
 			string campaign = HostRun.Run(HostRun.FirstStart +
 				"tap OKButton\nwait 5\ndump\ntap CheckButton\nwait 10\ndump\n", null, 120, ("DOUBT_SERVER_REG_STEP", "212"));
 			string[] dumps = campaign.Split("LANNEZO.Core.VFAssetBundleManager\n");

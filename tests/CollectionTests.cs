@@ -3,11 +3,11 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 9: the men catalogue from my page's menu: its file list (new mark, high-rarity effect,
+	/// The men catalogue from my page's menu: its file list (new mark, high-rarity effect,
 	/// files not gained as question marks), a file's popup, its still saved into the data folder,
 	/// and the ranking tab with its borders.
 	/// </summary>
-	public class Job9CollectionTests
+	public class CollectionTests
 	{
 		[Fact]
 		public void CatalogueShowsFilesSavesAStillAndShowsTheRanking()

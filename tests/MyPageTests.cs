@@ -3,11 +3,11 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 2: my page after the boot: the header, the notice bar, the popup chain (login bonus, route
+	/// My page after the boot: the header, the notice bar, the popup chain (login bonus, route
 	/// select, news), the receive box with its receive-all, the status popup, the back-key popup, the
 	/// menu and footer moves and the season switch.
 	/// </summary>
-	public class Job2MyPageTests
+	public class MyPageTests
 	{
 		[Fact]
 		public void MyPageShowsItsPopupsAndTheReceiveBoxReceivesAll()

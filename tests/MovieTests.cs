@@ -3,10 +3,10 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 14: the opening movie plays through the movie builder and moves on to the title, and
+	/// The opening movie plays through the movie builder and moves on to the title, and
 	/// my page's news web view popup opens its page and closes, and a season's trailer plays and returns.
 	/// </summary>
-	public class Job14MovieTests
+	public class MovieTests
 	{
 		[Fact]
 		public void OpeningMovieMovesOnAndTheNewsWebViewCloses()

@@ -3,7 +3,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 11 (issue 22, sequel half): the sequel tab of the story map. An event not yet entered is entered
+	/// The sequel tab of the story map. An event not yet entered is entered
 	/// (sequel_event_entry_status_api), its start page shown, its files downloaded (sequel_event_common_download_api)
 	/// and its stories played (sequel_event_story_start_api / _end_api, a ticket through sequel_ticket_use_api) up to
 	/// its achievement; the footer's info button opens the sequel_info page. A released character route starts through
@@ -11,7 +11,7 @@ namespace Tests
 	/// its detail popup (sequel_event_storymap_detail_api) and from there its end status (..._user_episode_end_status_api);
 	/// a playing event's detail popup starts its story.
 	/// </summary>
-	public class Job11SequelEventTests
+	public class SequelEventTests
 	{
 		private const string ToSequelTab =
 			HostRun.FirstStart +
