@@ -453,7 +453,7 @@ public class StoryMapScene : AbstractVFScene
             // Only the inactive event tab gets this condition; the active one has none.
             builder.IsEnabled += () =>
             {
-                // #3686 イベント中です (MyPageDao sets IsEventOpen from event_id; EventStartFlag is set nowhere)
+                // イベント中です (MyPageDao sets IsEventOpen from event_id; EventStartFlag is set nowhere)
                 return SessionManager.Event.IsEventOpen;
             };
 
