@@ -683,13 +683,11 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
                     // GetResult cleared IsLeadPopupNeed before parsing, so after a response it is
                     // true only when that response carried a Lead popup.
                     SessionManager.MyPage.IsLeadPopupNeed = true;
-                    LeadPopup dto2 = new LeadPopup();
-                    return dto2;
+                    return new LeadPopup();
 
                 // 受取済みミルミポップアップ.
                 case (int)PopupType.ReceivedBonusMilume:
-                    ReceivedBonusMilumePopup dto3 = new ReceivedBonusMilumePopup();
-                    return dto3;
+                    return new ReceivedBonusMilumePopup();
 
                 // お知らせポップアップ.
                 case (int)PopupType.Announcement:
@@ -745,8 +743,7 @@ public class DoubtTwoMypageDao : AbstractVFHttpConnectDicDao<MyPageDto>
 
                 // イベント開催お知らせ
                 case (int)PopupType.EventPopup:
-                    EventEntryPopup dto4 = new EventEntryPopup();
-                    return dto4;
+                    return new EventEntryPopup();
 
                 // 図鑑レベルアップポップアップ.
                 case (int)PopupType.ZukanLevelUp:

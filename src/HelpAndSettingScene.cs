@@ -44,8 +44,7 @@ public class HelpAndSettingScene : AbstractVFScene {
     /// </summary>
     protected override IList<IVFDao> DaoList {
         get {
-            var daolist = BannerBuildHelper.GetDaoList (AddDaoList, BannerType.FooterAndroid);
-            return daolist;
+            return BannerBuildHelper.GetDaoList (AddDaoList, BannerType.FooterAndroid);
         }
     }
 

@@ -83,8 +83,7 @@ public class JudgeApproachSelectionDao : AbstractVFSqliteSelectDao<JudgeApproach
     protected override JudgeApproachSelectionDto GetResult(
         IList<VFJsonDictionary> result)
     {
-        JudgeApproachSelectionDto charaChoiceIndex = CreateCharaDto(result);
-        return charaChoiceIndex;
+        return CreateCharaDto(result);
     }
 
     /// <summary>

@@ -169,8 +169,7 @@ public static class ShopDrumScrollBuildHelper
     {
         // Alpha falls linearly to 0 at 0.5 units from the centre and goes negative past that. For
         // example, diffY 0.25 gives 0.5.
-        float a = 1.0f - Mathf.Abs(diffY) / 0.5f;
-        return a;
+        return 1.0f - Mathf.Abs(diffY) / 0.5f;
     }
 
     private static void setTextBold(List<GameObject> objectList, IList<IVFMessage> choiceList, int index)

@@ -40,8 +40,7 @@ public class ShopScene : AbstractVFScene
         get
         {  
             // Adds the Android footer banner data to the scene's own data list.
-            IList<IVFDao> daoList = BannerBuildHelper.GetDaoList(AddDaoList, new[] { BannerType.FooterAndroid });
-            return daoList;
+            return BannerBuildHelper.GetDaoList(AddDaoList, new[] { BannerType.FooterAndroid });
         }
     }
     
