@@ -120,7 +120,7 @@ public static class EvidenceDetailBuildHelper
 		var tmpDiff = 0f;
 
 		UITexture texture = null;
-		var textureWight = 0f;
+		var textureWidth = 0f;
 		var textureHeight = 0f;
 		var builder = new VFGameObjectBuilder
 		{
@@ -137,7 +137,7 @@ public static class EvidenceDetailBuildHelper
 
                     texture.width = VFSettingManager.Config.BaseWidth;
 					
-                    textureWight = texture.width;
+                    textureWidth = texture.width;
 					textureHeight = texture.height;
 				},
 			
@@ -191,21 +191,21 @@ public static class EvidenceDetailBuildHelper
 			{
                 // Half the displayed size: a 640-wide texture at scale 2 reaches 640 either side
                 // of its centre.
-                var RateWight = textureWight * scale / 2;
-                var RateHeight = textureHeight * scale / 2;
+                var halfWidth = textureWidth * scale / 2;
+                var halfHeight = textureHeight * scale / 2;
 
                 // Once wider than the base width, the image's edges are pushed out to the screen
                 // edges so no gap shows; otherwise it stays centred.
-                if (textureWight * scale > VFSettingManager.Config.BaseWidth)
+                if (textureWidth * scale > VFSettingManager.Config.BaseWidth)
                 {
                     //X軸
-                    if (position.X + RateWight < ScreenUtil.DisplayRight)
+                    if (position.X + halfWidth < ScreenUtil.DisplayRight)
                     {
-                        position.X = ScreenUtil.DisplayRight - RateWight;
+                        position.X = ScreenUtil.DisplayRight - halfWidth;
                     }
-                    if (position.X - RateWight > ScreenUtil.DisplayLeft)
+                    if (position.X - halfWidth > ScreenUtil.DisplayLeft)
                     {
-                        position.X = ScreenUtil.DisplayLeft + RateWight;
+                        position.X = ScreenUtil.DisplayLeft + halfWidth;
                     }
                 }
                 else
@@ -216,14 +216,14 @@ public static class EvidenceDetailBuildHelper
                 if (textureHeight * scale > VFSettingManager.Config.BaseHeight)
                 {
                     //Y軸
-                    if (position.Y + RateHeight < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
+                    if (position.Y + halfHeight < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
                     {
-                        position.Y = ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight - RateHeight;
+                        position.Y = ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight - halfHeight;
                     }
 
-                    if (position.Y - RateHeight > ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + CloseButtonBackgroundHeight)
+                    if (position.Y - halfHeight > ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + CloseButtonBackgroundHeight)
                     {
-                        position.Y = ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + RateHeight + CloseButtonBackgroundHeight;
+                        position.Y = ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + halfHeight + CloseButtonBackgroundHeight;
                     }
                 }
                 else

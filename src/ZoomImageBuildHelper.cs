@@ -218,7 +218,7 @@ public static class ZoomImageBuildHelper
         float scale = 1f;
         float tmpDiff = 0f;
         UITexture texture = null;
-        float textureWight = 0f;
+        float textureWidth = 0f;
         float textureHeight = 0f;
         var builder = new VFGameObjectBuilder();
         builder.NameAndDepth = Depth.Image;
@@ -230,7 +230,7 @@ public static class ZoomImageBuildHelper
             // Width is fixed to BaseWidth; height follows the image's aspect ratio.
             texture.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
             texture.width = VFSettingManager.Config.BaseWidth;
-            textureWight = texture.width;
+            textureWidth = texture.width;
             textureHeight = texture.height;
         };
 
@@ -285,20 +285,20 @@ public static class ZoomImageBuildHelper
         // bounds.
         builder.Update += () =>
         {
-            float uc = textureWight * scale / 2;
-            float up = textureHeight * scale / 2;
+            float halfWidth = textureWidth * scale / 2;
+            float halfHeight = textureHeight * scale / 2;
 
             // When the image is wider than the base width, its edges are kept outside the display
             // edges; otherwise it is centred.
-            if (textureWight * scale > VFSettingManager.Config.BaseWidth)
+            if (textureWidth * scale > VFSettingManager.Config.BaseWidth)
             {
-                if (position.X + uc < ScreenUtil.DisplayRight)
+                if (position.X + halfWidth < ScreenUtil.DisplayRight)
                 {
-                    position.X = ScreenUtil.DisplayRight - uc;
+                    position.X = ScreenUtil.DisplayRight - halfWidth;
                 }
-                if (position.X - uc > ScreenUtil.DisplayLeft)
+                if (position.X - halfWidth > ScreenUtil.DisplayLeft)
                 {
-                    position.X = ScreenUtil.DisplayLeft + uc;
+                    position.X = ScreenUtil.DisplayLeft + halfWidth;
                 }
             }
             else
@@ -310,13 +310,13 @@ public static class ZoomImageBuildHelper
             // base height is centred.
             if (textureHeight * scale > VFSettingManager.Config.BaseHeight)
             {
-                if (position.Y + up < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
+                if (position.Y + halfHeight < ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight)
                 {
-                    position.Y = ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight - up;
+                    position.Y = ScreenUtil.DisplayTop - ScreenUtil.HeaderHeight - halfHeight;
                 }
-                if (position.Y - up > ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight)
+                if (position.Y - halfHeight > ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight)
                 {
-                    position.Y = ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + up;
+                    position.Y = ScreenUtil.DisplayBottom + ScreenUtil.FooterHeight + halfHeight;
                 }
             }
             else
