@@ -207,7 +207,7 @@ public class EventStorymapDetailPopup
                 if (updateFlag)
                 {
                     // サイズ直す bc.sizeとUISpriteでサイズを変更させる
-                    bc.size = new Vector3(400, TotalScrollHeight, 0f);
+                    bc.size = new Vector3(ScrollViewWidth, TotalScrollHeight, 0f);
                     UISprite us = ScrollBackgroundGameObject.GetComponent<UISprite>();
                     us.height = TotalScrollHeight;
                     // The background is centred between the top marker and the last drawn row,

@@ -176,7 +176,7 @@ public static class JudgeResultDetailPopupBuildHelper
         var builder = new VFGameObjectBuilder
         {
             Position = new VFPosition(0, 0, 0),
-            Width = 450,
+            Width = ScrollViewWidth,
             Height = 100,
             SpriteType = UIBasicSprite.Type.Sliced,
             NameAndDepth = Depth.ScrollBackground
@@ -197,7 +197,7 @@ public static class JudgeResultDetailPopupBuildHelper
             {
                 // The width matches ScrollViewWidth, so the collider covers the whole content for
                 // dragging.
-                bc.size = new Vector3(450, TotalScrollHeight);
+                bc.size = new Vector3(ScrollViewWidth, TotalScrollHeight);
                 var usp = ScrollBackgroundGameObject.GetComponent<UISprite>();
                 usp.height = TotalScrollHeight;
                 // Centres the background between the top anchor and the last drawn row, 20 px

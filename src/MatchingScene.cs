@@ -655,11 +655,11 @@ public class MatchingScene : AbstractVFScene
 		// SortNumber 0 gives -25, a middle SortNumber 1 gives -69, and the last of 3 (SortNumber
 		// 2) gives -113. isLastItem instead comes from the list index.
 		if (dto.SortNumber == 0) {
-			builder.LocalPosition = new VFPosition (-1f, -48 * (dto.SortNumber + 1) + 23f, 0f);
+			builder.LocalPosition = new VFPosition (-1f, -ItemHeight * (dto.SortNumber + 1) + 23f, 0f);
 		} else if (dto.SortNumber == Dto.BorderList.Count - 1) {
-			builder.LocalPosition = new VFPosition (-1f, -48 * (dto.SortNumber + 1) + 31f, 0f);
+			builder.LocalPosition = new VFPosition (-1f, -ItemHeight * (dto.SortNumber + 1) + 31f, 0f);
 		} else {
-			builder.LocalPosition = new VFPosition (-1f, -48 * (dto.SortNumber + 1) + 27f, 0f);
+			builder.LocalPosition = new VFPosition (-1f, -ItemHeight * (dto.SortNumber + 1) + 27f, 0f);
 		}
 		builder.AddSetting = (gameobject) => {
 			UITexture tx = gameobject.GetComponent<UITexture>();

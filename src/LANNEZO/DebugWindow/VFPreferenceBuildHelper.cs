@@ -165,7 +165,7 @@ namespace LANNEZO.DebugWindow
             int index = 0;
             // Row centers start half a row below the top edge and step down one row height (66,
             // the same as LabelHeight). For a 600-tall view the centers are 267, 201, 135.
-            float positionY = (VFDebugWindowBuilder.ScrollViewHeight - 66) / 2;
+            float positionY = (VFDebugWindowBuilder.ScrollViewHeight - LabelHeight) / 2;
 
             IList<IVFGameObjectBuilder> list = new List<IVFGameObjectBuilder>();
 
@@ -175,7 +175,7 @@ namespace LANNEZO.DebugWindow
                 // array's sorted order.
                 list.Add(this.CreateLabelBackgroundBuilder(keyValuePair, index, positionY));
 
-                positionY -= 66;
+                positionY -= LabelHeight;
                 index++;
             }
 
