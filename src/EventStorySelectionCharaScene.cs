@@ -547,13 +547,13 @@ public class EventStorySelectionCharaScene : AbstractVFScene
             target.mainTexture = dto.CharaStandingPoseFile.GetTexture();
             target.alpha = 1f;
 
-            var text = Text.GetComponent<UITexture>();
-            text.mainTexture = dto.CharaInfoFile1.GetTexture();
-            text.alpha = 1f;
+            var infoTexture1 = Text.GetComponent<UITexture>();
+            infoTexture1.mainTexture = dto.CharaInfoFile1.GetTexture();
+            infoTexture1.alpha = 1f;
 
-            var text2 = Text2.GetComponent<UITexture>();
-            text2.mainTexture = dto.CharaInfoFile2.GetTexture();
-            text2.alpha = 1f;
+            var infoTexture2 = Text2.GetComponent<UITexture>();
+            infoTexture2.mainTexture = dto.CharaInfoFile2.GetTexture();
+            infoTexture2.alpha = 1f;
 
             var charaNameBelt = CharaNameBelt.GetComponent<UITexture>();
             charaNameBelt.mainTexture = dto.CharaInfoFile3.GetTexture();

@@ -519,13 +519,13 @@ public class EventStorySelectionManyCharaWebScene : AbstractVFScene
             target.mainTexture = dto.CharaStandingPoseFile.GetTexture();
             target.alpha = 1.0f;
 
-            UITexture text = Text.GetComponent<UITexture>();
-            text.mainTexture = dto.CharaInfoFile1.GetTexture();
-            text.alpha = 1.0f;
+            UITexture infoTexture1 = Text.GetComponent<UITexture>();
+            infoTexture1.mainTexture = dto.CharaInfoFile1.GetTexture();
+            infoTexture1.alpha = 1.0f;
 
-            UITexture text2 = Text2.GetComponent<UITexture>();
-            text2.mainTexture = dto.CharaInfoFile2.GetTexture();
-            text2.alpha = 1.0f;
+            UITexture infoTexture2 = Text2.GetComponent<UITexture>();
+            infoTexture2.mainTexture = dto.CharaInfoFile2.GetTexture();
+            infoTexture2.alpha = 1.0f;
 
             UITexture charaNameBeltTexture = CharaNameBelt.GetComponent<UITexture>();
             charaNameBeltTexture.mainTexture = dto.CharaInfoFile3.GetTexture();

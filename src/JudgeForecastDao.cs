@@ -65,12 +65,12 @@ public class JudgeForecastDao : AbstractVFHttpConnectDicDao<JudgeForecastDto> {
 		ret.ForecastPerfectCharaFileThumbnail = new DlTexture(result.GetString(JsonKey.forecast_perfect_chara_file_thumbnail_image_filename,string.Empty).Contains(".png") ? result.GetString(JsonKey.forecast_perfect_chara_file_thumbnail_image_filename, string.Empty) : result.GetString(JsonKey.forecast_perfect_chara_file_thumbnail_image_filename,string.Empty)+".png");
 		ret.ForecastPerfectCharaFileRarity = result.GetInt(JsonKey.forecast_perfect_chara_file_rarity, 0);
 		ret.ResultAnnouncementDateText = result.GetString(JsonKey.result_announcement_date_text, string.Empty);
-		List<JudgeForecastCharaDto> list1 = new List<JudgeForecastCharaDto>();
-		VFJsonDictionary jsonList1 = result.GetJsonDic(JsonKey.popup_choice_list);
-		foreach(string key in jsonList1.SortedKeys) {
-			list1.Add(this.CreatePopupChoiceDto(jsonList1.GetJsonDic(key)));
+		List<JudgeForecastCharaDto> popupChoiceList = new List<JudgeForecastCharaDto>();
+		VFJsonDictionary popupChoiceJson = result.GetJsonDic(JsonKey.popup_choice_list);
+		foreach(string key in popupChoiceJson.SortedKeys) {
+			popupChoiceList.Add(this.CreatePopupChoiceDto(popupChoiceJson.GetJsonDic(key)));
 		}
-		ret.PopupChoiceList = list1;
+		ret.PopupChoiceList = popupChoiceList;
 		ret.JudgeForecastInfoUrl = result.GetString(JsonKey.judge_forecast_info_url, string.Empty);
 		return ret;
 	}

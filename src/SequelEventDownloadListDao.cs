@@ -28,11 +28,11 @@ public class SequelEventDownloadListDao : AbstractVFHttpConnectDicDao<IList<Down
         IList<DownloadResource> list = new List<DownloadResource>();
         VFJsonDictionary json = result.GetJsonDic(JsonKey.download_file);
         foreach (string key in json.Keys) {
-			VFJsonDictionary json2 = json.GetJsonDic (key);
-			if (json2 == null) {
+			VFJsonDictionary fileJson = json.GetJsonDic (key);
+			if (fileJson == null) {
 				continue;
 			}
-			list.Add (this.CreateDownloadResource(json2));
+			list.Add (this.CreateDownloadResource(fileJson));
 		}
         return list;
 	}

@@ -97,15 +97,15 @@ public class StoryManager : AbstractVFPermanent
         CheckFastOrAutoForwardAndStop();
         if (json != null)
         {
-            var json2 = new VFJsonDictionary(json);
-            if (json2.ContainsKey(JsonKey.choice_answer))
+            var answerJson = new VFJsonDictionary(json);
+            if (answerJson.ContainsKey(JsonKey.choice_answer))
             {
-                var tmp = new VFJsonDictionary(json2.GetJsonDic(JsonKey.choice_answer));
+                var choiceAnswer = new VFJsonDictionary(answerJson.GetJsonDic(JsonKey.choice_answer));
                 // Only the last key's value survives. With two entries valued 1 and 2,
                 // ChoiceNumber ends as whichever came last.
-                foreach (var key in tmp.Keys)
+                foreach (var key in choiceAnswer.Keys)
                 {
-                    SessionManager.Story.ChoiceNumber = tmp.GetInt(key);
+                    SessionManager.Story.ChoiceNumber = choiceAnswer.GetInt(key);
                 }
             }
         }

@@ -292,18 +292,18 @@ public class StorySeekController : MonoBehaviour
             // Add others
             if (dto.ChildrenOthers != null && dto.ChildrenOthers.Count > 0)
             {
-                foreach (IVFGameObjectBuilder builder2 in dto.ChildrenOthers)
+                foreach (IVFGameObjectBuilder childBuilder in dto.ChildrenOthers)
                 {
-                    if (builder2 is VFGameObjectBuilder)
+                    if (childBuilder is VFGameObjectBuilder)
                     {
-                        VFGameObjectBuilder tmp = (VFGameObjectBuilder)builder2;
-                        tmp.OnFlick += flickDelegate;
-                        tmp.FlickThreshold = 15.0f;
-                        tmp.Create(gameObject);
+                        VFGameObjectBuilder flickableBuilder = (VFGameObjectBuilder)childBuilder;
+                        flickableBuilder.OnFlick += flickDelegate;
+                        flickableBuilder.FlickThreshold = 15.0f;
+                        flickableBuilder.Create(gameObject);
                     }
                     else
                     {
-                        builder2.Create(gameObject);
+                        childBuilder.Create(gameObject);
                     }
                 }
             }
