@@ -33,14 +33,14 @@ public static class StoryMapLovePartBuildHelper
 
 	public static IVFGameObjectBuilder Create()
 	{
-		IVFPanelBuilder iVFPanelBuilder = CreatePanel();
+		IVFPanelBuilder panelBuilder = CreatePanel();
 		StoryMapLovePartEpisodeScrollBuildHelper.EpisodeScrollObject = null;
-		if ((bool)StoryMapScene.SceneBasePanelGameObject)
+		if (StoryMapScene.SceneBasePanelGameObject)
 		{
-			iVFPanelBuilder.Create(StoryMapScene.SceneBasePanelGameObject);
+			panelBuilder.Create(StoryMapScene.SceneBasePanelGameObject);
 		}
-		Debug.Log((object)("SessionManager.StoryMap.EpisodeTypeId : " + SessionManager.StoryMap.EpisodeTypeId));
-		return iVFPanelBuilder;
+		Debug.Log("SessionManager.StoryMap.EpisodeTypeId : " + SessionManager.StoryMap.EpisodeTypeId);
+		return panelBuilder;
 	}
 
 	private static IVFPanelBuilder CreatePanel()
@@ -48,11 +48,11 @@ public static class StoryMapLovePartBuildHelper
 		VFPanelBuilder vFPanelBuilder = new VFPanelBuilder();
 		vFPanelBuilder.NameAndDepth = PanelDepth.Base;
 		vFPanelBuilder.Children.Add(CreateBackgroundBuilder());
-		vFPanelBuilder.IsDestroy = (Func<bool>)Delegate.Combine(vFPanelBuilder.IsDestroy, (Func<bool>)(() => IsDestroy));
-		vFPanelBuilder.AfterDestroy = (Action)Delegate.Combine(vFPanelBuilder.AfterDestroy, (Action)delegate
+		vFPanelBuilder.IsDestroy += () => IsDestroy;
+		vFPanelBuilder.AfterDestroy += delegate
 		{
 			IsDestroy = false;
-		});
+		};
 		VFSceneManager.SceneController.StartCoroutine(CreateChildrenItemCoroutine());
 		return vFPanelBuilder;
 	}
@@ -115,11 +115,11 @@ public static class StoryMapLovePartBuildHelper
 		{
 			ButtonUtility.PressedScaleUpEffect(gameObject);
 		};
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			DlTexture tex = new DlTexture("object_storymap_lovepart_recommend.png");
 			StoryMapLovePartCharDetailBuildHelper.Create(tex);
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -141,12 +141,12 @@ public static class StoryMapLovePartBuildHelper
 	private static IList<IVFGameObjectBuilder> CreateChildrenItemBuilderList()
 	{
 		List<IVFGameObjectBuilder> list = new List<IVFGameObjectBuilder>();
-		int num = 0;
-		// Up to five items use a fixed layout of three over two. num stays 0, so scrolling is
+		int contentHeight = 0;
+		// Up to five items use a fixed layout of three over two. contentHeight stays 0, so scrolling is
 		// switched off.
 		if (SessionManager.StoryMap.LoveEpisodeTypeDtoList.Count <= 5)
 		{
-			List<VFPosition> list2 = new List<VFPosition>
+			List<VFPosition> fixedPositions = new List<VFPosition>
 			{
 				new VFPosition(-140f, 0f, 0f),
 				new VFPosition(5f, 0f, 0f),
@@ -158,41 +158,41 @@ public static class StoryMapLovePartBuildHelper
 			for (int i = 0; i < count; i++)
 			{
 				StoryMapLoveEpisodeTypeDto dto = SessionManager.StoryMap.LoveEpisodeTypeDtoList[i];
-				IVFGameObjectBuilder builder = CreateItemBackgroundBuilder(dto, list2[i]);
+				IVFGameObjectBuilder builder = CreateItemBackgroundBuilder(dto, fixedPositions[i]);
 				builder.Create(ScrollObject);
 			}
 		}
 		else
 		{
-			float[] array = new float[3] { -140f, 5f, 150f };
-			int num2 = 0;
-			foreach (StoryMapLoveEpisodeTypeDto dto2 in SessionManager.StoryMap.LoveEpisodeTypeDtoList)
+			float[] columnX = new float[3] { -140f, 5f, 150f };
+			int itemIndex = 0;
+			foreach (StoryMapLoveEpisodeTypeDto dto in SessionManager.StoryMap.LoveEpisodeTypeDtoList)
 			{
-				int num3 = num2 % array.Length;
-				int num4 = num2 / array.Length;
+				int column = itemIndex % columnX.Length;
+				int row = itemIndex / columnX.Length;
 				// Rows are 210 apart. With 7 items, item 6 is at column 0, row 2, which is (-140,
 				// -420).
-				float num5 = (float)num4 * (float)ItemHeight;
-				IVFGameObjectBuilder builder2 = CreateItemBackgroundBuilder(dto2, new VFPosition(array[num3], 0f - num5, 0f));
-				builder2.Create(ScrollObject);
-				num2++;
+				float rowY = row * ItemHeight;
+				IVFGameObjectBuilder builder = CreateItemBackgroundBuilder(dto, new VFPosition(columnX[column], 0f - rowY, 0f));
+				builder.Create(ScrollObject);
+				itemIndex++;
 			}
 			// Any count above five gives at least (6 / 3 + 1) * 210 = 630, which is taller than
 			// the 491 view.
-			num = (num2 / array.Length + 1) * ItemHeight;
+			contentHeight = (itemIndex / columnX.Length + 1) * ItemHeight;
 		}
-		UIScrollView component = ScrollObject.GetComponent<UIScrollView>();
-		component.ResetPosition();
-		if (num > ScrollViewHeight)
+		UIScrollView scrollView = ScrollObject.GetComponent<UIScrollView>();
+		scrollView.ResetPosition();
+		if (contentHeight > ScrollViewHeight)
 		{
-			UIScrollBar component2 = ScrollbarPrefabObject.GetComponent<UIScrollBar>();
+			UIScrollBar scrollBar = ScrollbarPrefabObject.GetComponent<UIScrollBar>();
 			// The scrollbar waits offscreen and is moved beside the view only when the content is
 			// taller than the view.
-			component2.transform.localPosition = new Vector3(225f, -20f);
+			scrollBar.transform.localPosition = new Vector3(225f, -20f);
 		}
 		else
 		{
-			component.enabled = false;
+			scrollView.enabled = false;
 		}
 		return list;
 	}
@@ -208,7 +208,7 @@ public static class StoryMapLovePartBuildHelper
 		{
 			ButtonUtility.PressedScaleUpEffect(gameObject);
 		};
-		vFButtonBuilder.AddSetting += (Action<GameObject>)delegate(GameObject gameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			gameObject.AddComponent<UIDragScrollView>();
 		};
@@ -217,10 +217,10 @@ public static class StoryMapLovePartBuildHelper
 		if (dto.ReleaseFlag)
 		{
 			vFButtonBuilder.Texture = dto.ReleasedFileName;
-			vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+			vFButtonBuilder.OnClick += delegate
 			{
 				CheckTextureImage(dto);
-			});
+			};
 		}
 		else
 		{
@@ -245,12 +245,12 @@ public static class StoryMapLovePartBuildHelper
 		vFPrefabBuilder.AddSetting += delegate(GameObject gameObject)
 		{
 			ScrollbarPrefabObject = gameObject;
-			UIScrollView component = ScrollObject.GetComponent<UIScrollView>();
-			UISprite component2 = ScrollbarPrefabObject.GetComponent<UISprite>();
+			UIScrollView scrollView = ScrollObject.GetComponent<UIScrollView>();
+			UISprite sprite = ScrollbarPrefabObject.GetComponent<UISprite>();
 			// Matches the bar to the scroll view's height.
-			component2.height = ScrollViewHeight;
-			UIScrollBar component3 = ScrollbarPrefabObject.GetComponent<UIScrollBar>();
-			component.verticalScrollBar = component3;
+			sprite.height = ScrollViewHeight;
+			UIScrollBar scrollBar = ScrollbarPrefabObject.GetComponent<UIScrollBar>();
+			scrollView.verticalScrollBar = scrollBar;
 		};
 		return vFPrefabBuilder;
 	}
@@ -297,11 +297,11 @@ public static class StoryMapLovePartBuildHelper
 				}
 			}
 		};
-		foreach (IVFTexture value in dto.DlTextureImageList[dto.EpisodeTypeId])
+		foreach (IVFTexture texture in dto.DlTextureImageList[dto.EpisodeTypeId])
 		{
-			if (!value.IsExist)
+			if (!texture.IsExist)
 			{
-				new VFDownloadDao(value, delegate(IVFResource resource, bool result)
+				new VFDownloadDao(texture, delegate(IVFResource resource, bool result)
 				{
 					// Runs after every download, whether it succeeded or not, before the count
 					// rises.
