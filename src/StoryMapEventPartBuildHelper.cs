@@ -29,7 +29,7 @@ public static class StoryMapEventPartBuildHelper
 		vFGameObjectBuilder.Children.Add(CreateFooterLetterBuilder());
 		vFGameObjectBuilder.Children.Add(CreateEventExplanationBuilder());
 		vFGameObjectBuilder.Children.Add(CreateItemPosessionPanelBuilder());
-		vFGameObjectBuilder.AddSetting += (Action<GameObject>)delegate(GameObject gameobject)
+		vFGameObjectBuilder.AddSetting += delegate(GameObject gameobject)
 		{
 			VFSceneManager.SceneController.StartCoroutine(StoryMapEventPartBuildHelper.CreateFileThumbNailScrollViewBuilder(gameobject));
 		};
@@ -74,11 +74,11 @@ public static class StoryMapEventPartBuildHelper
 			SE = ResourceSE.SE_01,
 			Sprite = StoryMapEventPartAtlas.ButtonStorymapEventAppealItemPossession
 		};
-		vFButtonBuilder.AddSetting += (Action<GameObject>)ButtonUtility.PressedScaleUpEffect;
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.OnClick += delegate
 		{
 			AppealItemCountPopupBuildHelper.Create();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -113,10 +113,10 @@ public static class StoryMapEventPartBuildHelper
 		{
 			ButtonUtility.PressedScaleUpEffect(gameObject);
 		};
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			StoryMapEventExplainBuildHelper.Create();
-		});
+		};
 		return vFButtonBuilder;
 	}
 
@@ -171,7 +171,7 @@ public static class StoryMapEventPartBuildHelper
 			}
 			// Columns are 158.5 apart from x = -159 and rows 140 apart from y = 140. Column 2, row
 			// 1 gives (158, 0).
-			VFPosition position = new VFPosition((float)column * 158.5f - 159f, (float)row * -140f + 140f, 0f);
+			VFPosition position = new VFPosition(column * 158.5f - 159f, row * -140f + 140f, 0f);
 			CreateEventThumbNailBuilder(ThumbNailBaseObject, ThumbNailDto, position, scrollBackground);
 			column++;
 			if (index % 3 == 0)
@@ -203,7 +203,7 @@ public static class StoryMapEventPartBuildHelper
 				VFSceneManager.SceneController.StartCoroutine(ImageUtil.DrawWWWImageWithSize(url, component, null));
 			};
 		}
-		vFButtonBuilder.OnClick = (Action)Delegate.Combine(vFButtonBuilder.OnClick, (Action)delegate
+		vFButtonBuilder.OnClick += delegate
 		{
 			if (SessionManager.Event.IsEventOpen)
 			{
@@ -248,17 +248,17 @@ public static class StoryMapEventPartBuildHelper
 					{
 						if (result)
 						{
-							long eventLastUpdate2 = DownloadPrefs.GetEventLastUpdate();
-							bool flag = false;
+							long eventLastUpdate = DownloadPrefs.GetEventLastUpdate();
+							bool needsDownload = false;
 							// Same staleness test as in the callback. Textures are fetched only
 							// when stale and missing; all others count right away.
-							if (eventLastUpdate2 == 0L || eventLastUpdate2 < SessionManager.Download.LastUpdate)
+							if (eventLastUpdate == 0L || eventLastUpdate < SessionManager.Download.LastUpdate)
 							{
-								flag = true;
+								needsDownload = true;
 							}
 							foreach (IVFTexture texture in SessionManager.Event.TextureList)
 							{
-								if (flag && !texture.IsExist)
+								if (needsDownload && !texture.IsExist)
 								{
 									// The count rises whether or not the download succeeded.
 									new VFDownloadDao(texture, delegate(IVFResource resource, bool ret)
@@ -275,8 +275,7 @@ public static class StoryMapEventPartBuildHelper
 						else
 						{
 							// A failed entry shows the entry popup and leaves the count untouched.
-							EventEntryPopup eventEntryPopup = new EventEntryPopup();
-							eventEntryPopup.Create();
+							new EventEntryPopup().Create();
 						}
 					}).Execute();
 				}
@@ -289,7 +288,7 @@ public static class StoryMapEventPartBuildHelper
 			{
 				EventStorymapDetailPopup.Create(ThumbNailDto.EventId);
 			}
-		});
+		};
 		if (ThumbNailDto.IsOpen)
 		{
 			vFButtonBuilder.Children.Add(CreateOpenFrameBuilder(ThumbNailDto));
@@ -298,9 +297,9 @@ public static class StoryMapEventPartBuildHelper
 		{
 			vFButtonBuilder.Children.Add(scrollBackground);
 		}
-		vFButtonBuilder.AddSetting += (Action<GameObject>)ButtonUtility.PressedScaleUpEffect;
+		vFButtonBuilder.AddSetting += ButtonUtility.PressedScaleUpEffect;
 		// Lets a drag that starts on a thumbnail scroll the view.
-		vFButtonBuilder.AddSetting += (Action<GameObject>)delegate(GameObject childGameObject)
+		vFButtonBuilder.AddSetting += delegate(GameObject childGameObject)
 		{
 			childGameObject.AddComponent<UIDragScrollView>();
 		};
