@@ -17,7 +17,7 @@ public static class EventAppealTimePopupBuildHelper
       SessionManager.AppealTime.ExchangeStatus = 0;
       // The bool result is never inspected; the after-process runs with whatever outcome the
       // request reports.
-      new StaminaRecoverDao((Action<bool>) (result => EventAppealTimeHelper.AfterEventStaminaRecoverProcess())).Execute();
+      new StaminaRecoverDao(result => EventAppealTimeHelper.AfterEventStaminaRecoverProcess()).Execute();
     }), CreateCloseButton(new VFPosition(5f, -130f, 0f))).Create(null);
   }
   public static void CreateEventStaminaAndCoinShortagePopup()
@@ -27,12 +27,12 @@ public static class EventAppealTimePopupBuildHelper
   public static void CreateEventStaminaRecoveredPopup()
   {
     // With no positive button, the close button is the only way to dismiss this popup.
-    CreatePanel(CreateMask(), CreateBackgroundSprite(PopUpAtlas.BgPopupSmall, new VFPosition(0f, 0f, 0f)), (VFGameObjectBuilder) null, CreateCharmObject(PopUpAtlas.ObjectPopupCharmKnigtLeft, new VFPosition(-146.5f, 95f, 0f)), CreateTitleLabel(new VFPosition(0f, 32f, 0f), new VFMessage(Message.StaminaRecoveredTitle.Message), false, 40, 250, 22), (VFLabelBuilder) null, CreateBodyLabel(new VFPosition(0f, -16f, 0f), new VFMessage(string.Format(Message.StaminaRecoveredBody.Message, (object) SessionManager.UserStatus.Stamina, (object) StringUtil.FormatNumber(SessionManager.UserStatus.CoinCount))), 40, 300, 18), (VFButtonBuilder) null, CreateCloseButton(new VFPosition(5f, -156f, 0f))).Create(null);
+    CreatePanel(CreateMask(), CreateBackgroundSprite(PopUpAtlas.BgPopupSmall, new VFPosition(0f, 0f, 0f)), null, CreateCharmObject(PopUpAtlas.ObjectPopupCharmKnigtLeft, new VFPosition(-146.5f, 95f, 0f)), CreateTitleLabel(new VFPosition(0f, 32f, 0f), new VFMessage(Message.StaminaRecoveredTitle.Message), false, 40, 250, 22), null, CreateBodyLabel(new VFPosition(0f, -16f, 0f), new VFMessage(string.Format(Message.StaminaRecoveredBody.Message, SessionManager.UserStatus.Stamina, StringUtil.FormatNumber(SessionManager.UserStatus.CoinCount))), 40, 300, 18), null, CreateCloseButton(new VFPosition(5f, -156f, 0f))).Create(null);
   }
   public static void CreateEventErrorPopup()
   {
     // There is no close button, so OK is the only exit, and it leaves for the start scene.
-    CreatePanel(CreateMask(), CreateBackgroundSprite(PopUpAtlas.BgPopupSmall, new VFPosition(0f, 156f, 0f)), CreateCautionIcon(new VFPosition(0f, 240f, 0f)), CreateCharmObject(PopUpAtlas.ObjectPopupCharmKnigtLeft, new VFPosition(-146.5f, 251f, 0f)), (VFLabelBuilder) null, (VFLabelBuilder) null, CreateBodyLabel(new VFPosition(0f, 155f, 0f), new VFMessage(Message.AppealInfoLackBody.Message), 55, 300, 18), CreatePositiveButton(PopUpAtlas.ButtonPopupOK, new VFPosition(0f, 80f, 0f), () => Scene.Start.Move()), (VFButtonBuilder) null).Create(null);
+    CreatePanel(CreateMask(), CreateBackgroundSprite(PopUpAtlas.BgPopupSmall, new VFPosition(0f, 156f, 0f)), CreateCautionIcon(new VFPosition(0f, 240f, 0f)), CreateCharmObject(PopUpAtlas.ObjectPopupCharmKnigtLeft, new VFPosition(-146.5f, 251f, 0f)), null, null, CreateBodyLabel(new VFPosition(0f, 155f, 0f), new VFMessage(Message.AppealInfoLackBody.Message), 55, 300, 18), CreatePositiveButton(PopUpAtlas.ButtonPopupOK, new VFPosition(0f, 80f, 0f), () => Scene.Start.Move()), null).Create(null);
   }
   /// <summary>
   /// Builds a common popup panel. Any null part is skipped, and only the mask and background sit
@@ -43,41 +43,41 @@ public static class EventAppealTimePopupBuildHelper
     // Shared by the button clicks and IsDestroy. Any positive or close click sets it false, and
     // the panel then reports it should be destroyed.
     bool isExist = true;
-    Action action = (Action) (() => isExist = false);
+    Action action = () => isExist = false;
     VFPanelBuilder vfPanelBuilder = new VFPanelBuilder();
-    vfPanelBuilder.NameAndDepth = (Enum) PanelDepth.CommonPopup;
+    vfPanelBuilder.NameAndDepth = PanelDepth.CommonPopup;
     if(mask != null)
-      vfPanelBuilder.Children.Add((IVFGameObjectBuilder) mask);
+      vfPanelBuilder.Children.Add(mask);
     if(background != null)
-      vfPanelBuilder.Children.Add((IVFGameObjectBuilder) background);
+      vfPanelBuilder.Children.Add(background);
     // Every child from here on is added to background, so background must be non-null whenever any
     // of these are passed.
     if(cautionIcon != null)
-      background.Children.Add((IVFGameObjectBuilder) cautionIcon);
+      background.Children.Add(cautionIcon);
     if(charm != null)
-      background.Children.Add((IVFGameObjectBuilder) charm);
+      background.Children.Add(charm);
     if(title != null)
-      background.Children.Add((IVFGameObjectBuilder) title);
+      background.Children.Add(title);
     if(subtitle != null)
-      background.Children.Add((IVFGameObjectBuilder) subtitle);
+      background.Children.Add(subtitle);
     if(label != null)
-      background.Children.Add((IVFGameObjectBuilder) label);
+      background.Children.Add(label);
     if(positiveButton != null)
     {
       // The destroy flag is appended after the caller's action, so that action runs first. In the
       // error popup, Scene.Start.Move runs before the panel is flagged.
-      positiveButton.OnClick = (Action) Delegate.Combine((Delegate) positiveButton.OnClick, (Delegate) action);
-      background.Children.Add((IVFGameObjectBuilder) positiveButton);
+      positiveButton.OnClick += action;
+      background.Children.Add(positiveButton);
     }
     if(closeButton != null)
     {
-      closeButton.OnClick = (Action) Delegate.Combine((Delegate) closeButton.OnClick, (Delegate) action);
-      background.Children.Add((IVFGameObjectBuilder) closeButton);
+      closeButton.OnClick += action;
+      background.Children.Add(closeButton);
     }
     // Combining onto IsDestroy makes a multicast Func<bool>, which returns only the last
     // delegate's result, so !isExist decides whether the panel is destroyed.
-    vfPanelBuilder.IsDestroy = (Func<bool>) Delegate.Combine((Delegate) vfPanelBuilder.IsDestroy, (Delegate) (Func<bool>) (() => !isExist));
-    return (IVFGameObjectBuilder) vfPanelBuilder;
+    vfPanelBuilder.IsDestroy += () => !isExist;
+    return vfPanelBuilder;
   }
   /// <summary>
   /// A sliced mask, centred and sized from ScreenUtil, is added to the panel before the background.
@@ -86,8 +86,8 @@ public static class EventAppealTimePopupBuildHelper
   {
     return new VFGameObjectBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Mask,
-      Sprite = (IVFSprite) PopUpAtlas.CommonMaskBackground,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Mask,
+      Sprite = PopUpAtlas.CommonMaskBackground,
       SpriteType = UIBasicSprite.Type.Sliced,
       LocalPosition = new VFPosition(VFPositionType.Center, (UISpriteData) null),
       Height = ScreenUtil.MaskHeight,
@@ -98,44 +98,44 @@ public static class EventAppealTimePopupBuildHelper
   {
     return new VFGameObjectBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Background,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Background,
       Sprite = sprite,
       Position = position,
-      Animation = (VFAnimation) new PopupAnimation()
+      Animation = new PopupAnimation()
     };
   }
   private static VFGameObjectBuilder CreateBackgroundTexture(VFPosition position)
   {
     return new VFGameObjectBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Background,
-      Sprite = (IVFSprite) PopUpAtlas.BgCommonPopupBaseSlim,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Background,
+      Sprite = PopUpAtlas.BgCommonPopupBaseSlim,
       Position = position,
-      Animation = (VFAnimation) new PopupAnimation()
+      Animation = new PopupAnimation()
     };
   }
   private static VFGameObjectBuilder CreateCautionIcon(VFPosition position)
   {
     return new VFGameObjectBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.CautionIcon,
-      Sprite = (IVFSprite) PopUpAtlas.IconCaution,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.CautionIcon,
+      Sprite = PopUpAtlas.IconCaution,
       Position = position
     };
   }
   private static VFGameObjectBuilder CreateCharmObject(IVFSprite sprite, VFPosition position)
   {
     // The Top pivot makes Position refer to the sprite's top edge rather than its centre.
-    return new VFGameObjectBuilder((Action<GameObject>) (gameObject =>
+    return new VFGameObjectBuilder(gameObject =>
     {
       UIWidget component = gameObject.GetComponent<UIWidget>();
       component.pivot = UIWidget.Pivot.Top;
-    }))
+    })
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Charm,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Charm,
       Sprite = sprite,
       Position = position,
-      Animation = (VFAnimation) new CharmRightAnimation()
+      Animation = new CharmRightAnimation()
     };
   }
   /// <summary>
@@ -145,10 +145,10 @@ public static class EventAppealTimePopupBuildHelper
   private static VFLabelBuilder CreateTitleLabel(VFPosition position, IVFMessage message, bool isBold, int height, int width, int fontSize = 28)
   {
     VFLabelBuilder vfLabelBuilder = new VFLabelBuilder();
-    vfLabelBuilder.NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Title;
+    vfLabelBuilder.NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Title;
     vfLabelBuilder.Position = position;
     if(isBold)
-      vfLabelBuilder.Message = (IVFMessage) StringUtil.AddBoldTags(message);
+      vfLabelBuilder.Message = StringUtil.AddBoldTags(message);
     else
       vfLabelBuilder.Message = message;
     vfLabelBuilder.Height = height;
@@ -157,7 +157,7 @@ public static class EventAppealTimePopupBuildHelper
     vfLabelBuilder.FontSize = fontSize;
     vfLabelBuilder.MaxLine = 2;
     vfLabelBuilder.Alignment = NGUIText.Alignment.Center;
-    vfLabelBuilder.FontColor = StringUtil.HexToColor(SiteSettings.SiteColor, new Color?());
+    vfLabelBuilder.FontColor = StringUtil.HexToColor(SiteSettings.SiteColor, null);
     return vfLabelBuilder;
   }
   /// <summary>
@@ -167,7 +167,7 @@ public static class EventAppealTimePopupBuildHelper
   {
     return new VFLabelBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Subtitle,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Subtitle,
       Position = position,
       Message = message,
       Height = height,
@@ -176,7 +176,7 @@ public static class EventAppealTimePopupBuildHelper
       FontSize = fontSize,
       MaxLine = 1,
       Alignment = NGUIText.Alignment.Center,
-      FontColor = StringUtil.HexToColor(SiteSettings.SiteColor, new Color?())
+      FontColor = StringUtil.HexToColor(SiteSettings.SiteColor, null)
     };
   }
   /// <summary>
@@ -186,7 +186,7 @@ public static class EventAppealTimePopupBuildHelper
   {
     return new VFLabelBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Label,
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Label,
       Position = position,
       Message = message,
       Height = height,
@@ -201,27 +201,27 @@ public static class EventAppealTimePopupBuildHelper
   private static VFButtonBuilder CreatePositiveButton(IVFSprite sprite, VFPosition position, Action action = null)
   {
     VFButtonBuilder vfButtonBuilder = new VFButtonBuilder();
-    vfButtonBuilder.NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.PositiveButton;
+    vfButtonBuilder.NameAndDepth = EventAppealTimePopupBuildHelper.Depth.PositiveButton;
     vfButtonBuilder.Sprite = sprite;
     vfButtonBuilder.Position = position;
     vfButtonBuilder.SE = ResourceSE.SE_01;
     // A null action leaves OnClick unchanged. CreatePanel still appends the destroy flag, so the
     // button then only closes the popup.
     if(action != null)
-      vfButtonBuilder.OnClick = (Action) Delegate.Combine((Delegate) vfButtonBuilder.OnClick, (Delegate) action);
+      vfButtonBuilder.OnClick += action;
     return vfButtonBuilder;
   }
   private static VFButtonBuilder CreateCloseButton(VFPosition position, Action action = null)
   {
     VFButtonBuilder vfButtonBuilder = new VFButtonBuilder();
-    vfButtonBuilder.NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.CloseButton;
-    vfButtonBuilder.Sprite = (IVFSprite) PopUpAtlas.ButtonPopupClose;
+    vfButtonBuilder.NameAndDepth = EventAppealTimePopupBuildHelper.Depth.CloseButton;
+    vfButtonBuilder.Sprite = PopUpAtlas.ButtonPopupClose;
     vfButtonBuilder.Position = position;
     vfButtonBuilder.SE = ResourceSE.SE_02;
     if(action != null)
-      vfButtonBuilder.OnClick = (Action) Delegate.Combine((Delegate) vfButtonBuilder.OnClick, (Delegate) action);
+      vfButtonBuilder.OnClick += action;
     // Only the close button gets the pressed scale-up effect; positive buttons do not.
-    vfButtonBuilder.AddSetting += (Action<GameObject>) (gameObject => ButtonUtility.PressedScaleUpEffect(gameObject));
+    vfButtonBuilder.AddSetting += gameObject => ButtonUtility.PressedScaleUpEffect(gameObject);
     return vfButtonBuilder;
   }
   /// <summary>
@@ -235,17 +235,17 @@ public static class EventAppealTimePopupBuildHelper
     VFGameObjectBuilder charmObject = EventAppealTimePopupBuildHelper.CreateCharmObject(AppealTimeAtlas.ObjectPopupCharmBishopRight, new VFPosition(146.5f, 271f, 0f));
     VFButtonBuilder closeButton = EventAppealTimePopupBuildHelper.CreateCloseButton(new VFPosition(5f, -290f, 0f));
     bool isExist = true;
-    Action destroyAction = (Action) (() => isExist = false);
+    Action destroyAction = () => isExist = false;
     VFPanelBuilder vfPanelBuilder = new VFPanelBuilder();
-    vfPanelBuilder.NameAndDepth = (Enum) PanelDepth.CommonPopup;
-    vfPanelBuilder.Children.Add((IVFGameObjectBuilder) mask);
-    vfPanelBuilder.Children.Add((IVFGameObjectBuilder) backgroundTexture);
-    backgroundTexture.Children.Add((IVFGameObjectBuilder) charmObject);
-    closeButton.OnClick = (Action) Delegate.Combine((Delegate) closeButton.OnClick, (Delegate) destroyAction);
-    backgroundTexture.Children.Add((IVFGameObjectBuilder) closeButton);
-    backgroundTexture.Children.Add((IVFGameObjectBuilder) CreateScrollView());
-    vfPanelBuilder.IsDestroy = (Func<bool>) Delegate.Combine((Delegate) vfPanelBuilder.IsDestroy, (Delegate) (Func<bool>) (() => !isExist));
-    return (IVFGameObjectBuilder) vfPanelBuilder;
+    vfPanelBuilder.NameAndDepth = PanelDepth.CommonPopup;
+    vfPanelBuilder.Children.Add(mask);
+    vfPanelBuilder.Children.Add(backgroundTexture);
+    backgroundTexture.Children.Add(charmObject);
+    closeButton.OnClick += destroyAction;
+    backgroundTexture.Children.Add(closeButton);
+    backgroundTexture.Children.Add(CreateScrollView());
+    vfPanelBuilder.IsDestroy += () => !isExist;
+    return vfPanelBuilder;
   }
   /// <summary>
   /// Scroll view for the explanation image. Integer halving gives 930 / 2 = 465 for each vertical
@@ -253,24 +253,24 @@ public static class EventAppealTimePopupBuildHelper
   /// </summary>
   private static IVFPanelBuilder CreateScrollView()
   {
-    int num1 = 535;
-    int num2 = 328;
-    int num3 = 930;
+    int height = 535;
+    int width = 328;
+    int totalMargin = 930;
     // ResetPosition runs once the object exists, so the view opens at its start position.
-    return (IVFPanelBuilder) new VFScrollViewBuilder((Action<GameObject>) (gameobject => gameobject.GetComponent<UIScrollView>().ResetPosition()))
+    return new VFScrollViewBuilder(gameobject => gameobject.GetComponent<UIScrollView>().ResetPosition())
     {
       // The depth is set directly to 112 here rather than through NameAndDepth like the other
       // parts.
       Name = PanelDepth.ScrollView.ToString(),
       Depth = 112,
-      Height = num1,
-      Width = num2,
-      MarginTop = num3 / 2,
-      MarginBottom = num3 / 2,
+      Height = height,
+      Width = width,
+      MarginTop = totalMargin / 2,
+      MarginBottom = totalMargin / 2,
       LocalPosition = new VFPosition(0f, 4f, 0f),
       DragEffect = UIScrollView.DragEffect.Momentum,
       Children = {
-        (IVFGameObjectBuilder) EventAppealTimePopupBuildHelper.CreateContent()
+        EventAppealTimePopupBuildHelper.CreateContent()
       }
     };
   }
@@ -278,8 +278,8 @@ public static class EventAppealTimePopupBuildHelper
   {
     return new VFGameObjectBuilder()
     {
-      NameAndDepth = (Enum) EventAppealTimePopupBuildHelper.Depth.Content,
-      Texture = (IVFTexture) EventAppealTimeTexture.EventExplanationContent
+      NameAndDepth = EventAppealTimePopupBuildHelper.Depth.Content,
+      Texture = EventAppealTimeTexture.EventExplanationContent
     };
   }
 
