@@ -15,28 +15,28 @@ public static class EventStoryMapAchivementBuildHelper
 	public static void Create()
 	{
 		// No creation callback is supplied.
-		CreatePanelBuilder().Create((Action<GameObject>)null);
+		CreatePanelBuilder().Create();
 	}
 
 	private static IVFGameObjectBuilder CreatePanelBuilder()
 	{
 		// Here the flag is true when the popup should be destroyed; close sets it, and IsDestroy
 		// returns it unchanged.
-		bool isExist = false;
+		bool isClosed = false;
 		Action close = delegate
 		{
-			isExist = true;
+			isClosed = true;
 		};
-		VFPanelBuilder obj = new VFPanelBuilder
+		VFPanelBuilder panelBuilder = new VFPanelBuilder
 		{
 			NameAndDepth = PanelDepth.CommonPopup
 		};
-		obj.Children.Add(CreateMask());
-		obj.Children.Add(CreateBackground(close));
+		panelBuilder.Children.Add(CreateMask());
+		panelBuilder.Children.Add(CreateBackground(close));
 		// The value of a combined Func<bool> comes from its last delegate, so this lambda
 		// overrides any earlier IsDestroy result.
-		obj.IsDestroy = (Func<bool>)Delegate.Combine(obj.IsDestroy, (Func<bool>)(() => isExist));
-		return obj;
+		panelBuilder.IsDestroy += () => isClosed;
+		return panelBuilder;
 	}
 
 	private static VFGameObjectBuilder CreateMask()

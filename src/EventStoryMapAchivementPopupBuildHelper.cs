@@ -20,27 +20,27 @@ public static class EventStoryMapAchivementPopupBuildHelper
 	/// </summary>
 	public static void Create(IVFTexture popupBase, int count, IDictionary<AchievementRank, int> rankHurdle, string logo)
 	{
-		CreatePanelBuilder(popupBase, count, rankHurdle, logo).Create((Action<GameObject>)null);
+		CreatePanelBuilder(popupBase, count, rankHurdle, logo).Create();
 	}
 
 	private static IVFGameObjectBuilder CreatePanelBuilder(IVFTexture popupBase, int count, IDictionary<AchievementRank, int> rankHurdle, string logo)
 	{
 		// The flag is true when the popup should be destroyed; the close button sets it.
-		bool isExist = false;
+		bool isClosed = false;
 		Action close = delegate
 		{
-			isExist = true;
+			isClosed = true;
 		};
-		VFPanelBuilder obj = new VFPanelBuilder
+		VFPanelBuilder panelBuilder = new VFPanelBuilder
 		{
 			NameAndDepth = PanelDepth.CommonPopup
 		};
-		obj.Children.Add(CreateMask());
-		obj.Children.Add(CreateBackground(popupBase, count, close, rankHurdle, logo));
+		panelBuilder.Children.Add(CreateMask());
+		panelBuilder.Children.Add(CreateBackground(popupBase, count, close, rankHurdle, logo));
 		// A combined Func<bool> returns its last delegate's result, so this lambda decides
 		// IsDestroy.
-		obj.IsDestroy = (Func<bool>)Delegate.Combine(obj.IsDestroy, (Func<bool>)(() => isExist));
-		return obj;
+		panelBuilder.IsDestroy += () => isClosed;
+		return panelBuilder;
 	}
 
 	private static VFGameObjectBuilder CreateMask()

@@ -23,7 +23,7 @@ public static class WhatsEventRankingBuildHelper
 
 	public static void Create()
 	{
-		CreatePanel().Create((Action<GameObject>)null);
+		CreatePanel().Create();
 	}
 
 	private static IVFGameObjectBuilder CreatePanel()
@@ -34,16 +34,16 @@ public static class WhatsEventRankingBuildHelper
 		{
 			isExist = false;
 		};
-		VFPanelBuilder obj = new VFPanelBuilder
+		VFPanelBuilder panelBuilder = new VFPanelBuilder
 		{
 			NameAndDepth = PanelDepth.CommonPopup
 		};
-		obj.Children.Add(CreateMask());
-		obj.Children.Add(CreateBackground(close));
+		panelBuilder.Children.Add(CreateMask());
+		panelBuilder.Children.Add(CreateBackground(close));
 		// When a value-returning multicast delegate is invoked, only the last result counts. This
 		// lambda therefore decides IsDestroy over anything already attached to it.
-		obj.IsDestroy = (Func<bool>)Delegate.Combine(obj.IsDestroy, (Func<bool>)(() => !isExist));
-		return obj;
+		panelBuilder.IsDestroy += () => !isExist;
+		return panelBuilder;
 	}
 
 	private static IVFGameObjectBuilder CreateMask()
