@@ -76,6 +76,18 @@ namespace Tests
 				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("Registration of\\ntransfer information complete.", output);
 		}
+
+		/// <summary>Help's FAQ popup closed before its web view is built: the back key works again.</summary>
+		[Fact]
+		public void HelpsFaqPopupClosedAtOnceLeavesTheBackKeyWorking()
+		{
+			string output = HostRun.Run(
+				HostRun.ToMyPage +
+				"tap button_header_menu\ntap Help\nwait 10\ntap Button#5\ntap CloseButton\nwait 5\nback\nwait 5\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
+			Assert.Contains("Button sprite=button_help_faq [tap]", output);
+			Assert.Contains("Label \"Are you sure \\nyou want to quit the app?\"", output);
+		}
 	}
 }
 
@@ -115,18 +127,6 @@ namespace Tests
 			// Nothing was kept for the server's check.
 			Assert.Null(SessionManager.UserStatus.TranferRegistMailAddress);
 			UnityEngine.EngineLoop.Reset();
-		}
-
-		/// <summary>Help's FAQ popup closed before its web view is built: the back key works again.</summary>
-		[Fact]
-		public void HelpsFaqPopupClosedAtOnceLeavesTheBackKeyWorking()
-		{
-			string output = HostRun.Run(
-				HostRun.ToMyPage +
-				"tap button_header_menu\ntap Help\nwait 10\ntap Button#5\ntap CloseButton\nwait 5\nback\nwait 5\ndump\n",
-				null, 240, ("DOUBT_SERVER_REG_STEP", "210"));
-			Assert.Contains("Button sprite=button_help_faq [tap]", output);
-			Assert.Contains("Label \"Are you sure \\nyou want to quit the app?\"", output);
 		}
 	}
 }
