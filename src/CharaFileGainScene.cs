@@ -471,6 +471,7 @@ public class CharaFileGainScene : AbstractVFScene
         builder.SoftnessX = 40;
         builder.Position = new VFPosition(-84, -148, 0);
         builder.Children.Add(CreateCompleteBuilder());
+        builder.IsDestroy += () => CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy;
         var isStop = false;
         var timer = 0f;
         // The clip region widens from 0 to 560 over 1.5 s while the height stays at 103, which
@@ -478,11 +479,6 @@ public class CharaFileGainScene : AbstractVFScene
         var destination = new Vector4(0, 0, 560, 103);
         builder.Update += () =>
         {
-            if(CurrentStatus == Status.PopupDisappear || CurrentStatus == Status.PopupDestroy)
-            {
-                GameObject.Destroy(uiPanel.gameObject);
-                return;
-            }
             if(isStop)
             {
                 // After 1.5 s the final region is re-applied every frame.
