@@ -341,12 +341,6 @@ public class AppealTimeTopBuildHelper
                 AppealTimeAtlas.FeverIconMulti));
         }
 
-        var isMultipleEnabled = true;
-        multipleStartButton.IsEnabled += delegate
-        {
-            return isMultipleEnabled;
-        };
-
         multipleStartButton.Update += delegate
         {
             // Checked every frame: the button is disabled during tutorial TD12 or when stamina
@@ -355,11 +349,17 @@ public class AppealTimeTopBuildHelper
                 SessionManager.UserStatus.Stamina +
                 SessionManager.UserStatus.FreeStamina < AppealTimeHelper.UseStaminaMultiple)
             {
-                isMultipleEnabled = false;
+                multipleStartButton.IsEnabled = delegate
+                {
+                    return false;
+                };
             }
             else
             {
-                isMultipleEnabled = true;
+                multipleStartButton.IsEnabled = delegate
+                {
+                    return true;
+                };
             }
         };
 

@@ -324,12 +324,6 @@ public class DoubtThreeAppealTimeResultBuildHelper
             appealAgainMultipleButtonBuilder.Children.Add(DoubtThreeAppealTimeHelper.CreateFeverIcon(Depth.FeverIconBadgeOn, new VFPosition(-85, 39), AppealTimeAtlas.FeverIconMulti));
         }
 
-        var isMultipleEnabled = SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina >= DoubtThreeAppealTimeHelper.UseStaminaMultiple;
-        appealAgainMultipleButtonBuilder.IsEnabled += () =>
-        {
-            return isMultipleEnabled;
-        };
-
         appealAgainMultipleButtonBuilder.Update += () =>
         {
             // The double-stake button is enabled only while normal and free stamina together cover
@@ -337,11 +331,17 @@ public class DoubtThreeAppealTimeResultBuildHelper
             // changes while the screen is open.
             if (SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina < DoubtThreeAppealTimeHelper.UseStaminaMultiple)
             {
-                isMultipleEnabled = false;
+                appealAgainMultipleButtonBuilder.IsEnabled = () =>
+                {
+                    return false;
+                };
             }
             else
             {
-                isMultipleEnabled = true;
+                appealAgainMultipleButtonBuilder.IsEnabled = () =>
+                {
+                    return true;
+                };
             }
         };
         return appealAgainMultipleButtonBuilder;

@@ -313,18 +313,16 @@ public class DoubtTwoAppealTimeResultBuildHelper
 
         // Checked every frame so the button follows stamina changes. It stays enabled only while
         // Stamina + FreeStamina is at least UseStaminaMultiple; e.g. 2 + 2 against 5 disables it.
-        bool isEnabled = true;
-        builder.IsEnabled += () => isEnabled;
         builder.Update += () =>
         {
             if(SessionManager.UserStatus.Stamina + SessionManager.UserStatus.FreeStamina < 
                 AppealTimeHelper.UseStaminaMultiple)
             {
-                isEnabled = false;
+                builder.IsEnabled = () => false;
             }
             else
             {
-                isEnabled = true;
+                builder.IsEnabled = () => true;
             }
         };
 
