@@ -46,9 +46,9 @@ public class ReceiveBoxWholeReceiveDao : AbstractVFHttpConnectDicDao<ReceiveBoxW
         receiveBoxWholeReceiveDto.ReceivedTicket = result.GetInt(JsonKey.received_ticket);
         SessionManager.UserStatus.TicketCount = result.GetInt(JsonKey.total_ticket);
         receiveBoxWholeReceiveDto.ReceivedStamina = result.GetInt(JsonKey.received_stamina);
-        // Stamina is taken from recover_stamina, not from the stamina key. The tickets above
-        // follow the same total-replaces-local rule.
-        SessionManager.UserStatus.Stamina = result.GetInt(JsonKey.recover_stamina);
+        // Stamina is taken from the stamina total, by the same total-replaces-local rule as the
+        // tickets above.
+        SessionManager.UserStatus.Stamina = result.GetInt(JsonKey.stamina);
         // FreeStamina is overwritten in the same step, so both stamina values reflect this one
         // reply.
         SessionManager.UserStatus.FreeStamina = result.GetInt(JsonKey.free_stamina);

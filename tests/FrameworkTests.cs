@@ -95,5 +95,23 @@ namespace Tests
 			RunUntil(() => ended, 5f);
 			Assert.True(ended);
 		}
+
+		[Fact]
+		public void WholeReceiveKeepsTheServersStaminaTotal()
+		{
+			NewScene();
+			// The task manager made anew takes tasks from the next frame on.
+			EngineLoop.Frame(1f / 30f);
+			ReceiveBoxWholeReceiveDto received = null;
+			new ReceiveBoxWholeReceiveDao(dto => received = dto).Execute();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (received == null && clock.Elapsed.TotalSeconds < 30)
+			{
+				EngineLoop.Frame(1f / 30f);
+				System.Threading.Thread.Sleep(1);
+			}
+			// The answer's stamina total (5), not the part recovered (1).
+			Assert.Equal(5, SessionManager.UserStatus.Stamina);
+		}
 	}
 }
