@@ -17,16 +17,13 @@ public static class EventAppealTimeExplainPopupBuildHelper
     private const int ScrollViewHeight = 535;
     private const int ImageHeight = 1260;
 
-    /// <summary>
-    /// The order differs from the other pop-ups: CloseButton comes before Background here.
-    /// </summary>
     enum Depth
     {
         Mask,
-        CloseButton,
         Background,
         Body,
         Charm,
+        CloseButton,
     }
 
     #endregion
