@@ -12,13 +12,13 @@ public static class EventStoryMapAchivementBuildHelper
 		CloseButton
 	}
 
-	public static void Create()
+	public static void Create(EventStoryMapAchivementDto eventStoryMapAchivement)
 	{
 		// No creation callback is supplied.
-		CreatePanelBuilder().Create();
+		CreatePanelBuilder(eventStoryMapAchivement).Create();
 	}
 
-	private static IVFGameObjectBuilder CreatePanelBuilder()
+	private static IVFGameObjectBuilder CreatePanelBuilder(EventStoryMapAchivementDto eventStoryMapAchivement)
 	{
 		// Here the flag is true when the popup should be destroyed; close sets it, and IsDestroy
 		// returns it unchanged.
@@ -32,7 +32,7 @@ public static class EventStoryMapAchivementBuildHelper
 			NameAndDepth = PanelDepth.CommonPopup
 		};
 		panelBuilder.Children.Add(CreateMask());
-		panelBuilder.Children.Add(CreateBackground(close));
+		panelBuilder.Children.Add(CreateBackground(close, eventStoryMapAchivement));
 		// The value of a combined Func<bool> comes from its last delegate, so this lambda
 		// overrides any earlier IsDestroy result.
 		panelBuilder.IsDestroy += () => isClosed;
@@ -52,12 +52,11 @@ public static class EventStoryMapAchivementBuildHelper
 		};
 	}
 
-	private static IVFGameObjectBuilder CreateBackground(Action close)
+	private static IVFGameObjectBuilder CreateBackground(Action close, EventStoryMapAchivementDto eventStoryMapAchivement)
 	{
 		VFGameObjectBuilder bgBuilder = new VFGameObjectBuilder();
 		bgBuilder.NameAndDepth = Depth.Background;
 
-		EventStoryMapAchivementDto eventStoryMapAchivement = new EventStoryMapAchivementDto();
 		// The match is case-sensitive. A null or unlisted rank falls through to the rank C
 		// background.
 		switch (eventStoryMapAchivement.Rank)
