@@ -2409,10 +2409,11 @@ public class OtokoZukanScene : AbstractVFScene
             }
             // With the Mine layout and more than two rows above the player, rows alternate: my row
             // is placed at y 0, then the nearest row above at +84, then the next row below at -84,
-            // and so on. The above list is read in reverse so the closest rank comes first.
+            // and so on; once the rows below run out, the rest of the rows above follow. The above
+            // list is read in reverse so the closest rank comes first.
             if (NowDisplayBorder.ScrollPosition == BorderPositionType.Mine && aboveListCount > 2)
             {
-                if (isAboveDirection && aboveIndex < aboveListCount)
+                if ((isAboveDirection || belowIndex >= belowListCount) && aboveIndex < aboveListCount)
                 {
                     int reverseIndex = aboveListCount - 1 - aboveIndex;
                     CreateRankFrameBuilder(aboveList[reverseIndex], (aboveIndex + 1) * 84);

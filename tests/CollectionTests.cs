@@ -17,7 +17,8 @@ namespace Tests
 				HostRun.ToMyPage +
 				"tap button_header_menu\ntap Liar Files\nwait 15\ntap CloseButton\nwait 2\ndump\n" +
 				"tap FileThumbNailisAquired:True:Number:1:Rarity:5\nwait 3\ntap StillButton\nwait 5\ntap SaveButton\nwait 40\ndump\n" +
-				"tap CloseButton\ntap CloseButton\ntap CloseButton\ntap OffZukanRankingTab\nwait 10\ndump\n",
+				"tap CloseButton\ntap CloseButton\ntap CloseButton\ntap OffZukanRankingTab\nwait 10\ndump\n" +
+				"tap PullDown\nwait 2\ntap PullDownItemCollider#2\nwait 10\ndump\n",
 				dataDir, 240, ("DOUBT_SERVER_REG_STEP", "210"));
 			Assert.Contains("NewIcon sprite=object_event_otokozukan_icon_new", output);
 			Assert.Contains("OtokoFileHighRarityEffect", output);
@@ -28,6 +29,13 @@ namespace Tests
 			Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataDir, "files", "gamestudio", "ダウト", "still_001.png")));
 			Assert.Contains("UserNameLabel \"Mika\"", output);
 			Assert.Contains("PullDownLabel \"Top 100\"", output);
+			// "Around you" (zukan_ranking_api[target_range_type=2]) centres on the player's row, the last of four:
+			// the three rows above it show too.
+			string around = output.Substring(output.LastIndexOf("\nUIRoot\n"));
+			foreach (string name in new[] { "Rin", "Yui", "Emi", "Sato" })
+			{
+				Assert.Contains("UserNameLabel \"" + name + "\"", around);
+			}
 		}
 
 		/// <summary>A bought love episode's summary on the story map opens its album, and a still's detail.</summary>
