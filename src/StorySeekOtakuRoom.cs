@@ -430,8 +430,7 @@ public static class StorySeekOtakuRoom
         StorySeekHomeAngleDto dto = new StorySeekHomeAngleDto(null);
         dto.Texture = StorySeekOtakuRoomTexture.BgOtaku4;
         dto.NameAndDepth = Depth.BgRoomLeft;
-        dto.ChildrenOthers.Add(CreateWardrobeCloseBuilder());
-        dto.ChildrenOthers.Add(CreateWardrobeOpenBuilder());
+        dto.ChildrenOthers.Add(IsWardrobeOpen ? CreateWardrobeOpenBuilder() : CreateWardrobeCloseBuilder());
         dto.ChildrenItems.Add(CreateIdleCostumeDto());
         return dto;
     }

@@ -56,6 +56,9 @@ namespace Tests
 			Assert.Contains("Label \"1/6\"", dumps[2]);
 			Assert.Contains("BgRoomLeft texture=", dumps[2]);
 			Assert.DoesNotContain("BgRoomRight", dumps[2]);
+			// The left wall's wardrobe stands once, closed.
+			Assert.Equal(2, dumps[2].Split("WardrobeClose texture=").Length);
+			Assert.DoesNotContain("WardrobeOpen", dumps[2]);
 			Assert.DoesNotContain("Exception", output);
 			Assert.DoesNotContain("Acquiring game data", output);
 		}
