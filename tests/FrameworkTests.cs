@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LANNEZO.Core;
 using UnityEngine;
 using Xunit;
@@ -40,7 +41,8 @@ namespace Tests
 
 		/// <summary>Registers the site's settings as the startup controller does and gives the
 		/// scene what its file holds. Other in-process tests may have reset the engine, and the
-		/// framework's managers keep themselves in statics, so the task manager is made anew.</summary>
+		/// framework's managers keep themselves in statics, so the task manager is made anew, with
+		/// no task of an earlier test running.</summary>
 		private static GameObject NewScene()
 		{
 			VFSettingManager.Config = new DoubtConfig();
@@ -50,6 +52,7 @@ namespace Tests
 			new GameObject("SceneController").AddComponent<VFSceneController>();
 			VFAsyncTaskManager.HasTask();
 			AbstractVFPermanent.ReCreatePermanent<VFAsyncTaskManager>();
+			typeof(VFAsyncTaskManager).GetField("RunningTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			return new GameObject("UIRoot");
 		}
 
@@ -59,6 +62,60 @@ namespace Tests
 			{
 				EngineLoop.Frame(1f / 30f);
 			}
+		}
+
+		/// <summary>A request whose Cgi fails once on the UI thread, where the request is started.</summary>
+		private class StartFailsOnceDao : AbstractVFHttpConnectDao<string, string>
+		{
+			private class FailsOnceCgi : AbstractVFCgi
+			{
+				private bool Failed;
+				protected override IVFDirectory Directory { get { return ApServer.WebRoot; } }
+				public override string Name { get { return "policy_api.php"; } }
+				public override Dictionary<string, string> Headers
+				{
+					get
+					{
+						if (!Failed)
+						{
+							Failed = true;
+							throw new InvalidOperationException("headers");
+						}
+						return base.Headers;
+					}
+				}
+			}
+
+			private readonly IVFCgi FailsOnce = new FailsOnceCgi();
+
+			public StartFailsOnceDao(Action<string> callback, Action<VFAsyncTaskOperation, int, Exception> errorDelegate)
+				: base(callback, errorDelegate) { }
+
+			protected override IVFCgi Cgi { get { return FailsOnce; } }
+			protected override string ConvertResult(string result) { return result; }
+			protected override string GetResult(string json) { return json; }
+			protected override bool CheckResultCorrect(string result, VFAsyncTaskOperation operation) { return true; }
+		}
+
+		/// <summary>The worker waits for the answer of the request its UI step starts; when that
+		/// step fails, the error delegate's Retry starts the request again and the task ends.</summary>
+		[Fact]
+		public void RequestWhoseStartFailsEndsAfterRetry()
+		{
+			NewScene();
+			// The replaced task manager is destroyed at the end of this frame, with any task it starts.
+			EngineLoop.Frame(1f / 30f);
+			string answer = null;
+			int errors = 0;
+			new StartFailsOnceDao(result => answer = result, (operation, count, e) => { errors++; operation.Retry(); }).Execute();
+			// The worker thread polls in real time, so the frames take real time too (10 seconds at most).
+			for (int i = 0; i < 1000 && answer == null; i++)
+			{
+				EngineLoop.Frame(1f / 30f);
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.Equal(1, errors);
+			Assert.NotNull(answer);
 		}
 
 		[Fact]

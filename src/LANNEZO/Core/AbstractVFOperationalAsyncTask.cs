@@ -84,8 +84,8 @@ namespace LANNEZO.Core {
 						CaughtException = e;
 						IsWait = true;
 						// After the error is handed to the UI side, this waits until Retry or a
-						// finish clears IsWait.
-						PublishProgress ();
+						// finish clears IsWait. The base method does not throw the error again.
+						base.PublishProgress ();
 					}
 
 					while (IsWait) {
@@ -120,10 +120,9 @@ namespace LANNEZO.Core {
 				}
 
 			} catch (Exception e) {
+				// A failing UI action is thrown on the worker thread when its PublishProgress
+				// returns, so it goes through the same HandleError path as a MainProcess failure.
 				CaughtException = e;
-				// A failing UI action goes through the same HandleError path, because
-				// CaughtException is now set.
-				OnProgressUpdate ();
 			}
 		}
 
@@ -139,6 +138,19 @@ namespace LANNEZO.Core {
 		}
 
 		protected abstract void OnPostProcesses (bool canGoNext);
+
+		// Protected Methods
+		/// <summary>
+		/// Blocks like the base method, then throws the failure of the process's UI action, so the
+		/// process waiting for that action's result does not wait forever.
+		/// </summary>
+		protected new void PublishProgress () {
+			base.PublishProgress ();
+
+			if (CaughtException != null) {
+				throw CaughtException;
+			}
+		}
 
 		// Private Methods
 		private void HandleError () {
