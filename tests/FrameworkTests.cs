@@ -118,6 +118,18 @@ namespace Tests
 			Assert.NotNull(answer);
 		}
 
+		/// <summary>An lwf object of an external scene's JSON is built as an LWF player of its file.</summary>
+		[Fact]
+		public void JsonLwfObjectIsBuiltAsItsLwf()
+		{
+			var root = NewScene();
+			LANNEZO.ExternalScene.VFJsonAnalyzer.CreateGameObject(new VFJsonDictionary(
+				"{\"type\":\"game_object\",\"object_type\":\"lwf\",\"name\":\"Effect\"," +
+				"\"lwf\":{\"file_name\":\"doubt_effmov_00_survey_start.bytes\",\"root\":\"Resources\",\"path\":\"Lwf\"}}"), root);
+			EngineLoop.Frame(1f / 30f);
+			Assert.Contains("doubt_effmov_00_survey_start", GameObject.Find("Effect").GetComponent<LANNEZO.Lwf.VFLwfController>().Path);
+		}
+
 		[Fact]
 		public void ButtonBuiltByTheFrameworkRunsItsActionWhenTapped()
 		{

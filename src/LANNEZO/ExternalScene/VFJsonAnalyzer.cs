@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LANNEZO.Core;
+using LANNEZO.Lwf;
 
 
 namespace LANNEZO.ExternalScene
@@ -1023,8 +1024,11 @@ namespace LANNEZO.ExternalScene
                 }
                 };
             }
-            AbstractVFGameObjectBuilder builder = null;
+            VFLwfBuilder builder = new VFLwfBuilder(null);
             SetCommonProperty(builder, jsonDic);
+            builder.Lwf = new VFResourceLwf(fileName, localDirectory);
+            builder.IsRepeat = isRepeat;
+            builder.Callback = callback;
             return builder;
         }
 
