@@ -23,8 +23,8 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
     }
     
     /// <summary>
-    /// Set only by the callback handed to the DAO. Every builder below reads it, so PanelList must
-    /// not be built before the DAO has delivered it, or these reads fail on null.
+    /// Set only by the callback handed to the DAO. An empty answer leaves it null, and PanelList then
+    /// builds only the background, without the title, the explanation and the ending rows.
     /// </summary>
     private EndSelectDto Dto;
 
@@ -76,7 +76,7 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
             Children =
             {
                 CreateBackgroundBuilder(),
-                CreateExplainImageBuilder(),
+                Dto == null ? null : CreateExplainImageBuilder(),
             }
         };
     }
@@ -90,6 +90,10 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
         {
             NameAndDepth = PanelDepth.Control,
         };
+        if (Dto == null)
+        {
+            return panelBuilder;
+        }
 
         // One row per ending, in list order. An empty list gives a control panel with no rows.
         for (int i = 0; i < Dto.EndList.Count; i++)
@@ -111,7 +115,7 @@ public class DoubtTwoEndSelectScene : AbstractVFScene
             Texture = AchievementTexture.Background,
             Children =
             {
-                CreateTopImageuilder(),
+                Dto == null ? null : CreateTopImageuilder(),
             }
         };
     }

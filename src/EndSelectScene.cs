@@ -15,8 +15,8 @@ public class EndSelectScene : AbstractVFScene
     }
 
     /// <summary>
-    /// Set only by the Dao callback. PanelList reads it, so building the panels before the Dao
-    /// delivers data fails on a null Dto.
+    /// Set only by the Dao callback. An empty answer leaves it null, and PanelList then builds only
+    /// the background, without the title, the explanation and the ending rows.
     /// </summary>
     private EndSelectDto Dto;
 
@@ -51,7 +51,7 @@ public class EndSelectScene : AbstractVFScene
             Children =
                 {
                     CreateBackgroundBuilder(),
-                    CreateExplainImageBuilder(),
+                    Dto == null ? null : CreateExplainImageBuilder(),
                 }
       };
     }
@@ -61,6 +61,10 @@ public class EndSelectScene : AbstractVFScene
         // 生成
         VFPanelBuilder builder = new VFPanelBuilder();
         builder.NameAndDepth = PanelDepth.Control;
+        if (Dto == null)
+        {
+            return builder;
+        }
         // One parent row is created per ending, so an empty EndList leaves the control panel with
         // no children.
         for (int i = 0; i<Dto.EndList.Count; i++)
@@ -78,7 +82,7 @@ public class EndSelectScene : AbstractVFScene
             Texture = AchievementTexture.Background,
             Children =
                 {
-                    CreateTopImageuilder()
+                    Dto == null ? null : CreateTopImageuilder()
                 }
         };
     }

@@ -5,7 +5,8 @@ using LANNEZO.Core;
 
 /// <summary>
 /// Choice screen shown when an event ends. Dto is filled by the Dao callback, and every builder
-/// below reads it, so panels must be built only after the Dao has run.
+/// below reads it, so panels must be built only after the Dao has run. An empty answer leaves it
+/// null, and the base panel is then built empty under the header and footer.
 /// </summary>
 public class EventEndSelectScene : AbstractVFScene
 {
@@ -83,6 +84,10 @@ public class EventEndSelectScene : AbstractVFScene
         // The flag is logged and then cleared, so it holds for only one build of this panel.
         Debug.Log("SessionManager.Story.IsFromBetweenStory : " + SessionManager.Story.IsFromBetweenStory);
         SessionManager.Story.IsFromBetweenStory = false;
+        if (Dto == null)
+        {
+            return new VFPanelBuilder { NameAndDepth = PanelDepth.Base };
+        }
         return new VFPanelBuilder
         {
             NameAndDepth = PanelDepth.Base,

@@ -61,14 +61,14 @@ public class EventResultJudgeScene : AbstractVFScene
     private IVFPanelBuilder CreateBackgroundPanelBuilder()
     {
         // The next button is a child from the start, so the player can continue before the effect
-        // plays.
+        // plays. With no judgement (a null Dto) the frame is left out and only the button goes on.
         return new VFPanelBuilder
         {
             NameAndDepth = PanelDepth.Background,
             Children =
             {
                 CreateBackgroundBuilder(),
-                CreateFrameBuilder(),
+                Dto == null ? null : CreateFrameBuilder(),
                 CreateNextButtonBuilder()
             }
         };

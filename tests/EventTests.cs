@@ -67,6 +67,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void EmptyResultJudgeAndEndSelectAnswersStillShowTheirScreens()
+		{
+			// reg_step 245: event_story_start_api[reg_step=245] starts at the result judge, whose answer is empty (no
+			// judgement): its Next button goes on (event_story_end_api[event_story_id=2604]) to the end select, whose
+			// answer is empty too; it shows its header and the footer that leads on.
+			string output = HostRun.Run(ToEventMyPage + "tap CloseButton\nwait 5\ntap StartButton\nwait 30\ndump\ntap NextButton\nwait 30\ndump\n",
+				null, 150, ("DOUBT_SERVER_REG_STEP", "245"));
+			string[] dumps = output.Split("LANNEZO.Core.VFAssetBundleManager\n");
+			Assert.Contains("NextButton texture= [tap]", dumps[1]);
+			Assert.Contains("EventMypage sprite=button_event_footer_mypage [tap]", dumps[2]);
+			Assert.DoesNotContain("Exception", output);
+			Assert.DoesNotContain("Could not connect", output);
+		}
+
+		[Fact]
 		public void RankingOpensFromTheEventBannerWithItsBonusTabAndBorderCheck()
 		{
 			// Nothing sets EventRanking.EventRankingFlag, so the my page and footer ranking buttons stay hidden or

@@ -7,7 +7,7 @@ namespace Tests
 	/// the scenario engine stand-in one tap a line (name filled in, memo notice, movie); at its end the
 	/// story-end API names the next chapter, which needs a ticket: AskUsingTicket asks, the ticket is
 	/// used and the next chapter plays with its choice.
-	/// The story's love meter, memo, history and text speed; season two's end select.
+	/// The story's love meter, memo, history and text speed; season two's end select; an empty end select.
 	/// </summary>
 	public class StoryTests
 	{
@@ -150,6 +150,21 @@ namespace Tests
 			Assert.Contains("ChapterProgressLabel \"1 / 5\"", back);
 			Assert.DoesNotContain("Acquiring game data", output);
 			Assert.DoesNotContain("Scenario not found", output);
+		}
+
+		[Theory]
+		[InlineData("208")]
+		[InlineData("209")]
+		public void AnEmptyEndSelectAnswerStillShowsTheEndSelect(string regStep)
+		{
+			// My page's save slot resumes (story_start_api[reg_step=208], [reg_step=209]) at season one's and season two's
+			// achievement screen; its end select's answer is empty (epilogue_selection_api[reg_step=208],
+			// [episode_id=2222][reg_step=209]): the background shows, with no ends.
+			string output = HostRun.Run(HostRun.ToMyPage +
+				"tap StartButton\nwait 10\ntap StartButton#2\nwait 60\ntap EndSelectButton\nwait 15\ndump\n",
+				null, 240, ("DOUBT_SERVER_REG_STEP", regStep));
+			Assert.Contains("    Background\n      Background texture=\n    Control\n", output);
+			Assert.DoesNotContain("Exception", output);
 		}
 	}
 }

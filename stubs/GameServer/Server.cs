@@ -25,7 +25,8 @@ namespace GameServer
 		public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
 
 		/// <summary>
-		/// api/_common.json: keys added to every JSON object answer that lacks them (the user's status).
+		/// api/_common.json: keys added to every non-empty JSON object answer that lacks them (the user's status);
+		/// an answer file that is just {} stays empty, as the server answers where it has nothing to give.
 		/// Tests may change it; a request carrying last_name/first_name stores them in user_status, so does an
 		/// answer file's own user_status, and the environment may set it (DOUBT_SERVER_ERROR_CODE, DOUBT_SERVER_REG_STEP).
 		/// </summary>
@@ -203,7 +204,7 @@ namespace GameServer
 					answer.Remove("user_status");
 				}
 				foreach (KeyValuePair<string, JsonNode> pair in Common) {
-					if (answer != null && !answer.ContainsKey(pair.Key)) {
+					if (answer != null && answer.Count > 0 && !answer.ContainsKey(pair.Key)) {
 						answer[pair.Key] = pair.Value.DeepClone();
 					}
 				}
