@@ -64,6 +64,21 @@ namespace Tests
 			}
 		}
 
+		/// <summary>Runs the task and frames until done, for at most 10 seconds of real time, since
+		/// its worker thread polls in real time. The first frame lets the task manager that NewScene
+		/// replaced go, with any task it would start.</summary>
+		private static void RunTask(AbstractVFAsyncTask task, Func<bool> done)
+		{
+			EngineLoop.Frame(1f / 30f);
+			task.Execute();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!done() && clock.Elapsed.TotalSeconds < 10)
+			{
+				EngineLoop.Frame(1f / 30f);
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
 		/// <summary>A request whose Cgi fails once on the UI thread, where the request is started.</summary>
 		private class StartFailsOnceDao : AbstractVFHttpConnectDao<string, string>
 		{
@@ -103,17 +118,9 @@ namespace Tests
 		public void RequestWhoseStartFailsEndsAfterRetry()
 		{
 			NewScene();
-			// The replaced task manager is destroyed at the end of this frame, with any task it starts.
-			EngineLoop.Frame(1f / 30f);
 			string answer = null;
 			int errors = 0;
-			new StartFailsOnceDao(result => answer = result, (operation, count, e) => { errors++; operation.Retry(); }).Execute();
-			// The worker thread polls in real time, so the frames take real time too (10 seconds at most).
-			for (int i = 0; i < 1000 && answer == null; i++)
-			{
-				EngineLoop.Frame(1f / 30f);
-				System.Threading.Thread.Sleep(10);
-			}
+			RunTask(new StartFailsOnceDao(result => answer = result, (operation, count, e) => { errors++; operation.Retry(); }), () => answer != null);
 			Assert.Equal(1, errors);
 			Assert.NotNull(answer);
 		}
@@ -169,16 +176,8 @@ namespace Tests
 		public void WholeReceiveKeepsTheServersStaminaTotal()
 		{
 			NewScene();
-			// The task manager made anew takes tasks from the next frame on.
-			EngineLoop.Frame(1f / 30f);
 			ReceiveBoxWholeReceiveDto received = null;
-			new ReceiveBoxWholeReceiveDao(dto => received = dto).Execute();
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while (received == null && clock.Elapsed.TotalSeconds < 30)
-			{
-				EngineLoop.Frame(1f / 30f);
-				System.Threading.Thread.Sleep(1);
-			}
+			RunTask(new ReceiveBoxWholeReceiveDao(dto => received = dto), () => received != null);
 			// The answer's stamina total (5), not the part recovered (1).
 			Assert.Equal(5, SessionManager.UserStatus.Stamina);
 		}
